@@ -1,0 +1,8 @@
+namespace Unity.Kit
+{
+    public abstract class Data
+    {
+        protected Data() {
+        }
+    }
+}

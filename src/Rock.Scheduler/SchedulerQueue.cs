@@ -1,0 +1,6 @@
+public enum SchedulerQueue
+{
+    Update,
+    LateUpdate,
+    FixedUpdate
+}

@@ -1,0 +1,4 @@
+public interface IPersistentSaveCondition
+{
+    bool ShouldSave();
+}

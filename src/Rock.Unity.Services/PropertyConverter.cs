@@ -1,0 +1,5 @@
+public interface IPropertyConverter<T>
+{
+    T GetValue(in PropertyStorage storage);
+    void SetValue(T value, out PropertyStorage storage);
+}

@@ -1,0 +1,9 @@
+public enum PropertyStorageType
+{
+    Null,
+    Bool,
+    Int,
+    Float,
+    String,
+    Object,
+}

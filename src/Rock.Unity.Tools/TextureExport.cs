@@ -1,0 +1,7 @@
+public enum TextureExportFormat
+{
+    PNG,
+    JPG,
+    TGA,
+    EXR,
+}

@@ -1,0 +1,4 @@
+public interface IValidatorWriteHandler
+{
+    void Write(ValidatorBaseContext context, object instance, object value);
+}

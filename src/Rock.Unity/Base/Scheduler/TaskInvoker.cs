@@ -1,0 +1,41 @@
+using System;
+using Unity.Collections.LowLevel.Unsafe;
+
+namespace Rock.Scheduler
+{
+    public readonly struct TaskState
+    {
+        public readonly (object, object, object, long) State;
+        
+        public TaskState((object, object, object, long) state) => State = state;
+    }
+    
+    public abstract class TaskRunner
+    {
+        protected abstract void Run(in TaskState state);
+        
+        public static void Run(in Task task) => task.Runner.Run(in task.State);
+    }
+    
+    public sealed class TaskRunner<T1, T2, T3, THandler> : TaskRunner where T1 : class where T2 : class where T3 : class
+                                                          where THandler : struct, ITaskHandler<T1, T2, T3>
+    {
+        public static readonly TaskRunner<T1, T2, T3, THandler> Instance = new();
+        
+        TaskRunner() {}
+        
+        protected override void Run(in TaskState state)
+        {
+            var stateCopy = state.State;
+            ref var task = ref UnsafeUtility.As<(object, object, object, long), (T1, T2, T3, long)>(ref stateCopy);
+            default(THandler).Handle(task.Item1, task.Item2, task.Item3, task.Item4);
+        }
+    }
+    
+    public struct TaskHandlerObject<T> : ITaskHandler<T, Action<T>, object> where T : class
+    {
+        public void Handle(T behaviour, Action<T> action, object arg3, long arg4) => action(behaviour);
+        
+        public static Task Create(T behaviour, Action<T> handler) => Task.Create<T, Action<T>, object, TaskHandlerObject<T>>(behaviour, handler);
+    }
+}

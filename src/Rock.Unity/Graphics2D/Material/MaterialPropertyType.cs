@@ -1,0 +1,10 @@
+using System;
+
+public enum MaterialPropertyType
+{
+    Color,
+    Vector,
+    Float,
+    Range,
+    Texture,
+}

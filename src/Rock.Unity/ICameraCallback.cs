@@ -1,0 +1,6 @@
+public interface ICameraCallback
+{
+    void PreCull();
+    void PreRender();
+    void PostRender();
+}

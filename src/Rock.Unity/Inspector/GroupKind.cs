@@ -1,0 +1,6 @@
+public enum GroupKind
+{
+    Any,
+    Vertical,
+    Horizontal,
+}

@@ -1,0 +1,5 @@
+public enum OptionFlags
+{
+    None = 0,
+    HideFoldout = 1,
+}

@@ -1,0 +1,4 @@
+public interface INetworkSerializerFactory<in TBase>
+{
+    NetworkSerializer<T> CreateDerived<T>() where T : TBase;
+}

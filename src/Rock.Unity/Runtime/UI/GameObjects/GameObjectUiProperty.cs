@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameObjectUiProperty : UiPropertyClass<GameObject>
+{
+    protected override void UpdateDisplay()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public interface IUiBinding
+{
+    Type DataType { get; }
+}

@@ -1,0 +1,7 @@
+namespace Rock.Scheduler
+{
+    public interface ITime<T>
+    {
+        T Current { get; }
+    }
+}

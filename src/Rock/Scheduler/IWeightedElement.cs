@@ -1,0 +1,4 @@
+public interface IWeightedElement
+{
+    float Weight { get; }
+}

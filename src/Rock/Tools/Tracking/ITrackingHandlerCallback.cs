@@ -1,0 +1,5 @@
+public interface ITrackingHandlerCallback<T>
+{
+    void OnAdded(T instance);
+    void OnRemoved(T instance);
+}

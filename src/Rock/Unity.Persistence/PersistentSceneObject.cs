@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[RequireComponent(typeof(SceneObjectIdentifier))]
+public class PersistentSceneObject : MonoBehaviour, IPersistentRoot
+{
+
+}

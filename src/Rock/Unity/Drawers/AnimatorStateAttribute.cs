@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Rock.Unity
+{
+    public class AnimatorStateAttribute : PropertyAttribute
+    {
+        public bool MatchLayer;
+    }
+}

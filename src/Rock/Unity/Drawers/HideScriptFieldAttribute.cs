@@ -1,0 +1,13 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace Rock.Unity
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class HideScriptFieldAttribute : Attribute
+    {
+        public HideScriptFieldAttribute()
+        {
+        }
+    }
+}

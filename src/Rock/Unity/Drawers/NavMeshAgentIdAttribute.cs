@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Rock.Unity
+{
+    public class NavMeshAgentIdAttribute : PropertyAttribute
+    {
+    }
+}

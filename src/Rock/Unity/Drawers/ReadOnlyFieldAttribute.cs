@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Rock.Unity
+{
+    public class ReadOnlyFieldAttribute : PropertyAttribute
+    {
+        public ReadOnlyFieldAttribute()
+        {
+        }
+    }
+}

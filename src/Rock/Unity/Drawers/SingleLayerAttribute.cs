@@ -1,0 +1,9 @@
+using System;
+
+namespace Rock.Unity
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SingleLayerAttribute : UnityEngine.PropertyAttribute
+    {
+    }
+}

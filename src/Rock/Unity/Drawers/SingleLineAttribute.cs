@@ -1,0 +1,6 @@
+namespace Rock.Unity
+{
+    public class SingleLineAttribute : UnityEngine.PropertyAttribute
+    {
+    }
+}

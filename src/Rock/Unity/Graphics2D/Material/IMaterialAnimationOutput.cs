@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IMaterialAnimationOutput
+{
+    void Apply(MaterialPropertyBlock block);
+}

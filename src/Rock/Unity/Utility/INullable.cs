@@ -1,0 +1,4 @@
+public interface INullable
+{
+    bool IsNull { get; }
+}

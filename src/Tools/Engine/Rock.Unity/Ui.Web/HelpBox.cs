@@ -1,0 +1,7 @@
+public enum HelpBoxMessageType
+{
+    None,
+    Info,
+    Warning,
+    Error,
+}
