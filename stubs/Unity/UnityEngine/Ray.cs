@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine's UnityEngine.Ray: only the members that src/ calls.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>Half-line from origin along a normalized direction.</summary>
+    [Serializable]
+    public struct Ray
+    {
+        private Vector3 m_origin;
+        private Vector3 m_direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            m_origin = origin;
+            m_direction = direction.normalized;
+        }
+
+        public Vector3 origin
+        {
+            get => m_origin;
+            set => m_origin = value;
+        }
+
+        public Vector3 direction
+        {
+            get => m_direction;
+            set => m_direction = value.normalized;
+        }
+    }
+}
