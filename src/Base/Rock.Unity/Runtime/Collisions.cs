@@ -20,13 +20,6 @@ public static class Collisions
         var QD = Vector3.Dot(q, lineDir);
         var QQR0 = Vector3.Dot(q, q) - sphereRadius * sphereRadius;
 
-        if (QQR0 > 0 && QD > 0)
-        {
-            d0 = 0;
-            d1 = 0;
-            return false;
-        }
-
         var det = QD * QD - QQR0;
         if (det < 0)
         {
@@ -85,6 +78,12 @@ public static class Collisions
         var d = Vector3.Distance(c1, c0);
         var x = 0.5f + ((R0 * R0) - (R1_ * R1_)) / (2 * d * d);
         var pc = c0 + x * (c1 - c0);
+        if (d < 1e-5f || (R0 * R0) - (x * x) * (d * d) < 0)
+        {
+            p_0 = default;
+            p_1 = default;
+            return false;
+        }
 
         var pr = Mathf.Sqrt((R0 * R0) - (x * x) * (d * d));
         p_0 = pc - axis * pr;

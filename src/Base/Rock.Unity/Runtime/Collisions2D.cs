@@ -10,13 +10,6 @@ public static class Collisions2D
         var QD = Vector2.Dot(q, lineDir);
         var QQR0 = Vector2.Dot(q, q) - circleRadius * circleRadius;
 
-        if (QQR0 > 0 && QD > 0)
-        {
-            d0 = 0;
-            d1 = 0;
-            return false;
-        }
-
         var det = QD * QD - QQR0;
         if (det < 0)
         {

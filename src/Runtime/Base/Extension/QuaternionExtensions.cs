@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using Rock.Diagnostic;
 using UnityEngine;
 
 namespace UnityEngine

@@ -64,7 +64,8 @@ namespace Rock
 		void IEnumerator.Reset()
 		{
 			m_distance = 0;
-			m_lastPoint = Curve.GetPoint(0);
+			m_lastPoint = default;
+			m_currentPoint = Curve.GetPoint(0);
 		}
 
 		void IDisposable.Dispose()

@@ -178,6 +178,12 @@ public static class Spline
         int n = knotCount - 1;
         ArrayHelper.EnsureCapacity(ref p1, n);
         ArrayHelper.EnsureCapacity(ref p2, n);
+        if (n == 1)
+        {
+            p1[0] = (2 * knots[0] + knots[1]) / 3;
+            p2[0] = 2 * p1[0] - knots[0];
+            return;
+        }
 
         var p1Array = p1;
         var p2Array = p2;

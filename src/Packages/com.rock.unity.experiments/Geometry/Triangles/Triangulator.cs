@@ -204,7 +204,7 @@ public class Triangulator
 		float maxX = 0.0f;
 		foreach (var p in m_points)
 		{
-			maxX = Math.Max(Math.Max(p.x, p.y), maxX);
+			maxX = Math.Max(Math.Max(Math.Abs(p.x), Math.Abs(p.y)), maxX);
 		}
 		maxX *= 16;
 		Vector2 p1 = new Vector2(0, 3 * maxX);

@@ -87,6 +87,16 @@ public readonly struct TriangleIslands
 	}
 
 
+	public TriangleIslands(int[] indices, int vertexCount, bool sortByTriangleCount)
+	: this(indices, vertexCount, sortByTriangleCount, out _)
+	{
+	}
+
+	public TriangleIslands(int[] indices, int vertexCount, bool sortByTriangleCount, ArrayReader<Vector2I> connectedIndices)
+	: this(indices, vertexCount, sortByTriangleCount, connectedIndices, out _)
+	{
+	}
+
 	public TriangleIslands(int[] indices, int vertexCount, bool sortByTriangleCount, out VertexTriangleLookup lookup)
 	: this(indices, vertexCount, sortByTriangleCount, ArrayReader<Vector2I>.Empty, out lookup)
 	{

@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>Pair of ints, e.g. two connected vertex indices.</summary>
+[Serializable]
+public struct Vector2I
+{
+    public int x;
+    public int y;
+
+    public Vector2I(int x, int y)
+    {
+        this.x = x;
+        this.y = y;
+    }
+}

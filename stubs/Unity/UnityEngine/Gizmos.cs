@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine's UnityEngine.Gizmos: only the members that src/ calls.
+namespace UnityEngine
+{
+    /// <summary>Editor debug drawing: keeps matrix and color; nothing is drawn.</summary>
+    public static class Gizmos
+    {
+        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawLine(Vector3 from, Vector3 to)
+        {
+        }
+
+        public static void DrawWireCube(Vector3 center, Vector3 size)
+        {
+        }
+    }
+}
