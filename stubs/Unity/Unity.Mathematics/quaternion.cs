@@ -1,4 +1,5 @@
 // Stand-in for the Unity.Mathematics package's quaternion: only the members that src/ calls.
+#pragma warning disable CS8981 // the package's own lower-case name
 using System;
 
 namespace Unity.Mathematics
