@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Reflection;
+
+/// <summary>
+/// Reflection helpers for types.
+/// </summary>
+public static partial class TypeExtensions
+{
+    private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    private const BindingFlags AnyStatic = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+    /// <summary>
+    /// True when a value of type can be assigned to T.
+    /// </summary>
+    public static bool Is<T>(this Type type)
+    {
+        return typeof(T).IsAssignableFrom(type);
+    }
+
+    /// <summary>
+    /// True when a value of type can be assigned to baseType.
+    /// </summary>
+    public static bool Is(this Type type, Type baseType)
+    {
+        return baseType.IsAssignableFrom(type);
+    }
+
+    /// <summary>
+    /// Open-instance delegate to a (possibly non-public) instance method; the delegate's first parameter is the instance.
+    /// </summary>
+    public static TDelegate GetInstanceMethod<TDelegate>(this Type type, string name) where TDelegate : class
+    {
+        var parameters = GetDelegateParameterTypes(typeof(TDelegate));
+        if (parameters.Length == 0)
+        {
+            throw new ArgumentException($"{typeof(TDelegate).Name} needs the instance as its first parameter");
+        }
+        var methodParameters = new Type[parameters.Length - 1];
+        Array.Copy(parameters, 1, methodParameters, 0, methodParameters.Length);
+
+        var method = type.GetMethod(name, AnyInstance, null, methodParameters, null);
+        if (method == null)
+        {
+            throw new MissingMethodException(type.FullName, name);
+        }
+        return (TDelegate)(object)Delegate.CreateDelegate(typeof(TDelegate), null, method);
+    }
+
+    /// <summary>
+    /// Delegate to a (possibly non-public) static method; parameters and a value-type result are converted as needed.
+    /// </summary>
+    public static TDelegate GetStaticMethod<TDelegate>(this Type type, string name) where TDelegate : class
+    {
+        var invoke = typeof(TDelegate).GetMethod("Invoke");
+        var parameters = GetDelegateParameterTypes(typeof(TDelegate));
+
+        var method = type.GetMethod(name, AnyStatic, null, parameters, null);
+        if (method == null)
+        {
+            foreach (var candidate in type.GetMethods(AnyStatic))
+            {
+                if (candidate.Name == name && candidate.GetParameters().Length == parameters.Length)
+                {
+                    method = candidate;
+                    break;
+                }
+            }
+        }
+        if (method == null)
+        {
+            throw new MissingMethodException(type.FullName, name);
+        }
+
+        if (method.ReturnType == invoke.ReturnType && method.GetParameters().Length == parameters.Length)
+        {
+            var exact = Delegate.CreateDelegate(typeof(TDelegate), method, false);
+            if (exact != null)
+            {
+                return (TDelegate)(object)exact;
+            }
+        }
+
+        var lambdaParameters = new ParameterExpression[parameters.Length];
+        var arguments = new Expression[parameters.Length];
+        var methodParameters = method.GetParameters();
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            lambdaParameters[i] = Expression.Parameter(parameters[i], "p" + i);
+            arguments[i] = Convert(lambdaParameters[i], methodParameters[i].ParameterType);
+        }
+        Expression body = Expression.Call(method, arguments);
+        if (invoke.ReturnType != typeof(void))
+        {
+            body = Convert(body, invoke.ReturnType);
+        }
+        return Expression.Lambda<TDelegate>(body, lambdaParameters).Compile();
+    }
+
+    /// <summary>
+    /// Public and non-public instance fields of the type; with includeBase also those declared by its base types.
+    /// </summary>
+    public static FieldInfo[] GetInstanceFields(this Type type, bool includeBase)
+    {
+        var fields = new List<FieldInfo>(type.GetFields(AnyInstance | BindingFlags.DeclaredOnly));
+        if (includeBase)
+        {
+            for (var baseType = type.BaseType; baseType != null; baseType = baseType.BaseType)
+            {
+                fields.AddRange(baseType.GetFields(AnyInstance | BindingFlags.DeclaredOnly));
+            }
+        }
+        return fields.ToArray();
+    }
+
+    private static Type[] GetDelegateParameterTypes(Type delegateType)
+    {
+        var parameters = delegateType.GetMethod("Invoke").GetParameters();
+        var types = new Type[parameters.Length];
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            types[i] = parameters[i].ParameterType;
+        }
+        return types;
+    }
+
+    private static Expression Convert(Expression expression, Type type)
+    {
+        return expression.Type == type ? expression : Expression.Convert(expression, type);
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// Two values.
+/// </summary>
+public struct Pair<T1, T2>
+{
+    public T1 Item1;
+    public T2 Item2;
+
+    public Pair(T1 item1, T2 item2)
+    {
+        Item1 = item1;
+        Item2 = item2;
+    }
+}
