@@ -716,7 +716,7 @@ namespace Rock
 		                                    out Vector3 intersection, out float curveDist)
 		{
 			if (SphereIntersectsSegment(segment,sphereCenter,Mathf.Abs(sphereRadius), 
-			                            out var d0, out var d1))
+			                            out float d0, out float d1))
 			{
 				curveDist = d0 >= 0 && d1 >= 0 ? Math.Min(d0,d1) : Math.Max(d0,d1);
 				var circleLength  = Mathf.Abs(segment.Radius) * Mathf.PI * 2;
