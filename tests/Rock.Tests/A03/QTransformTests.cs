@@ -1,0 +1,105 @@
+using Unity.Mathematics;
+using UnityEngine;
+using Xunit;
+
+namespace Rock.Tests
+{
+    public class QTransformTests
+    {
+        private static readonly QTransform Parent = new QTransform(new Vector3(0, 0, 5), Quaternion.AngleAxis(90, Vector3.up));
+        private static readonly QTransform Local = new QTransform(Vector3.right, Quaternion.AngleAxis(90, Vector3.right));
+
+        private static void Near(Quaternion expected, Quaternion actual)
+        {
+            Assert.True(Mathf.Abs(Quaternion.Dot(expected, actual)) > 0.99999f, $"expected {expected.x} {expected.y} {expected.z} {expected.w}, got {actual.x} {actual.y} {actual.z} {actual.w}");
+        }
+
+        [Fact]
+        public void ChildTimesParentGivesTheWorldTransformAndBack()
+        {
+            var world = Local * Parent;
+
+            A03Assert.Near(new Vector3(0, 0, 4), world.Position);
+            Near(Parent.Orientation * Local.Orientation, world.Orientation);
+
+            var local = QTransform.CalculateLocalTransform(world, Parent);
+            A03Assert.Near(Local.Position, local.Position);
+            Near(Local.Orientation, local.Orientation);
+
+            var parent = QTransform.CalculateParentTransform(world, Local);
+            A03Assert.Near(Parent.Position, parent.Position);
+            Near(Parent.Orientation, parent.Orientation);
+        }
+
+        [Fact]
+        public void InverseUndoesTheTransform()
+        {
+            var identity = Parent * Parent.Inverse;
+            A03Assert.Near(Vector3.zero, identity.Position);
+            Near(Quaternion.identity, identity.Orientation);
+
+            var point = new Vector3(1, 2, 3);
+            var moved = QTransform.TransformCoordinate(point, Parent);
+            A03Assert.Near(new Vector3(3, 2, 4), moved);
+            A03Assert.Near(point, QTransform.TransformCoordinateInverse(moved, Parent));
+            A03Assert.Near(new Vector3(3, 2, -1), QTransform.TransformNormal(point, Parent));
+            A03Assert.Near(point, QTransform.TransformNormalInverse(new Vector3(3, 2, -1), Parent));
+        }
+
+        [Fact]
+        public void DeltaTakesStartToEnd()
+        {
+            var delta = QTransform.Delta(Parent, Local);
+            var end = delta * Parent;
+            A03Assert.Near(Local.Position, end.Position);
+            Near(Local.Orientation, end.Orientation);
+        }
+
+        [Fact]
+        public void LerpMovesLinearlyAndTurnsSpherically()
+        {
+            var halfway = QTransform.Lerp(QTransform.Identity, Parent, 0.5f);
+            A03Assert.Near(new Vector3(0, 0, 2.5f), halfway.Position);
+            Near(Quaternion.AngleAxis(45, Vector3.up), halfway.Orientation);
+        }
+
+        [Fact]
+        public void AxesFollowTheOrientation()
+        {
+            A03Assert.Near(Vector3.right, Parent.Forward);
+            A03Assert.Near(Vector3.back, Parent.Right);
+            A03Assert.Near(Vector3.up, Parent.Up);
+        }
+
+        [Fact]
+        public void ReadsAndWritesTransformsInWorldAndLocalSpace()
+        {
+            var parentObject = new GameObject("parent");
+            Parent.AssignTo(parentObject.transform);
+            var child = new GameObject("child").transform;
+            child.SetParent(parentObject.transform, false);
+            Local.AssignToLocal(child);
+
+            QTransform world = child;
+            A03Assert.Near(new Vector3(0, 0, 4), world.Position);
+            A03Assert.Near(Vector3.right, QTransform.Local(child).Position);
+
+            new QTransform(new Vector3(7, 0, 0), Quaternion.identity).AssignTo(child);
+            A03Assert.Near(new Vector3(7, 0, 0), child.position);
+            A03Assert.Near(new Vector3(5, 0, 7), child.localPosition);
+
+            var relative = new RelativeTransform(parentObject.transform, Local);
+            A03Assert.Near(new Vector3(0, 0, 4), relative.WorldPosition);
+            Near(Parent.Orientation * Local.Orientation, relative.WorldRotation);
+        }
+
+        [Fact]
+        public void ConvertsToRigidTransform()
+        {
+            RigidTransform rigid = Parent;
+            Assert.Equal(5f, rigid.pos.z);
+            Assert.Equal(Parent.Orientation.y, rigid.rot.value.y);
+            Assert.Equal(Parent.Orientation.w, rigid.rot.value.w);
+        }
+    }
+}
