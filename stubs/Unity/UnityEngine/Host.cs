@@ -127,15 +127,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A fresh world: every object dropped without callbacks, one empty active scene, the clock at 0, the default
-        /// player loop, Application.isPlaying true and the data folders under dataFolder (a temp folder when null).
+        /// A fresh world: every object dropped without callbacks, one empty active scene, the clock at 0,
+        /// Application.isPlaying true and the data folders under dataFolder (a temp folder when null). The player loop,
+        /// like the static state of the code, is kept.
         /// </summary>
         public static void Reset(string dataFolder = null)
         {
             ScriptRunner.ResetWorld();
             SceneManager.ResetScenes();
             Time.Reset();
-            PlayerLoopApi.SetPlayerLoop(PlayerLoopApi.GetDefaultPlayerLoop());
             Application.isPlaying = true;
             Application.isEditor = false;
             Application.ResetStackTraceLogTypes();

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+/// <summary>The start: does the host's part (load hooks, a small scene, frames) and prints what the frames did.</summary>
+public static class Program
+{
+    public static void Main()
+    {
+        Host.Reset();
+        Host.RunLoadHooks(typeof(PlayerLoopRegistry).Assembly);
+
+        // The scene, as a scene file would hold it.
+        var spinner = new GameObject("Spinner");
+        spinner.AddComponent<LocalRotation>();
+
+        for (int frame = 1; frame <= 30; frame++)
+        {
+            Host.Frame(1f / 30f);
+            if (frame % 10 == 0)
+            {
+                Console.WriteLine($"frame {Time.frameCount}, time {Time.time:0.00}s: Spinner rotation {spinner.transform.localEulerAngles.x:0}°");
+            }
+        }
+    }
+}
