@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Serialization;
+using Rock.Unity;
 
 /// <summary>
 /// Delays enabling of a gameobject or component.

@@ -9,7 +9,7 @@ namespace Rock
     /// Blittable GUID type.
     /// </summary>
     [Serializable]
-    public struct GUID : System.IEquatable<GUID>, IComparable, IComparable<GUID>
+    public partial struct GUID : System.IEquatable<GUID>, IComparable, IComparable<GUID>
     {
         public static readonly GUID Empty = new GUID();
         public static readonly GUID MaxValue = new GUID(uint.MaxValue, uint.MaxValue, uint.MaxValue, uint.MaxValue);

@@ -2,13 +2,13 @@ using System;
 
 namespace UnityEngine
 {
-    public static class Extensions
+    public static partial class UnityObjectExtensions
     {
         /// <summary>
         /// Checks if an object is enabled and active 
         /// </summary>
         /// <param name="obj"> Any <see cref="UnityEngine.Object"/> that is considerd active when enabled. </param>
-        public static bool GetActive(UnityEngine.Object obj)
+        public static bool GetActive(this UnityEngine.Object obj)
         {
             if (obj.TryCast(out GameObject go))
             {
@@ -40,7 +40,7 @@ namespace UnityEngine
         /// </summary>
         /// <param name="obj"> Any <see cref="UnityEngine.Object"/> that is considerd active when enabled. </param>
         /// <param name="isActive"> A bool indicating whether to enable or disable the object. </param>
-        public static void SetActive(UnityEngine.Object obj, bool isActive)
+        public static void SetActive(this UnityEngine.Object obj, bool isActive)
         {
             if (obj == null)
             {
@@ -75,7 +75,7 @@ namespace UnityEngine
             }
         }
 
-        public static void SetActive(ReadOnlySpan<UnityEngine.Object> objects, bool isActive)
+        public static void SetActive(this ReadOnlySpan<UnityEngine.Object> objects, bool isActive)
         {
             foreach (UnityEngine.Object obj in objects)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
+using Rock.Unity;
 
 /// <summary>
 /// Allows to run any <see cref="YieldInstruction"/> with a <see cref="Action"/>.
@@ -13,18 +14,19 @@ public sealed class Routine : IEnumerator, IDisposable
     private MonoBehaviour m_owner;
     private Action m_action;
     private object m_current;
+    private bool m_started;
 
     object IEnumerator.Current => m_current;
 
     /// <summary>
     /// Determines if this <see cref="Routine"/> has already started.
     /// </summary>
-    public bool HasStarted => m_current != null;
+    public bool HasStarted => m_started;
 
     /// <summary>
     /// Determines if this <see cref="Routine"/> has already started and is not finished.
     /// </summary>
-    public bool IsRunning => m_current != null && m_current != m_finished;
+    public bool IsRunning => m_started && m_current != m_finished;
 
     /// <inheritdoc cref="m_action"/>
     public Action Action => m_action;
@@ -56,11 +58,12 @@ public sealed class Routine : IEnumerator, IDisposable
     /// </summary>
     public void Stop()
     {
-        if (m_current != null)
+        if (m_started)
         {
             m_owner.StopCoroutine(this);
 
             m_current = null;
+            m_started = false;
         }
     }
 
@@ -118,8 +121,9 @@ public sealed class Routine : IEnumerator, IDisposable
 
     bool IEnumerator.MoveNext()
     {
-        if (m_current == null)
+        if (!m_started)
         {
+            m_started = true;
             m_current = m_yieldInstruction;
 
             return true;

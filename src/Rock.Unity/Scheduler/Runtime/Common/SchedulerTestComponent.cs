@@ -1,5 +1,6 @@
 using UnityEngine;
 using Rock;
+using Rock.Unity;
 using Rock.Scheduler;
 
 public class SchedulerTestComponent : MonoBehaviour

@@ -8,7 +8,7 @@ public static class GameObjectExtensions
 
     private static readonly GetComponentsInternalDelegate m_getComponentsInternal = typeof(GameObject).GetInstanceMethod<GetComponentsInternalDelegate>("GetComponentsInternal");
 
-    public static Array GetComponentsInternal(GameObject gameObject, Type type, bool useSearchTypeAsArrayReturnType, bool recursive, bool includeInactive, bool reverse, object resultList)
+    public static Array GetComponentsInternal(this GameObject gameObject, Type type, bool useSearchTypeAsArrayReturnType, bool recursive, bool includeInactive, bool reverse, object resultList)
     {
         return m_getComponentsInternal.Invoke(gameObject, type, useSearchTypeAsArrayReturnType, recursive, includeInactive, reverse, resultList);
     }

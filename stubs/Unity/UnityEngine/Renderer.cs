@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's UnityEngine.Renderer: holds the state that src/ sets; nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+}
