@@ -1,10 +1,11 @@
-// Stand-in for the Unity engine's UnityEngine.Collider: only the members that src/ calls.
+// Stand-in for the Unity engine's UnityEngine.Collider: holds the state that src/ sets; no physics runs.
 namespace UnityEngine
 {
-    /// <summary>A physics shape; its world bounds are state that the physics queries read.</summary>
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+
+        /// <summary>World bounds: state that the physics queries (PhysicsScene.OverlapSphere) read.</summary>
         public Bounds bounds { get; set; }
     }
 }
