@@ -6,6 +6,7 @@ public enum ButtonFlags
     None = 0,
     Editor = 1,
     PlayMode = 2,
+    Play = PlayMode,
     Always = Editor | PlayMode,
     Delayed = 4,
     EditorDelayed = Editor | Delayed,

@@ -11,9 +11,15 @@ namespace Rock.Unity
         public bool HideElementLabels;
         public bool Expanded = true;
         public bool Editor = true;
+        public Position Position;
 
         public DisplayAttribute([CallerLineNumber] int order = 0) : base(order)
         {
+        }
+
+        public DisplayAttribute(Position position, [CallerLineNumber] int order = 0) : base(order)
+        {
+            Position = position;
         }
 
         public DisplayAttribute(string name, [CallerLineNumber] int order = 0) : base(name, order)

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where a displayed member is placed.
+/// </summary>
+public enum Position
+{
+    Middle,
+}
