@@ -8,9 +8,14 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
 
-        /// <summary>Makes obj loadable at path (what a Resources folder does in the engine).</summary>
+        /// <summary>Makes obj an asset loadable at path; a root GameObject leaves its scene, as a prefab asset has none.</summary>
         public static void Register(string path, Object obj)
         {
+            if (obj is GameObject go && go.transform.parent == null)
+            {
+                go.m_scene?.m_roots.Remove(go);
+                go.m_scene = null;
+            }
             s_assets[path] = obj;
         }
 
