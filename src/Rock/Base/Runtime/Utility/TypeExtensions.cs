@@ -114,6 +114,24 @@ public static partial class TypeExtensions
         return fields.ToArray();
     }
 
+    /// <summary>
+    /// Type of a field or property, or return type of a method.
+    /// </summary>
+    public static Type GetReturnType(this MemberInfo member)
+    {
+        switch (member)
+        {
+            case FieldInfo field:
+                return field.FieldType;
+            case PropertyInfo property:
+                return property.PropertyType;
+            case MethodInfo method:
+                return method.ReturnType;
+            default:
+                throw new ArgumentException("Member has no return type: " + member, nameof(member));
+        }
+    }
+
     private static Type[] GetDelegateParameterTypes(Type delegateType)
     {
         var parameters = delegateType.GetMethod("Invoke").GetParameters();
