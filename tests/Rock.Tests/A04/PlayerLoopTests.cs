@@ -7,6 +7,8 @@ namespace Rock.Tests
     public class PlayerLoopTests
     {
         struct CountingSystem {}
+        struct FirstSystem {}
+        struct MissingRoot {}
 
         [Fact]
         public void RegisteredSystemRunsEveryFrameInItsPhase()
@@ -22,6 +24,37 @@ namespace Rock.Tests
             var update = PlayerLoop.GetCurrentPlayerLoop().subSystemList[4];
             Assert.Equal(typeof(UnityEngine.PlayerLoop.Update), update.type);
             Assert.Equal(typeof(CountingSystem), update.subSystemList[update.subSystemList.Length - 1].type);
+        }
+
+        [Fact]
+        public void InsertAtIndexAndRemoveEditTheRootsSubSystems()
+        {
+            var loop = PlayerLoop.GetDefaultPlayerLoop();
+            int count = loop.subSystemList[2].subSystemList.Length;
+
+            loop.Insert<UnityEngine.PlayerLoop.FixedUpdate>(typeof(FirstSystem), () => {}, 0);
+            Assert.Equal(typeof(FirstSystem), loop.subSystemList[2].subSystemList[0].type);
+            Assert.True(loop.subSystemList[2].subSystemList.TryFindSystemIndex(typeof(FirstSystem), out int index));
+            Assert.Equal(0, index);
+
+            loop.Remove<UnityEngine.PlayerLoop.FixedUpdate>(typeof(FirstSystem));
+            Assert.Equal(count, loop.subSystemList[2].subSystemList.Length);
+            Assert.False(loop.subSystemList[2].subSystemList.TryFindSystemIndex(typeof(FirstSystem), out index));
+            Assert.Equal(-1, index);
+        }
+
+        [Fact]
+        public void InsertUnderMissingRootIsIgnored()
+        {
+            var loop = PlayerLoop.GetDefaultPlayerLoop();
+
+            loop.Insert<MissingRoot>(typeof(FirstSystem), () => {});
+
+            Assert.Equal(PlayerLoop.GetDefaultPlayerLoop().subSystemList.Length, loop.subSystemList.Length);
+            foreach (var root in loop.subSystemList)
+            {
+                Assert.False(root.subSystemList.TryFindSystemIndex(typeof(FirstSystem), out _));
+            }
         }
     }
 }
