@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace Rock.Tests
+{
+    public class InvocationListTests
+    {
+        [Fact]
+        public void InvocationListCallsHandlersInSubscriptionOrder()
+        {
+            var list = new InvocationList<int>();
+            var log = new List<string>();
+            EventHandler<int> a = v => log.Add("a" + v);
+            EventHandler<int> b = v => log.Add("b" + v);
+            list.Subscribe(a);
+            list.Subscribe(b);
+            list.Subscribe(v => log.Add("first" + v), 0);
+
+            list.Invoke(1);
+            Assert.True(list.Unsubscribe(a));
+            list.Invoke(2);
+
+            Assert.Equal(new[] { "first1", "a1", "b1", "first2", "b2" }, log);
+            Assert.Equal("Int32", $"{list:E}");
+        }
+
+        [Fact]
+        public void HandlerRemovedDuringInvokeIsSkippedAndOneAddedRunsNextTime()
+        {
+            var list = new InvocationList<int>();
+            var log = new List<string>();
+            EventHandler<int> removed = v => log.Add("removed");
+            EventHandler<int> added = v => log.Add("added");
+            bool first = true;
+            list.Subscribe(v =>
+            {
+                log.Add("a");
+                if (first)
+                {
+                    first = false;
+                    list.Unsubscribe(removed);
+                    list.Subscribe(added);
+                }
+            });
+            list.Subscribe(removed);
+
+            list.Invoke(0);
+            Assert.Equal(new[] { "a" }, log);
+            Assert.Equal(2, list.Count);
+
+            list.Invoke(0);
+            Assert.Equal(new[] { "a", "a", "added" }, log);
+        }
+
+        [Fact]
+        public void InvocationActionListSkipsAHandlerRemovedDuringInvoke()
+        {
+            var list = new InvocationActionList();
+            var log = new List<string>();
+            Action removed = () => log.Add("removed");
+            list.Subscribe(removed);
+            list.Subscribe(() =>
+            {
+                log.Add("first");
+                list.Unsubscribe(removed);
+            }, 0);
+
+            list.Invoke();
+            list.Invoke();
+
+            Assert.Equal(new[] { "first", "first" }, log);
+            Assert.Single(list);
+        }
+    }
+}
