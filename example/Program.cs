@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>The start: does the host's part (load hooks, a small scene, frames) and prints what the frames did.</summary>
@@ -12,14 +13,29 @@ public static class Program
         // The scene, as a scene file would hold it.
         var spinner = new GameObject("Spinner");
         spinner.AddComponent<LocalRotation>();
+        var door = new GameObject("Door");
+        door.SetActive(false);
+        var delay = new GameObject("DoorDelay");
+        delay.SetActive(false);
+        Serialize(delay.AddComponent<Delay>(), ("m_target", door), ("m_delay", 0.5f));
+        delay.SetActive(true);
 
         for (int frame = 1; frame <= 30; frame++)
         {
             Host.Frame(1f / 30f);
             if (frame % 10 == 0)
             {
-                Console.WriteLine($"frame {Time.frameCount}, time {Time.time:0.00}s: Spinner rotation {spinner.transform.localEulerAngles.x:0}°");
+                Console.WriteLine($"frame {Time.frameCount}, time {Time.time:0.00}s: Spinner rotation {spinner.transform.localEulerAngles.x:0}°, Door active {door.activeSelf}");
             }
+        }
+    }
+
+    /// <summary>Sets serialized fields, as a scene file would.</summary>
+    static void Serialize(object component, params (string Field, object Value)[] fields)
+    {
+        foreach (var (field, value) in fields)
+        {
+            component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
         }
     }
 }

@@ -162,5 +162,65 @@ namespace Rock.Tests
 
             Assert.Equal(1, calls);
         }
+
+        [Fact]
+        public void DelayEnablesItsTargetAfterTheDelayAndDisablesItAtOnce()
+        {
+            NewOwner();
+            var target = new GameObject("Target");
+            target.SetActive(false);
+            var go = new GameObject("Delay");
+            go.SetActive(false);
+            go.AddComponent<Delay>().Set("m_target", target).Set("m_delay", 0.1f);
+
+            go.SetActive(true);
+            Host.Frames(4, 0.02f);
+            Assert.False(target.activeSelf);
+            Host.Frames(2, 0.02f);
+            Assert.True(target.activeSelf);
+
+            go.SetActive(false);
+            Assert.False(target.activeSelf);
+        }
+
+        [Fact]
+        public void DelayDisabledBeforeItsDelayNeverEnablesTheTarget()
+        {
+            NewOwner();
+            var target = new GameObject("Target").AddComponent<SchedulerTests.Owner>();
+            target.enabled = false;
+            var go = new GameObject("Delay");
+            go.SetActive(false);
+            go.AddComponent<Delay>().Set("m_target", target).Set("m_delay", 0.1f).Set("m_disableTarget", false).Set("m_realtime", true);
+
+            go.SetActive(true);
+            Host.Frames(2, 0.02f);
+            go.SetActive(false);
+            Host.Frames(10, 0.02f);
+
+            Assert.False(target.enabled);
+        }
+
+        [Fact]
+        public void SchedulerTestButtonLogsItsQueueAfterTheDelay()
+        {
+            NewOwner();
+            var component = new GameObject("Test").AddComponent<SchedulerTestComponent>().Set("m_delay", 0.05f).Set("m_queue", SchedulerQueue.FixedUpdate);
+            var output = new System.IO.StringWriter();
+            var previous = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                typeof(SchedulerTestComponent).GetMethod("Test", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(component, null);
+                Host.Frame(0.02f);
+                Assert.DoesNotContain("FixedUpdate", output.ToString());
+                Host.Frames(3, 0.02f);
+            }
+            finally
+            {
+                Console.SetOut(previous);
+            }
+            Assert.Contains("FixedUpdate", output.ToString());
+        }
     }
 }
