@@ -19,6 +19,7 @@ namespace Rock.Tests
             var turn = Quaternion.AngleAxis(90, Vector3.up);
             Assert.Equal(AxisFlags.PositiveX | AxisFlags.NegativeZ, (AxisFlags.PositiveX | AxisFlags.PositiveZ).Rotate(turn));
             Assert.Equal(AxisFlags.NegativeX, AxisFlags.PositiveZ.RotateInverse(turn));
+            Assert.Equal(AxisFlags.NegativeX | AxisFlags.NegativeY, (AxisFlags.NegativeZ | AxisFlags.NegativeY).Rotate(turn));
         }
 
         [Fact]

@@ -49,6 +49,6 @@ public static class AxisFlagsExtensions
 			| (directions.z < 0 ? AxisFlags.NegativeZ : 0);
 	}
 
-	public static AxisFlags Rotate(this AxisFlags flags, Quaternion rotation) => ToFlags(rotation * (Vector3)flags.GetPositive()) | ToFlags(rotation * (Vector3)flags.GetNegative());
+	public static AxisFlags Rotate(this AxisFlags flags, Quaternion rotation) => ToFlags(rotation * (Vector3)flags.GetPositive()) | ToFlags(rotation * -(Vector3)flags.GetNegative());
 	public static AxisFlags RotateInverse(this AxisFlags flags, Quaternion rotation) => Rotate(flags, Quaternion.Inverse(rotation));
 }
