@@ -128,15 +128,6 @@ public class MultiDictionary<TKey, TValue>
             m_dictionary = dictionary;
         }
 
-        public int Count => m_dictionary.Count;
-
-        public int KeyCount => m_dictionary.KeyCount;
-
-        public bool TryGetValues(TKey key, ref ValueList values)
-        {
-            return m_dictionary.TryGetValues(key, ref values);
-        }
-
         public static implicit operator Reader(MultiDictionary<TKey, TValue> dictionary)
         {
             return new Reader(dictionary);

@@ -28,13 +28,23 @@ namespace Rock.Tests
             store.Add(ring);
             store.Add(square);
 
-            Assert.Equal(new[] { circle, ring }, store.Get(typeof(Circle)));
-            Assert.Equal(new[] { circle, ring, square }, store.Get(typeof(Shape)));
-            Assert.Equal(new[] { ring }, store.Get(store.GetOrCreateIndex<Ring>()));
-            Assert.Empty(store.Get(typeof(Triangle)));
+            Assert.Equal(new[] { circle, ring }, ToList(store.Get(typeof(Circle))));
+            Assert.Equal(new[] { circle, ring, square }, ToList(store.Get(typeof(Shape))));
+            Assert.Equal(new[] { ring }, ToList(store.Get(store.GetOrCreateIndex<Ring>())));
+            Assert.Empty(ToList(store.Get(typeof(Triangle))));
 
             store.Clear();
-            Assert.Empty(store.Get(typeof(Shape)));
+            Assert.Empty(ToList(store.Get(typeof(Shape))));
+        }
+
+        static List<T> ToList<T>(ArraySlice<T> slice)
+        {
+            var list = new List<T>();
+            foreach (T item in slice)
+            {
+                list.Add(item);
+            }
+            return list;
         }
 
         class Triangle : Shape {}

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,14 +41,25 @@ namespace Rock.Tests
 
             tree.Rebuild(objects, objects.Length, ref builder);
 
-            Assert.Equal(new[] { typeof(Animal), typeof(Dog), typeof(Puppy), typeof(Cat) }, tree.TypeInfo.Select(i => i.Type));
-            Assert.Equal((0, 5), (tree.Lookup[typeof(Animal)].Offset, tree.Lookup[typeof(Animal)].Count));
-            Assert.Equal((1, 3), (tree.Lookup[typeof(Dog)].Offset, tree.Lookup[typeof(Dog)].Count));
-            Assert.Equal((4, 1), (tree.Lookup[typeof(Cat)].Offset, tree.Lookup[typeof(Cat)].Count));
+            var types = new List<Type>();
+            foreach (var info in tree.TypeInfo)
+            {
+                types.Add(info.Type);
+            }
+            Assert.Equal(new[] { typeof(Animal), typeof(Dog), typeof(Puppy), typeof(Cat) }, types);
+            Assert.Equal((0, 5), Range(tree, typeof(Animal)));
+            Assert.Equal((1, 3), Range(tree, typeof(Dog)));
+            Assert.Equal((4, 1), Range(tree, typeof(Cat)));
             Assert.IsType<Animal>(objects[0]);
             Assert.All(objects.Skip(1).Take(3), o => Assert.IsAssignableFrom<Dog>(o));
             Assert.IsType<Puppy>(objects[3]);
             Assert.IsType<Cat>(objects[4]);
+        }
+
+        static (int, int) Range(ObjectTree tree, Type type)
+        {
+            Assert.True(tree.Lookup.TryGetValue(type, out var info));
+            return (info.Offset, info.Count);
         }
     }
 }

@@ -1,10 +1,9 @@
-using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
 /// A set that keeps its items in an order which can be changed; membership tests are O(1).
 /// </summary>
-public class OrderedHashSet<T> : IEnumerable<T>
+public class OrderedHashSet<T>
 {
     private readonly LinkedList<T> m_order = new LinkedList<T>();
     private readonly Dictionary<T, LinkedListNode<T>> m_nodes = new Dictionary<T, LinkedListNode<T>>();
@@ -85,16 +84,6 @@ public class OrderedHashSet<T> : IEnumerable<T>
     }
 
     public LinkedList<T>.Enumerator GetEnumerator()
-    {
-        return m_order.GetEnumerator();
-    }
-
-    IEnumerator<T> IEnumerable<T>.GetEnumerator()
-    {
-        return m_order.GetEnumerator();
-    }
-
-    IEnumerator IEnumerable.GetEnumerator()
     {
         return m_order.GetEnumerator();
     }

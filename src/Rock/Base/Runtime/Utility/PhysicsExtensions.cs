@@ -10,8 +10,6 @@ public static class PhysicsExtensions
         private Collider[] m_buffer;
         private int m_count;
 
-        public int Count => m_count;
-
         public ColliderSet(Collider[] buffer, int count)
         {
             m_buffer = buffer;

@@ -36,8 +36,6 @@ public struct Matrix3x2
 
     public static Matrix3x2 Scaling(Vector2 scale) => new Matrix3x2(scale.x, 0, 0, scale.y, 0, 0);
 
-    public Vector2 MultiplyPoint(Vector2 p) => new Vector2(p.x * m11 + p.y * m21 + m31, p.x * m12 + p.y * m22 + m32);
-
     public static Matrix3x2 operator *(Matrix3x2 a, Matrix3x2 b)
     {
         return new Matrix3x2(

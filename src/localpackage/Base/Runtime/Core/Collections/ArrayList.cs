@@ -1,11 +1,9 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// A growable list that exposes its backing array.
 /// </summary>
-public class ArrayList<T> : IEnumerable<T>
+public class ArrayList<T>
 {
     private T[] m_data;
     private int m_count;
@@ -32,14 +30,6 @@ public class ArrayList<T> : IEnumerable<T>
             }
             return m_data[index];
         }
-        set
-        {
-            if ((uint)index >= (uint)m_count)
-            {
-                throw new ArgumentOutOfRangeException(nameof(index));
-            }
-            m_data[index] = value;
-        }
     }
 
     public void Add(T item)
@@ -56,15 +46,5 @@ public class ArrayList<T> : IEnumerable<T>
     public ArraySlice<T>.Enumerator GetEnumerator()
     {
         return new ArraySlice<T>(m_data, 0, m_count).GetEnumerator();
-    }
-
-    IEnumerator<T> IEnumerable<T>.GetEnumerator()
-    {
-        return GetEnumerator();
-    }
-
-    IEnumerator IEnumerable.GetEnumerator()
-    {
-        return GetEnumerator();
     }
 }

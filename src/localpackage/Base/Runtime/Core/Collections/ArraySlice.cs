@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// A range of an array; default is empty. The layout does not depend on T.
 /// </summary>
-public readonly struct ArraySlice<T> : IReadOnlyList<T>
+public readonly struct ArraySlice<T>
 {
     private readonly T[] m_array;
     private readonly int m_offset;
@@ -17,33 +17,9 @@ public readonly struct ArraySlice<T> : IReadOnlyList<T>
         m_count = count;
     }
 
-    public int Count => m_count;
-
-    public T this[int index]
-    {
-        get
-        {
-            if ((uint)index >= (uint)m_count)
-            {
-                throw new System.ArgumentOutOfRangeException(nameof(index));
-            }
-            return m_array[m_offset + index];
-        }
-    }
-
     public Enumerator GetEnumerator()
     {
         return new Enumerator(this);
-    }
-
-    IEnumerator<T> IEnumerable<T>.GetEnumerator()
-    {
-        return GetEnumerator();
-    }
-
-    IEnumerator IEnumerable.GetEnumerator()
-    {
-        return GetEnumerator();
     }
 
     public static implicit operator ArraySlice<T>(ArrayList<T> list)

@@ -14,13 +14,6 @@ public readonly struct HashSetReader<T>
 
     public bool IsNull => m_set == null;
 
-    public int Count => m_set.Count;
-
-    public bool Contains(T item)
-    {
-        return m_set.Contains(item);
-    }
-
     public HashSet<T>.Enumerator GetEnumerator()
     {
         return m_set.GetEnumerator();
