@@ -8,8 +8,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => m_listeners += call;
 
-        public void RemoveListener(UnityAction call) => m_listeners -= call;
-
         public void Invoke() => m_listeners?.Invoke();
     }
 

@@ -3,11 +3,8 @@ namespace UnityEngine.Rendering
 {
     public enum ShaderPropertyType
     {
-        Color,
-        Vector,
-        Float,
-        Range,
-        Texture,
-        Int,
+        Color = 0,
+        Float = 2,
+        Texture = 4,
     }
 }

@@ -16,13 +16,7 @@ namespace UnityEngine.SceneManagement
 
         internal SceneData Data => SceneManager.FindScene(m_Handle);
 
-        public int handle => m_Handle;
-
         public string name => Data?.m_name;
-
-        public string path => Data?.m_path;
-
-        public int buildIndex => Data != null ? Data.m_buildIndex : -1;
 
         public bool isLoaded => Data != null && Data.m_isLoaded;
 

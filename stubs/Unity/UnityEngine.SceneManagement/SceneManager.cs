@@ -123,19 +123,9 @@ namespace UnityEngine.SceneManagement
             return new Scene(0);
         }
 
-        public static Scene CreateScene(string sceneName)
-        {
-            return new Scene(AddScene(sceneName, "").m_handle);
-        }
-
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             Load(sceneName, mode);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            Load(s_buildScenes[sceneBuildIndex], mode);
         }
 
         public static Scene LoadScene(string sceneName, LoadSceneParameters parameters)

@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
 
-        public float progress => isDone ? 1f : 0f;
-
         /// <summary>Raised when done; a handler added after completion is called at once, as in Unity.</summary>
         public event Action<AsyncOperation> completed
         {

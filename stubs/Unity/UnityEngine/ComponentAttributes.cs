@@ -49,10 +49,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
     public sealed class AddComponentMenu : Attribute
     {
-        public AddComponentMenu(string menuName) : this(menuName, 0)
-        {
-        }
-
         public AddComponentMenu(string menuName, int order)
         {
             componentMenu = menuName;

@@ -31,11 +31,6 @@ namespace UnityEngine
             Console.Out.WriteLine("Warning: " + message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogWarningFormat(string format, params object[] args)
         {
             LogWarning(string.Format(format, args));

@@ -4,6 +4,5 @@ namespace UnityEngine
     public enum FindObjectsSortMode
     {
         None = 0,
-        InstanceID = 1,
     }
 }

@@ -24,14 +24,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
-        }
-
         /// <summary>Creates a root in the active scene; inactive ones get no callbacks until activated.</summary>
         internal GameObject(string name, bool active)
         {
@@ -45,8 +37,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_transform;
-
-        public GameObject gameObject => this;
 
         public bool activeSelf => m_activeSelf;
 
@@ -217,11 +207,6 @@ namespace UnityEngine
             return (T[])GetComponentsInternal(typeof(T), true, false, true, false, null);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            return (Component[])GetComponentsInternal(type, false, false, true, false, null);
-        }
-
         public void GetComponents<T>(List<T> results)
         {
             GetComponentsInternal(typeof(T), true, false, true, false, results);
@@ -249,11 +234,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInParent(typeof(T), false);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        }
-
         public Component GetComponentInParent(Type type, bool includeInactive = false)
         {
             List<Component> found = new List<Component>();
@@ -279,16 +259,6 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             GetComponentsInternal(typeof(T), true, true, includeInactive, false, results);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return (Component[])GetComponentsInternal(type, false, true, includeInactive, false, null);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return (T[])GetComponentsInternal(typeof(T), true, true, includeInactive, true, null);
         }
 
         public void GetComponentsInParent<T>(bool includeInactive, List<T> results)

@@ -59,10 +59,6 @@ namespace UnityEngine
         public readonly int minLines;
         public readonly int maxLines;
 
-        public TextAreaAttribute() : this(3, 3)
-        {
-        }
-
         public TextAreaAttribute(int minLines, int maxLines)
         {
             this.minLines = minLines;
@@ -75,10 +71,6 @@ namespace UnityEngine
     {
         public readonly bool showAlpha;
         public readonly bool hdr;
-
-        public ColorUsageAttribute(bool showAlpha) : this(showAlpha, false)
-        {
-        }
 
         public ColorUsageAttribute(bool showAlpha, bool hdr)
         {

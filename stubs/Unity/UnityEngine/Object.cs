@@ -137,32 +137,6 @@ namespace UnityEngine
             DestroyImmediate(obj);
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T), false);
-        }
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T), includeInactive);
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            return FindObjectOfType(type, false);
-        }
-
-        public static Object FindObjectOfType(Type type, bool includeInactive)
-        {
-            Object[] found = FindObjectsOfType(type, includeInactive);
-            return found.Length > 0 ? found[0] : null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>(false);
-        }
-
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             Object[] found = FindObjectsOfType(typeof(T), includeInactive);
@@ -174,11 +148,6 @@ namespace UnityEngine
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object
         {
             return FindObjectsOfType<T>(false);
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return FindObjectsOfType(type, false);
         }
 
         /// <summary>Live objects of the type, in creation order; inactive GameObjects/components only when asked.</summary>

@@ -16,9 +16,6 @@ namespace UnityEngine
             m_distance = -Vector3.Dot(m_normal, inPoint);
         }
 
-        public Vector3 normal => m_normal;
-        public float distance => m_distance;
-
         public float GetDistanceToPoint(Vector3 point) => Vector3.Dot(m_normal, point) + m_distance;
 
         public Vector3 ClosestPointOnPlane(Vector3 point) => point - m_normal * GetDistanceToPoint(point);

@@ -50,8 +50,6 @@ namespace UnityEngine
             }
         }
 
-        public Quaternion normalized => Normalize(this);
-
         public void Normalize()
         {
             this = Normalize(this);

@@ -15,7 +15,5 @@ namespace UnityEngine
             this.start = start;
             this.length = length;
         }
-
-        public int end => start + length;
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         private static double s_unscaledTime;
         private static double s_fixedTime;
         private static float s_deltaTime;
-        private static float s_unscaledDeltaTime;
         private static float s_fixedDeltaTime = 0.02f;
         private static float s_timeScale = 1f;
         private static int s_frameCount;
@@ -21,17 +20,7 @@ namespace UnityEngine
 
         public static float unscaledTime => (float)s_unscaledTime;
 
-        public static float unscaledDeltaTime => s_unscaledDeltaTime;
-
         public static float realtimeSinceStartup => (float)s_unscaledTime;
-
-        public static float fixedTime => (float)s_fixedTime;
-
-        public static float fixedDeltaTime
-        {
-            get { return s_fixedDeltaTime; }
-            set { s_fixedDeltaTime = value; }
-        }
 
         public static float timeScale
         {
@@ -49,7 +38,6 @@ namespace UnityEngine
             s_unscaledTime = 0;
             s_fixedTime = 0;
             s_deltaTime = 0f;
-            s_unscaledDeltaTime = 0f;
             s_fixedDeltaTime = 0.02f;
             s_timeScale = 1f;
             s_frameCount = 0;
@@ -59,7 +47,6 @@ namespace UnityEngine
         internal static void BeginFrame(float unscaledDeltaTime)
         {
             s_frameCount++;
-            s_unscaledDeltaTime = unscaledDeltaTime;
             s_deltaTime = unscaledDeltaTime * s_timeScale;
             s_unscaledTime += unscaledDeltaTime;
             s_time += s_deltaTime;

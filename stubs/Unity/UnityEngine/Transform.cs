@@ -156,11 +156,6 @@ namespace UnityEngine
 
         private object SiblingEntry => m_parent != null ? this : gameObject;
 
-        public int GetSiblingIndex()
-        {
-            return SiblingList.IndexOf(SiblingEntry);
-        }
-
         public void SetSiblingIndex(int index)
         {
             IList list = SiblingList;
@@ -168,11 +163,6 @@ namespace UnityEngine
             list.Remove(entry);
             index = index < 0 ? 0 : index > list.Count ? list.Count : index;
             list.Insert(index, entry);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
         }
 
         public void SetAsLastSibling()
@@ -216,12 +206,6 @@ namespace UnityEngine
             set { m_localRotation = m_parent != null ? Quaternion.Inverse(m_parent.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         /// <summary>World scale as the product of the local scales (exact without rotated non-uniform parents).</summary>
         public Vector3 lossyScale => m_parent != null ? Vector3.Scale(m_parent.lossyScale, m_localScale) : m_localScale;
 
@@ -244,10 +228,6 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
 
-        public Vector3 right => rotation * Vector3.right;
-
-        public Vector3 up => rotation * Vector3.up;
-
         public Vector3 TransformPoint(Vector3 position)
         {
             return localToWorldMatrix.MultiplyPoint3x4(position);
@@ -261,21 +241,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return localToWorldMatrix.MultiplyVector(vector);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return worldToLocalMatrix.MultiplyVector(vector);
         }
     }
 }

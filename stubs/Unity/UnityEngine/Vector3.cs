@@ -69,13 +69,6 @@ namespace UnityEngine
             this = Normalize(this);
         }
 
-        public void Set(float newX, float newY, float newZ)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-        }
-
         /// <summary>Unit vector in the direction of value, or zero when value is (almost) zero.</summary>
         public static Vector3 Normalize(Vector3 value)
         {
