@@ -54,21 +54,6 @@ namespace UnityEngine
             return s_live.ContainsKey(instanceID);
         }
 
-        public override bool Equals(object other)
-        {
-            Object obj = other as Object;
-            if (other != null && obj == null)
-            {
-                return false;
-            }
-            return this == obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return m_instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
