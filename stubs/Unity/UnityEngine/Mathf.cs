@@ -83,5 +83,43 @@ namespace UnityEngine
         {
             return a + DeltaAngle(a, b) * Clamp01(t);
         }
+
+        /// <summary>2D gradient noise, roughly in [0, 1], 0.5 at integer lattice points.</summary>
+        public static float PerlinNoise(float x, float y)
+        {
+            int xi = (int)Math.Floor(x);
+            int yi = (int)Math.Floor(y);
+            float xf = x - xi;
+            float yf = y - yi;
+            float u = Fade(xf);
+            float v = Fade(yf);
+            float n00 = Gradient(xi, yi, xf, yf);
+            float n10 = Gradient(xi + 1, yi, xf - 1f, yf);
+            float n01 = Gradient(xi, yi + 1, xf, yf - 1f);
+            float n11 = Gradient(xi + 1, yi + 1, xf - 1f, yf - 1f);
+            float nx0 = LerpUnclamped(n00, n10, u);
+            float nx1 = LerpUnclamped(n01, n11, u);
+            return Clamp01(LerpUnclamped(nx0, nx1, v) * 0.5f + 0.5f);
+        }
+
+        private static float Fade(float t) => t * t * t * (t * (t * 6f - 15f) + 10f);
+
+        private static float Gradient(int ix, int iy, float dx, float dy)
+        {
+            uint h = (uint)ix * 374761393u + (uint)iy * 668265263u;
+            h = (h ^ (h >> 13)) * 1274126177u;
+            h ^= h >> 16;
+            switch (h & 7u)
+            {
+                case 0: return dx + dy;
+                case 1: return -dx + dy;
+                case 2: return dx - dy;
+                case 3: return -dx - dy;
+                case 4: return dx;
+                case 5: return -dx;
+                case 6: return dy;
+                default: return -dy;
+            }
+        }
     }
 }

@@ -127,6 +127,41 @@ namespace UnityEngine
             return Angle(from, to) * Mathf.Sign(Dot(axis, Cross(from, to)));
         }
 
+        /// <summary>Spherical interpolation: direction rotates by angle, length lerps linearly (t clamped).</summary>
+        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float lengthA = a.magnitude;
+            float lengthB = b.magnitude;
+            if (lengthA < kEpsilon || lengthB < kEpsilon)
+            {
+                return LerpUnclamped(a, b, t);
+            }
+            Vector3 dirA = a / lengthA;
+            Vector3 dirB = b / lengthB;
+            float length = lengthA + (lengthB - lengthA) * t;
+            float cos = Mathf.Clamp(Dot(dirA, dirB), -1f, 1f);
+            if (cos > 0.9999999f)
+            {
+                return Normalize(LerpUnclamped(dirA, dirB, t)) * length;
+            }
+            if (cos < -0.9999999f)
+            {
+                // Opposite directions: turn around any axis perpendicular to dirA.
+                Vector3 axis = Cross(dirA, right);
+                if (axis.sqrMagnitude < 1e-6f)
+                {
+                    axis = Cross(dirA, up);
+                }
+                return Quaternion.AngleAxis(180f * t, axis) * dirA * length;
+            }
+            float angle = (float)Math.Acos(cos);
+            float sin = (float)Math.Sin(angle);
+            float weightA = (float)Math.Sin((1f - t) * angle) / sin;
+            float weightB = (float)Math.Sin(t * angle) / sin;
+            return (dirA * weightA + dirB * weightB) * length;
+        }
+
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
