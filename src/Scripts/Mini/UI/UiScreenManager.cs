@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Rock;
-using Rock.VirtualInput;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using static UnityEngine.UnityObjectExtensions;
+using Rock.Unity;
 
 public class UiScreenManager : MonoBehaviour {
     [SerializeField] Canvas m_canvas;
@@ -34,7 +34,7 @@ public class UiScreenManager : MonoBehaviour {
     }
     protected virtual void OnEnable() {
         foreach (Transform child in transform.GetChildren()) {
-            if (child.gameObject.activeSelf && child.TryGetComponentSafe(out UiScreen screen)) {
+            if (child.gameObject.activeSelf && child.TryGetComponentSafe(out UiScreen screen) && !m_stack.Contains(screen)) {
                 m_stack.Add(screen);
                 OnOpen(screen);
             }

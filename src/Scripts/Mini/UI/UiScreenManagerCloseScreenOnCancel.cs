@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
+using Rock.Unity;
 
 [DefaultExecutionOrder(-2000)]
 public class UiScreenManagerCloseScreenOnCancel : MonoBehaviour {

@@ -1,8 +1,6 @@
 using System;
 
-using Rock.ComponentModel;
 using Rock.Text;
-using Rock.VoxelTypes;
 
 public abstract class Binder
 {

@@ -115,6 +115,14 @@ public static partial class TypeExtensions
     }
 
     /// <summary>
+    /// Public or non-public instance property of the type, null if absent.
+    /// </summary>
+    public static PropertyInfo GetInstanceProperty(this Type type, string name)
+    {
+        return type.GetProperty(name, AnyInstance);
+    }
+
+    /// <summary>
     /// Type of a field or property, or return type of a method.
     /// </summary>
     public static Type GetReturnType(this MemberInfo member)

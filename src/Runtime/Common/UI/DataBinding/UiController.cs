@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Serialization;
+using Rock.Unity;
 
 [HideScriptField]
 public class UiController : UiControllerBase

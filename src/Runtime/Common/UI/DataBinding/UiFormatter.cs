@@ -1,6 +1,7 @@
 using System.Text;
 using TMPro;
 using UnityEngine;
+using Rock.Unity;
 
 public class UiFormatter : LocalizedBehaviour
 {

@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Text = TMPro.TMP_Text;
+using Rock.Unity;
 
 [ReadOnlyUiProperty]
 [SelectionBase]

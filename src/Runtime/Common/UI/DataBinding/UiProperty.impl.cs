@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Rock.Unity;
 
 [AttributeUsage(AttributeTargets.Property | AttributeTargets.Method)]
 public class UiPropertyAttribute : Attribute
@@ -35,9 +36,11 @@ public class UiPropertyAttribute : Attribute
     }
 }
 
+// Indicates whether you can get, set, or both get and set a property
 [Flags]
 public enum UiPropertyFlags
 {
+    None = 0,
     Readable = 0x01,
     Writeable = 0x02,
     ReadableWritable = Readable | Writeable

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Rock.Unity;
 
 [ReadOnlyUiProperty]
 public class UiSpriteDisplay : SpriteUiProperty

@@ -1,6 +1,7 @@
 using TMPro;
 using UnityEngine;
 using Text = TMPro.TMP_Text;
+using Rock.Unity;
 
 [ReadOnlyUiProperty]
 public class UiStringDisplay : TextWriterUiProperty, ILocalizable

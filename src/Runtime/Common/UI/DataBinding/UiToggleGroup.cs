@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Rock.Unity;
 
 public class UiToggleGroup : NumericUiProperty
 {

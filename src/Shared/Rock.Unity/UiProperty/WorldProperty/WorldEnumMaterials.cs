@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Rock.VoxelTypes;
 using Rock.Collections;
 
 /// <summary>
@@ -74,7 +73,7 @@ public class WorldEnumMaterials : EnumUiProperty
             }
         }
 
-        bool found = true;
+        bool found = false;
 
         // next, we compare actual value of game property
         if (value.EnumType != null)

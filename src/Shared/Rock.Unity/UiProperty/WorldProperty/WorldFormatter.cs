@@ -2,6 +2,7 @@ using Rock;
 using Rock.Collections;
 using UnityEngine;
 using TMPro;
+using Rock.Unity;
 
 public class WorldFormatter : MonoBehaviour
 {

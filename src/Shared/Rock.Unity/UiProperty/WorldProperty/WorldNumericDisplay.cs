@@ -2,10 +2,7 @@ using System.Runtime.CompilerServices;
 
 using UnityEngine;
 
-using Rock.Primitives;
 using TMPro;
-using Rock.Development;
-using Rock.Diagnostics;
 using Rock;
 
 [ReadOnlyUiProperty]

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Rock;
+using Rock.Unity;
 
 /// <summary>
 /// This script sets local position of an object based on the value of 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Rock;
+using Rock.Unity;
 
 /// <summary>
 /// This script sets object rotation based on the value of numeric game property it is bound to

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Rock;
 using Rock.Collections;
+using Rock.Unity;
 
 /// <summary>
 /// This script sets bound objects to active state based on the value of game property it is assigned to

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Rock;
-using Rock.VoxelTypes;
 using Rock.Unity;
-using Rock.Primitives;
 
 /// <summary>
 /// Moves texture on renderer material based on the value of self numeric game property.

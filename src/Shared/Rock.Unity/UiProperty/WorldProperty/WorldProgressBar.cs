@@ -1,6 +1,7 @@
 using UnityEngine;
 using TMPro;
 using Rock;
+using Rock.Unity;
 
 /// <summary>
 /// This script sets UI progress bar perforamnce based on the value of numeric game property it is bound to.

@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 
 using Rock;
+using Rock.Unity;
 
 /// <summary>
 /// This script sets UI progress bar perforamnce based on the value of numeric game property it is bound to.
