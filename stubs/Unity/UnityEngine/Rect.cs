@@ -72,6 +72,28 @@ namespace UnityEngine
             }
         }
 
+        public Vector2 min
+        {
+            get => new Vector2(xMin, yMin);
+            set
+            {
+                m_Width = xMax - value.x;
+                m_Height = yMax - value.y;
+                m_XMin = value.x;
+                m_YMin = value.y;
+            }
+        }
+
+        public Vector2 max
+        {
+            get => new Vector2(xMax, yMax);
+            set
+            {
+                m_Width = value.x - m_XMin;
+                m_Height = value.y - m_YMin;
+            }
+        }
+
         public Vector2 center => new Vector2(m_XMin + m_Width * 0.5f, m_YMin + m_Height * 0.5f);
 
         public float xMin => Math.Min(m_XMin, m_XMin + m_Width);

@@ -18,7 +18,7 @@ namespace UnityEngine
         {
         }
 
-        internal void CopyStateFrom(Transform other)
+        internal virtual void CopyStateFrom(Transform other)
         {
             m_localPosition = other.m_localPosition;
             m_localRotation = other.m_localRotation;
@@ -88,6 +88,7 @@ namespace UnityEngine
                     return;
                 }
             }
+            SendToTree("OnBeforeTransformParentChanged");
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
             Vector3 worldScale = lossyScale;
@@ -122,6 +123,7 @@ namespace UnityEngine
                 m_localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
             }
 
+            SendToTree("OnTransformParentChanged");
             bool isActive = gameObject.activeInHierarchy;
             if (isActive != wasActive)
             {
@@ -133,6 +135,15 @@ namespace UnityEngine
                 {
                     ScriptRunner.Deactivate(gameObject);
                 }
+            }
+        }
+
+        /// <summary>Sends a parent-change message to the scripts of this object and its children.</summary>
+        private void SendToTree(string message)
+        {
+            foreach (MonoBehaviour behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                ScriptRunner.SendMessage(behaviour, message);
             }
         }
 
@@ -170,7 +181,7 @@ namespace UnityEngine
             SetSiblingIndex(SiblingList.Count - 1);
         }
 
-        public Vector3 localPosition
+        public virtual Vector3 localPosition
         {
             get { return m_localPosition; }
             set { m_localPosition = value; }
@@ -196,8 +207,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return m_parent != null ? m_parent.localToWorldMatrix.MultiplyPoint3x4(m_localPosition) : m_localPosition; }
-            set { m_localPosition = m_parent != null ? m_parent.worldToLocalMatrix.MultiplyPoint3x4(value) : value; }
+            get { return m_parent != null ? m_parent.localToWorldMatrix.MultiplyPoint3x4(localPosition) : localPosition; }
+            set { localPosition = m_parent != null ? m_parent.worldToLocalMatrix.MultiplyPoint3x4(value) : value; }
         }
 
         public Quaternion rotation
@@ -219,7 +230,7 @@ namespace UnityEngine
         {
             get
             {
-                Matrix4x4 local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
+                Matrix4x4 local = Matrix4x4.TRS(localPosition, m_localRotation, m_localScale);
                 return m_parent != null ? m_parent.localToWorldMatrix * local : local;
             }
         }

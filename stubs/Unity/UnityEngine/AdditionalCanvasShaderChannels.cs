@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine's UnityEngine.AdditionalCanvasShaderChannels: vertex channels a canvas passes to shaders.
+namespace UnityEngine
+{
+    [System.Flags]
+    public enum AdditionalCanvasShaderChannels
+    {
+        None = 0,
+        TexCoord1 = 1,
+    }
+}
