@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Rock.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -23,5 +23,11 @@ namespace UnityEngine
         {
             return s_assets.TryGetValue(path, out var obj) ? obj as T : null;
         }
+
+        /// <summary>Every live object of the type, inactive and non-scene ones included.</summary>
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            return Object.FindObjectsOfType<T>(true);
+        }
     }
 }

@@ -116,12 +116,12 @@ public static class LocalizationManager
     /// <summary>
     /// Name of the currently loaded language, or language code.
     /// </summary>
-    public static string LanguageName => m_languages.GetValueOrDefault(LanguageCode).LanguageName ?? LanguageCode;
+    public static string LanguageName => LanguageCode == null ? LanguageCode : m_languages.GetValueOrDefault(LanguageCode).LanguageName ?? LanguageCode;
 
     /// <summary>
     /// Localized name of the currently loaded language, or language name.
     /// </summary>
-    public static string LocalizedLanguageName => m_languages.GetValueOrDefault(LanguageCode).LocalizedName ?? LanguageName;
+    public static string LocalizedLanguageName => LanguageCode == null ? LanguageName : m_languages.GetValueOrDefault(LanguageCode).LocalizedName ?? LanguageName;
 
     /// <summary>
     /// When enabled, string IDs are returned instead of the localized texts.
