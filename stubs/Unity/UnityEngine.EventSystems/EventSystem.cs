@@ -8,6 +8,15 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
+        public bool sendNavigationEvents { get; set; } = true;
+
+        public GameObject currentSelectedGameObject { get; private set; }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            currentSelectedGameObject = selected;
+        }
+
         protected override void OnEnable()
         {
             base.OnEnable();

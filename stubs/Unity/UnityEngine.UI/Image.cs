@@ -33,6 +33,15 @@ namespace UnityEngine.UI
             }
         }
 
+        private float m_FillAmount = 1f;
+
+        /// <summary>Filled part of the image, clamped to [0, 1].</summary>
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+
         private Sprite ActiveSprite => m_OverrideSprite != null ? m_OverrideSprite : m_Sprite;
 
         public override Texture mainTexture => ActiveSprite != null ? ActiveSprite.texture : s_WhiteTexture;

@@ -8,6 +8,14 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_Interactable = true;
         private bool m_PointerDown;
+        [SerializeField]
+        private Navigation m_Navigation = new Navigation { mode = Navigation.Mode.Automatic };
+
+        public Navigation navigation
+        {
+            get { return m_Navigation; }
+            set { m_Navigation = value; }
+        }
 
         public bool interactable
         {
