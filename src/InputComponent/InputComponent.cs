@@ -1,4 +1,5 @@
 using UnityEngine;
+using Rock.Unity;
 
 namespace Rock
 {

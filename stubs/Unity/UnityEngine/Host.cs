@@ -136,6 +136,7 @@ namespace UnityEngine
             ScriptRunner.ResetWorld();
             SceneManager.ResetScenes();
             Time.Reset();
+            Cursor.Reset();
             Application.isPlaying = true;
             Application.isEditor = false;
             Application.ResetStackTraceLogTypes();
