@@ -1,4 +1,5 @@
 using System;
+using Rock;
 using Rock.Text;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -120,13 +121,15 @@ public static partial class InputSystemExtensions
 
     public static bool MatchesSingleGroup(string groupsMask, string groupName)
     {
-        var indexOfGroup = groupsMask?.IndexOf(groupName) ?? -1;
-        var indexBeforeGroup = indexOfGroup - 1;
-        var indexAfterGroup = indexOfGroup + groupName.Length;
-        if (indexOfGroup >= 0)
+        for (var indexOfGroup = groupsMask?.IndexOf(groupName, StringComparison.Ordinal) ?? -1; indexOfGroup >= 0; indexOfGroup = groupsMask.IndexOf(groupName, indexOfGroup + 1, StringComparison.Ordinal))
         {
-            return (indexBeforeGroup < 0 || groupsMask[indexBeforeGroup] == ';')
-                   && (indexAfterGroup >= groupsMask.Length || groupsMask[indexAfterGroup] == ';');
+            var indexBeforeGroup = indexOfGroup - 1;
+            var indexAfterGroup = indexOfGroup + groupName.Length;
+            if ((indexBeforeGroup < 0 || groupsMask[indexBeforeGroup] == ';')
+                && (indexAfterGroup >= groupsMask.Length || groupsMask[indexAfterGroup] == ';'))
+            {
+                return true;
+            }
         }
 
         return false;

@@ -62,7 +62,7 @@ public static class InputSystemLogging
                 if (control.IsActuated())
                 {
                     log.Append(" - ").Append(control.name ?? string.Empty).Append(", Display name: ").Append(control.displayName ?? string.Empty);
-                    log.Append(", Type").Append(control.GetType().Name).Append(", Value: ")
+                    log.Append(", Type: ").Append(control.GetType().Name).Append(", Value: ")
                         .Append(control.ReadValueAsObject()
                                        .ToString());
                     log.AppendLine();

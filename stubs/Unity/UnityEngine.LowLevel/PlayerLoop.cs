@@ -20,7 +20,7 @@ namespace UnityEngine.LowLevel
             s_current = Copy(loop);
         }
 
-        /// <summary>The seven roots in order; the engine's script phases are sub-systems of FixedUpdate, Update, PreLateUpdate and PostLateUpdate.</summary>
+        /// <summary>The seven roots in order; the engine's input update is a sub-system of PreUpdate, the script phases of FixedUpdate, Update, PreLateUpdate and PostLateUpdate.</summary>
         public static PlayerLoopSystem GetDefaultPlayerLoop()
         {
             return new PlayerLoopSystem
@@ -32,7 +32,8 @@ namespace UnityEngine.LowLevel
                     Root(typeof(FixedUpdate),
                         Step(typeof(FixedUpdate.ScriptRunBehaviourFixedUpdate), ScriptRunner.FixedUpdateStep),
                         Step(typeof(FixedUpdate.ScriptRunDelayedFixedFrameRate), ScriptRunner.FixedCoroutineStep)),
-                    Root(typeof(PreUpdate)),
+                    Root(typeof(PreUpdate),
+                        Step(typeof(PreUpdate.NewInputUpdate), InputSystem.InputSystem.Update)),
                     Root(typeof(Update),
                         Step(typeof(Update.ScriptRunBehaviourUpdate), ScriptRunner.UpdateStep),
                         Step(typeof(Update.ScriptRunDelayedDynamicFrameRate), ScriptRunner.CoroutineStep)),

@@ -127,7 +127,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A fresh world: every object dropped without callbacks, one empty active scene, the clock at 0,
+        /// A fresh world: every object dropped without callbacks, one empty active scene, the clock at 0, no input devices,
         /// Application.isPlaying true and the data folders under dataFolder (a temp folder when null). The player loop,
         /// like the static state of the code, is kept.
         /// </summary>
@@ -137,6 +137,7 @@ namespace UnityEngine
             SceneManager.ResetScenes();
             Time.Reset();
             Cursor.Reset();
+            InputSystem.InputSystem.Reset();
             Application.isPlaying = true;
             Application.isEditor = false;
             Application.ResetStackTraceLogTypes();

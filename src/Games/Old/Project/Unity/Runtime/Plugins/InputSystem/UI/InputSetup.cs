@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Rock;
+using Rock.Unity;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.Utilities;

@@ -1,4 +1,5 @@
 using System;
+using Rock;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -77,7 +78,7 @@ public static class InputSystemExportExtensions
 
             foreach (var bindingOverride in bindings)
             {
-                if (!bindingOverride.TryGetGuid(out var guid) || !actionAsset.TryFindBinding((Guid)guid, out var index, out var actionMap))
+                if (!bindingOverride.TryGetGuid(out var guid) || !actionAsset.TryFindBinding((Guid)guid, out var index, out InputActionMap actionMap))
                 {
                     Debug.LogError($"Binding '{bindingOverride.Id ?? string.Empty}' not found in action asset {actionAsset}", actionAsset);
                     continue;
