@@ -1,3 +1,5 @@
+using Rock;
+using Rock.Unity;
 using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,3 +1,5 @@
+using Rock;
+using Rock.Unity;
 using System;
 using System.Collections.Generic;
 using System.IO;

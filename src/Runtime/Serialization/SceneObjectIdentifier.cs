@@ -1,3 +1,5 @@
+using Rock;
+using Rock.Unity;
 namespace UnityEngine
 {
     [ExecuteInEditMode, DisallowMultipleComponent]
@@ -10,5 +12,9 @@ namespace UnityEngine
             get => m_id;
             set => m_id = value;
         }
+
+        void Awake() => SceneObjectTable.Register(this, ref m_id);
+
+        void OnDestroy() => SceneObjectTable.Unregister(this, ref m_id);
     }
 }

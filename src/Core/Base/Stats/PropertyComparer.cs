@@ -1,3 +1,4 @@
+using Rock;
 using System;
 using System.Collections.Generic;
 

@@ -70,7 +70,7 @@ public class PropertyHandlerColor : PropertyHandler<Color>, IPropertyConverter<b
     }
     void IPropertyConverter<string>.SetValue(string value, out PropertyStorage storage)
     {
-        if (!ColorUtility.TryParseHtmlString(value, out var color))
+        if (!ColorUtility.TryParseHtmlString(value, out var color) && !ColorUtility.TryParseHtmlString("#" + value, out color))
         {
             color = Color.black;
         }

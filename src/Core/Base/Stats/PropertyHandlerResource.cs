@@ -1,3 +1,4 @@
+using Rock.Unity;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -40,6 +41,6 @@ public class PropertyHandlerResource : PropertyHandler<Object>
     public override void Format(in PropertyStorage storage, string formatString, StringBuilder output)
     {
         var obj = GetValue(storage);
-        output.ConcatFormat(formatString, obj.TryCast<Object, LocalizedStringAsset>(out var locString) ? locString.Value : obj.name);
+        output.ConcatFormat(formatString, obj.TryCast<Object, LocalizedStringAsset>(out var locString) ? locString.Value : obj != null ? obj.name : "null");
     }
 }

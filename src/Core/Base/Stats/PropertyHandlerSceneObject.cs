@@ -27,7 +27,8 @@ public class PropertyHandlerSceneObject : PropertyHandler<Object>
 
     public override void Deserialize(NetworkReader reader, out PropertyStorage storage)
     {
-        storage = new PropertyStorage(reader.ReadNetworkIdentity().gameObject);
+        var id = reader.ReadNetworkIdentity();
+        storage = new PropertyStorage(id != null ? id.gameObject : null);
     }
 
     public override Object GetValue(in PropertyStorage storage)
@@ -47,6 +48,7 @@ public class PropertyHandlerSceneObject : PropertyHandler<Object>
 
     public override void Format(in PropertyStorage storage, string formatString, StringBuilder output)
     {
-        output.ConcatFormat(formatString, GetValue(storage).name);
+        var obj = GetValue(storage);
+        output.ConcatFormat(formatString, obj != null ? obj.name : "null");
     }
 }

@@ -20,7 +20,7 @@ public struct PropertyItem : IEquatable<PropertyItem>, IFormattableValue
 
     public bool Equals(PropertyItem other)
     {
-        return Property == other.Property && Property.Type.Handler.Equals(Value, other.Value);
+        return Property == other.Property && (Property == null || Property.Type.Handler.Equals(Value, other.Value));
     }
 
     public override bool Equals(object other)
@@ -30,7 +30,7 @@ public struct PropertyItem : IEquatable<PropertyItem>, IFormattableValue
 
     public override int GetHashCode()
     {
-        return Property.GetHashCode();
+        return Property != null ? Property.GetHashCode() : 0;
     }
 
     /// <summary>Gets property value in readable format.</summary>

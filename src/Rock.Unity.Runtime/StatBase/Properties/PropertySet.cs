@@ -19,7 +19,7 @@ public class PropertySet : ISerializationCallbackReceiver
         get
         {
             if (!TryGet(property, out PropertyValue value))
-                return default(PropertyValue);
+                return PropertyValue.Null;
             return value;
         }
         set

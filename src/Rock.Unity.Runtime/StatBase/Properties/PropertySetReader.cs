@@ -10,7 +10,7 @@ public struct PropertySetReader
     public ListReader<PropertyItem> Items => m_set == null ? ListReader<PropertyItem>.Empty : m_set.Items;
 
     public int Count => m_set == null ? 0 : m_set.Items.Count;
-    public PropertyValue this[Property property] => m_set == null ? default(PropertyValue) : m_set[property];
+    public PropertyValue this[Property property] => m_set == null ? PropertyValue.Null : m_set[property];
 
     public PropertySetReader(PropertySet propertySet)
     {

@@ -1,3 +1,5 @@
+using Rock;
+using Rock.Unity;
 using System.Collections.Generic;
 using Unity.Collections.LowLevel.Unsafe;
 using UnityEngine;
@@ -43,7 +45,7 @@ public static class DynamicAssetDatabase
 		return ref UnsafeUtility.As<GUID, AssetGuid>(ref guid);
 	}
 
-	public static ref GUID ToGuid(ref AssetGuid guid)
+	public static ref GUID ToGuid(this ref AssetGuid guid)
 	{
 		return ref UnsafeUtility.As<AssetGuid, GUID>(ref guid);
 	}
@@ -62,10 +64,13 @@ public static class DynamicAssetDatabase
 		ref var assetGuid = ref DynamicAssetDatabase.ToAssetGuid(ref guid);
 		if (DynamicAssetDatabase.Loaders.TryGetValue(assetGuid.LoaderId, out var loader) == false)
 		{
-			Debug.LogError($"Unknown loader id: {guid.Value1} when trying to load: {guid}");
+			Debug.LogError($"Unknown loader id: {assetGuid.LoaderId} when trying to load: {guid}");
 			return null;
 		}
 
-		return loader(guid);
+		var def = loader(guid);
+		if (def != null)
+			m_cache[guid] = def;
+		return def;
 	}
 }

@@ -1,3 +1,4 @@
+using Rock;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
