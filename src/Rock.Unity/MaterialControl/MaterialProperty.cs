@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Rock.Unity;
 
 [Serializable]
 public struct MaterialProperty

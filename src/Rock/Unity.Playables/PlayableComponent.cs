@@ -1,4 +1,5 @@
 using UnityEngine;
+using Rock.Unity;
 
 [System.Serializable]
 public struct PlayableComponent

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
+using Rock.Unity;
 
 public class PlayableContainer : MonoBehaviour
 {

@@ -37,6 +37,7 @@ namespace UnityEngine.LowLevel
                         Step(typeof(Update.ScriptRunBehaviourUpdate), ScriptRunner.UpdateStep),
                         Step(typeof(Update.ScriptRunDelayedDynamicFrameRate), ScriptRunner.CoroutineStep)),
                     Root(typeof(PreLateUpdate),
+                        Step(typeof(PreLateUpdate.DirectorUpdateAnimationBegin), Playables.PlayableGraphData.Tick),
                         Step(typeof(PreLateUpdate.ScriptRunBehaviourLateUpdate), ScriptRunner.LateUpdateStep)),
                     Root(typeof(PostLateUpdate),
                         Step(typeof(PostLateUpdate.FinishFrameRendering), ScriptRunner.EndOfFrameStep),

@@ -3,6 +3,11 @@ namespace UnityEngine.PlayerLoop
 {
     public struct PreLateUpdate
     {
+        /// <summary>Ticks the playing GameTime playable graphs.</summary>
+        public struct DirectorUpdateAnimationBegin
+        {
+        }
+
         /// <summary>Calls LateUpdate on scripts.</summary>
         public struct ScriptRunBehaviourLateUpdate
         {

@@ -134,6 +134,7 @@ namespace UnityEngine
         public static void Reset(string dataFolder = null)
         {
             ScriptRunner.ResetWorld();
+            Playables.PlayableGraphData.ResetAll();
             SceneManager.ResetScenes();
             Time.Reset();
             Application.isPlaying = true;

@@ -56,6 +56,17 @@ namespace UnityEngine
             return new List<Transform>(m_children).GetEnumerator();
         }
 
+        /// <summary>The child at the path of names separated by '/', starting at the direct children; null if none.</summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                t = t?.m_children.Find(c => c.name == part);
+            }
+            return t;
+        }
+
         public bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.m_parent)

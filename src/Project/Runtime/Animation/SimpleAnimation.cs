@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.Animations;
 using UnityEngine.Playables;
 using UnityEngine.Serialization;
+using Rock.Unity;
 
 public class SimpleAnimation : MonoBehaviour, INotificationReceiver
 {

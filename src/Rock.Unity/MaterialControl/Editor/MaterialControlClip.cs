@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
+using Rock.Unity;
 
 [Serializable]
 public class MaterialControlClip : PlayableAsset, ITimelineClipAsset

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Playables;
+using Rock;
 
 [Serializable]
 public class MaterialControlMixer : PlayableBehaviour, ISerializationCallbackReceiver

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
+using Rock.Unity;
 
 [TrackColor(1f, 0.7f, 0.6f)]
 [TrackClipType(typeof(MaterialControlClip))]

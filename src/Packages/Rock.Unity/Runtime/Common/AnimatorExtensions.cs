@@ -167,7 +167,15 @@ public static class AnimatorExtensions
 			return true;
 		}
 
-		return true;
+		return false;
+	}
+
+	public static void SetTrigger(this Animator animator, int nameHash, bool value)
+	{
+		if (value)
+			animator.SetTrigger(nameHash);
+		else
+			animator.ResetTrigger(nameHash);
 	}
 
 	public static HumanBodyBones ParseHumanBone(string humanBoneName)

@@ -1,6 +1,7 @@
 using Unity.Collections;
 using UnityEngine;
 using UnityEngine.Animations;
+using Rock;
 
 public static class AnimationJobExtensions
 {

@@ -79,6 +79,14 @@ public static class AvatarExtensions
 		return hips != null;
 	}
 
+	public static int GetDepth(this Transform transform, Transform root)
+	{
+		int depth = 0;
+		for (; transform != root; transform = transform.parent)
+			depth++;
+		return depth;
+	}
+
 	private static string GetBoneName(Avatar avatar, HumanBodyBones bone)
 	{
 		foreach (HumanBone humanBone in avatar.humanDescription.human)

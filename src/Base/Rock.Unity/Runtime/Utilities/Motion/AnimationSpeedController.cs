@@ -2,6 +2,7 @@ using UnityEngine;
 using JetBrains.Annotations;
 using UnityEngine.Experimental.Animations;
 using UnityEngine.Playables;
+using Rock.Unity;
 #if UNITY_EDITOR
 using UnityEditor;
 #else

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's UnityEngine.Timeline.TrackBindingTypeAttribute: the object type a track binds to.
+using System;
+
+namespace UnityEngine.Timeline
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class TrackBindingTypeAttribute : Attribute
+    {
+        public readonly Type type;
+
+        public TrackBindingTypeAttribute(Type type)
+        {
+            this.type = type;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's UnityEngine.Timeline.TrackColorAttribute: the track's color in the editor.
+using System;
+
+namespace UnityEngine.Timeline
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class TrackColorAttribute : Attribute
+    {
+        public readonly Color color;
+
+        public TrackColorAttribute(float r, float g, float b)
+        {
+            color = new Color(r, g, b, 1f);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the Unity engine's UnityEngine.Material: holds its shader and the property values set by id; nothing is rendered.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        private readonly Dictionary<int, Vector4> m_vectors = new Dictionary<int, Vector4>();
+        private readonly Dictionary<int, float> m_floats = new Dictionary<int, float>();
+
+        public Material(Shader shader)
+        {
+            this.shader = shader;
+        }
+
+        public Shader shader { get; set; }
+
+        public Vector4 GetVector(int nameID) => m_vectors.GetValueOrDefault(nameID);
+
+        public void SetVector(int nameID, Vector4 value) => m_vectors[nameID] = value;
+
+        public float GetFloat(int nameID) => m_floats.GetValueOrDefault(nameID);
+
+        public void SetFloat(int nameID, float value) => m_floats[nameID] = value;
+    }
+}
