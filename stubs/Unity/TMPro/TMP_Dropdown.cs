@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's TMPro.TMP_Dropdown: holds the options that src/ sets; RefreshShownValue copies the selected option's text to the caption.
+// Stand-in for TextMeshPro's TMPro.TMP_Dropdown: holds the options that src/ sets; RefreshShownValue copies the selected option's text to the caption; holds whether the list is shown.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -21,6 +21,9 @@ namespace TMPro
         public int value { get; set; }
 
         public TMP_Text captionText { get; set; }
+
+        /// <summary>True while the option list is shown; set by the host (tests).</summary>
+        public bool IsExpanded { get; set; }
 
         public void RefreshShownValue()
         {
