@@ -116,7 +116,14 @@ namespace UnityEngine
 
         private static void Run(PlayerLoopSystem system)
         {
-            system.updateDelegate?.Invoke();
+            try
+            {
+                system.updateDelegate?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
             if (system.subSystemList != null)
             {
                 foreach (PlayerLoopSystem subSystem in system.subSystemList)

@@ -44,6 +44,29 @@ namespace Rock.Tests
             Assert.Equal(1, calls);
         }
 
+        public class LateCounter : MonoBehaviour
+        {
+            public int Calls;
+
+            void LateUpdate() => Calls++;
+        }
+
+        [Fact]
+        public void ThrowingTaskIsLoggedOnceWhileThePassAndTheFrameGoOn()
+        {
+            var owner = NewOwner();
+            var late = owner.gameObject.AddComponent<LateCounter>();
+            var ran = new List<string>();
+            owner.OnUpdate(0.01f, o => { ran.Add("throws"); throw new InvalidOperationException("boom"); });
+            owner.OnUpdate(0.01f, o => ran.Add("next"));
+
+            string errors = ConsoleErrors.Of(() => Host.Frames(3, 0.02f));
+
+            Assert.Equal(new[] { "throws", "next" }, ran);
+            Assert.Single(errors.Split("boom")[1..]);
+            Assert.Equal(3, late.Calls);
+        }
+
         [Fact]
         public void UnscaledTimeIgnoresTimeScale()
         {

@@ -37,11 +37,19 @@ namespace Rock.Scheduler
                     }
                 }
                 m_due.Sort((a, b) => a.DueTime != b.DueTime ? a.DueTime.CompareTo(b.DueTime) : a.Order.CompareTo(b.Order));
-                foreach (var entry in m_due)
-                {
-                    TaskRunner.Run(in entry.Task);
-                }
+                var due = m_due.ToArray();
                 m_due.Clear();
+                foreach (var entry in due)
+                {
+                    try
+                    {
+                        TaskRunner.Run(in entry.Task);
+                    }
+                    catch (System.Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
+                }
             }
         }
 
