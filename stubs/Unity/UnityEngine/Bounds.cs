@@ -52,6 +52,12 @@ namespace UnityEngine
             m_Center = min + m_Extents;
         }
 
+        public bool Contains(Vector3 point)
+        {
+            Vector3 d = point - m_Center;
+            return Mathf.Abs(d.x) <= m_Extents.x && Mathf.Abs(d.y) <= m_Extents.y && Mathf.Abs(d.z) <= m_Extents.z;
+        }
+
         /// <summary>Grows the box to include the point.</summary>
         public void Encapsulate(Vector3 point)
         {

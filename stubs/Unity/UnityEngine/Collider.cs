@@ -5,6 +5,8 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
+        public bool isTrigger { get; set; }
+
         /// <summary>World bounds: state that the physics queries (PhysicsScene.OverlapSphere) read.</summary>
         public Bounds bounds { get; set; }
     }

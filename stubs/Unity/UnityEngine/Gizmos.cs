@@ -11,6 +11,10 @@ namespace UnityEngine
         {
         }
 
+        public static void DrawWireSphere(Vector3 center, float radius)
+        {
+        }
+
         public static void DrawWireCube(Vector3 center, Vector3 size)
         {
         }

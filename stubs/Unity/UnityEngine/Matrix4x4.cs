@@ -99,6 +99,14 @@ namespace UnityEngine
 
         public Matrix4x4 inverse => Inverse(this);
 
+        /// <summary>Scale of the matrix: the lengths of its three axis columns.</summary>
+        public Vector3 lossyScale => new Vector3(Axis(0).magnitude, Axis(1).magnitude, Axis(2).magnitude);
+
+        /// <summary>Rotation of the matrix, from its forward and up columns.</summary>
+        public Quaternion rotation => Quaternion.LookRotation(Axis(2), Axis(1));
+
+        private Vector3 Axis(int column) => new Vector3(this[0, column], this[1, column], this[2, column]);
+
         /// <summary>Translation, then rotation, then scale applied to a point: T * R * S.</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {

@@ -35,5 +35,47 @@ namespace UnityEngine
             }
             return count;
         }
+
+        public int Raycast(Vector3 origin, Vector3 direction, RaycastHit[] raycastHits, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+        {
+            return SphereCast(origin, 0, direction, raycastHits, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        /// <summary>Fills results with the colliders whose bounds, grown by radius, the ray meets within maxDistance.</summary>
+        public int SphereCast(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
+        {
+            var count = 0;
+            direction = direction.normalized;
+            foreach (var root in m_scene.GetRootGameObjects())
+            {
+                foreach (var collider in root.GetComponentsInChildren<Collider>())
+                {
+                    if (count == results.Length || !collider.enabled || (layerMask & (1 << collider.gameObject.layer)) == 0
+                        || (collider.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore))
+                    {
+                        continue;
+                    }
+                    var bounds = collider.bounds;
+                    bounds.extents += Vector3.one * radius;
+                    float near = 0, far = maxDistance;
+                    for (var axis = 0; axis < 3 && near <= far; axis++)
+                    {
+                        if (Mathf.Abs(direction[axis]) < 1e-8f)
+                        {
+                            near = origin[axis] < bounds.min[axis] || origin[axis] > bounds.max[axis] ? float.PositiveInfinity : near;
+                            continue;
+                        }
+                        float t0 = (bounds.min[axis] - origin[axis]) / direction[axis], t1 = (bounds.max[axis] - origin[axis]) / direction[axis];
+                        near = Mathf.Max(near, Mathf.Min(t0, t1));
+                        far = Mathf.Min(far, Mathf.Max(t0, t1));
+                    }
+                    if (near <= far)
+                    {
+                        results[count++] = new RaycastHit { collider = collider, distance = near };
+                    }
+                }
+            }
+            return count;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using Rock.Unity;
 using Unity.AI.Navigation;
 
 using UnityEngine.Serialization;

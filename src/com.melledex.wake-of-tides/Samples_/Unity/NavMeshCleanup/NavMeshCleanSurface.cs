@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Unity.AI.Navigation;
 using Unity.Mathematics;
+using Rock.Unity;
 using UnityEngine;
 using UnityEngine.AI;
 

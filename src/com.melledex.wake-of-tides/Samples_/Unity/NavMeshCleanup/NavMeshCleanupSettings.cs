@@ -1,4 +1,5 @@
 using System;
+using Rock.Unity;
 using UnityEngine;
 
 [Serializable]

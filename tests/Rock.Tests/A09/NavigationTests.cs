@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using Unity.AI.Navigation;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+namespace Rock.Tests
+{
+    public class NavigationTests
+    {
+        public class TestSurface : NavMeshCleanSurface
+        {
+            public void RunBuild(bool fullRebuild) => Build(fullRebuild);
+        }
+
+        static GameObject Box(string name, Vector3 center, Vector3 size)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<Collider>().bounds = new Bounds(center, size);
+            return go;
+        }
+
+        /// <summary>A floor of two joined boxes (4 triangles) and a small separate box (2 triangles) at x = 30.</summary>
+        static TestSurface FloorWithIsland(NavMeshCleanupSettings settings)
+        {
+            Host.Reset();
+            Box("Floor A", Vector3.zero, new Vector3(10, 1, 10));
+            Box("Floor B", new Vector3(10, 0, 0), new Vector3(10, 1, 10));
+            Box("Island", new Vector3(30, 0, 0), new Vector3(2, 1, 2));
+            var surface = new GameObject("Surface").AddComponent<TestSurface>();
+            surface.CleanupSettings = settings;
+            surface.NavMeshData = new NavMeshData();
+            return surface;
+        }
+
+        static List<float> TriangleCentresX()
+        {
+            var triangulation = NavMesh.CalculateTriangulation();
+            var result = new List<float>();
+            for (var i = 0; i < triangulation.areas.Length; i++)
+            {
+                result.Add((triangulation.vertices[i * 3].x + triangulation.vertices[i * 3 + 1].x + triangulation.vertices[i * 3 + 2].x) / 3f);
+            }
+            return result;
+        }
+
+        [Fact]
+        public void CleanSurfaceCoversSmallIslandsWithVoxelsAndRebuildsWithoutThem()
+        {
+            var surface = FloorWithIsland(NavMeshCleanupSettings.Default);
+
+            surface.RunBuild(true);
+
+            var centres = TriangleCentresX();
+            Assert.Equal(4, centres.Count);
+            Assert.All(centres, x => Assert.True(x < 20));
+            Assert.NotEmpty(surface.CleanupData.Boxes);
+            Assert.Equal(1, surface.CleanupData.VoxelSize);
+            foreach (var box in surface.CleanupData.Boxes)
+            {
+                Assert.True(box.Min.x >= 28 && box.Max.x <= 32, box.Min + " " + box.Max);
+            }
+        }
+
+        [Fact]
+        public void CleanSurfaceKeepsIslandsWithinTheLimitOrJoinedByAConnection()
+        {
+            var settings = NavMeshCleanupSettings.Default;
+            settings.MaxIslandCount = 2;
+            var surface = FloorWithIsland(settings);
+            surface.RunBuild(true);
+            Assert.Equal(6, TriangleCentresX().Count);
+            Assert.Null(surface.CleanupData);
+
+            surface = FloorWithIsland(NavMeshCleanupSettings.Default);
+            var link = new GameObject("Link").AddComponent<NavMeshLink>();
+            link.startPoint = new Vector3(14.5f, 0.5f, 4.5f);
+            link.endPoint = new Vector3(30, 0.5f, 0);
+            link.gameObject.AddComponent<NavMeshCleanupConnection>().Set("m_link", link);
+            surface.RunBuild(true);
+            Assert.Equal(6, TriangleCentresX().Count);
+        }
+
+        [Fact]
+        public void PreciseCoverageSamplesTheNavMeshUnderEachVoxel()
+        {
+            var settings = NavMeshCleanupSettings.Default;
+            settings.PreciseTriangleCoverage = true;
+            var surface = FloorWithIsland(settings);
+
+            surface.RunBuild(true);
+
+            Assert.Equal(4, TriangleCentresX().Count);
+            Assert.NotEmpty(surface.CleanupData.Boxes);
+        }
+
+        [Fact]
+        public void ModifierVoxelsAddOneNotWalkableBoxPerVoxelBoxForAffectedAgents()
+        {
+            Host.Reset();
+            var data = ScriptableObject.CreateInstance<VoxelDataAsset>();
+            data.VoxelSize = 2;
+            data.Boxes = new[] { new BoundsI(new Vector3I(0, 0, 0), new Vector3I(1, 0, 0)) };
+            var modifier = new GameObject("Modifier").AddComponent<NavMeshModifierVoxels>();
+            modifier.transform.position = new Vector3(10, 0, 0);
+            modifier.VoxelData = data;
+
+            var sources = NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 0);
+
+            var source = Assert.Single(sources);
+            Assert.Equal(NavMeshBuildSourceShape.ModifierBox, source.shape);
+            Assert.Equal(1, source.area);
+            Assert.Equal(new Vector3(11, 0, 0), source.transform.MultiplyPoint(Vector3.zero));
+            Assert.Equal(new Vector3(4, 2, 2), source.size);
+
+            modifier.AffectedAgents = new[] { 5 };
+            Assert.Empty(NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 0));
+        }
+
+        [Fact]
+        public void SourceFiltersDropTriggersAgentsObstaclesAndIgnoredAreas()
+        {
+            Host.Reset();
+            Box("Ground", Vector3.zero, Vector3.one);
+            Box("Trigger", Vector3.zero, Vector3.one).GetComponent<Collider>().isTrigger = true;
+            Box("Agent", Vector3.zero, Vector3.one).AddComponent<NavMeshAgent>();
+            Box("Obstacle", Vector3.zero, Vector3.one).AddComponent<NavMeshObstacle>();
+            var sources = NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 3);
+
+            NavMeshUtilities.Filter(sources, NavMeshBuildIgnoreFlags.Triggers | NavMeshBuildIgnoreFlags.Obstacles);
+            Assert.Equal(new[] { "Ground", "Agent" }, sources.ConvertAll(s => s.component.name));
+            NavMeshUtilities.Filter(sources, NavMeshBuildIgnoreFlags.Agents);
+            Assert.Single(sources);
+            NavMeshUtilities.Filter(sources, 1 << 3);
+            Assert.Empty(sources);
+        }
+
+        [Fact]
+        public void UpgradeCopiesTheSurfaceAndTheOldCleanupSettingsOnce()
+        {
+            Host.Reset();
+            var go = new GameObject("Surface");
+            var surface = go.AddComponent<NavMeshSurface>();
+            surface.collectObjects = CollectObjects.Children;
+            surface.tileSize = 128;
+            surface.ignoreNavMeshAgent = false;
+            var bake = go.AddComponent<NavMeshExclusionBake>();
+            bake.Output = ScriptableObject.CreateInstance<VoxelDataAsset>();
+            bake.MaxIslandCount = 3;
+
+            NavMeshCleanSurfaceUpgradeUtility.Upgrade(surface);
+            var errors = ConsoleErrors.Of(() => NavMeshCleanSurfaceUpgradeUtility.Upgrade(surface));
+
+            var clean = Assert.Single(go.GetComponents<NavMeshCleanSurface>());
+            Assert.Equal(128, clean.TileSize);
+            Assert.Same(go.transform, clean.Root);
+            Assert.Equal(NavMeshBuildIgnoreFlags.Obstacles, clean.IgnoreFlags);
+            Assert.Same(bake.Output, clean.CleanupData);
+            Assert.Equal(3, clean.CleanupSettings.MaxIslandCount);
+            Assert.Contains("already present", errors);
+        }
+
+        [Fact]
+        public void VoxelClusteringBoxesCoverExactlyTheShavedVoxels()
+        {
+            foreach (var method in new[] { VoxelClustering.Method.ExtraSimple, VoxelClustering.Method.Fast, VoxelClustering.Method.Optimized })
+            {
+                var clustering = new VoxelClustering(64);
+                clustering.AddInput(new BoundsI(new Vector3I(0, 0, 0), new Vector3I(4, 4, 4)));
+                clustering.AddInput(new Vector3I(9, 9, 9));
+                clustering.Shave(1);
+
+                var boxes = clustering.FindSegments(method, 4);
+
+                var covered = new HashSet<Vector3I>();
+                foreach (var box in boxes)
+                {
+                    for (var x = box.Min.x; x <= box.Max.x; x++)
+                    for (var y = box.Min.y; y <= box.Max.y; y++)
+                    for (var z = box.Min.z; z <= box.Max.z; z++)
+                    {
+                        Assert.True(covered.Add(new Vector3I(x, y, z)));
+                    }
+                }
+                Assert.Equal(27, covered.Count);
+                Assert.Contains(new Vector3I(2, 2, 2), covered);
+                Assert.Equal(method == VoxelClustering.Method.ExtraSimple ? 9 : 1, boxes.Count);
+            }
+        }
+
+        [Fact]
+        public void CleanupWeldsNearVerticesAndKeepsTheTriangles()
+        {
+            var indices = new[] { 0, 1, 2, 3, 4, 5 };
+            var vertices = new[] { Vector3.zero, Vector3.right, Vector3.forward, new Vector3(1.05f, 0, 0), Vector3.forward, new Vector3(1, 0, 1) };
+
+            MeshUtilities.Cleanup(ref indices, ref vertices, 0.1f);
+
+            Assert.Equal(new[] { 0, 1, 2, 1, 2, 3 }, indices);
+            Assert.Equal(4, vertices.Length);
+        }
+
+        [Fact]
+        public void AgentTurnsBeforeMovingAndFollowsItsLink()
+        {
+            Host.Reset();
+            Host.Frame(0.5f);
+            var agent = new GameObject("Agent").AddComponent<NavMeshAgent>();
+            agent.angularSpeed = 90;
+            agent.speed = 4;
+            var target = new Vector3(10, 0, 0);
+
+            Assert.False(agent.RotateAndMoveTowards(target, true));
+            Assert.Equal(45, agent.CalculateAngle(target), 3);
+            Assert.Equal(Vector3.zero, agent.nextPosition);
+            Assert.False(agent.RotateAndMoveTowards(target, true));
+            Assert.Equal(new Vector3(2, 0, 0), agent.nextPosition);
+
+            agent.isOnOffMeshLink = true;
+            agent.currentOffMeshLinkData = new OffMeshLinkData { activated = true, endPos = new Vector3(3, 0, 0) };
+            Assert.True(agent.FollowLink(false));
+            Assert.False(agent.isOnOffMeshLink);
+            Assert.Equal(new Vector3(3, 0, 0), agent.nextPosition);
+        }
+
+        [Fact]
+        public void AgentLineOfSightAreaAndArrivalRules()
+        {
+            Host.Reset();
+            var agent = new GameObject("Agent").AddComponent<NavMeshAgent>();
+            var target = Box("Target", new Vector3(0, 1.8f, 10), Vector3.one);
+            var wall = Box("Wall", new Vector3(0, 1.8f, 5), new Vector3(4, 4, 0.5f)).GetComponent<Collider>();
+            Assert.False(agent.HasLineOfSight(target, new Vector3(0, 1.8f, 10), ~0, 0));
+            wall.enabled = false;
+            Assert.True(agent.HasLineOfSight(target, new Vector3(0, 1.8f, 10), ~0, 0.2f));
+
+            Assert.Equal(-1, agent.GetLinkArea());
+            var link = new GameObject("Link").AddComponent<NavMeshLink>();
+            link.area = 3;
+            agent.navMeshOwner = link;
+            Assert.Equal(3, agent.GetLinkArea());
+
+            agent.pathPending = true;
+            Assert.False(agent.ReachedDestination());
+            agent.pathPending = false;
+            agent.remainingDistance = 2;
+            Assert.False(agent.ReachedDestination());
+            agent.pathStatus = NavMeshPathStatus.PathInvalid;
+            Assert.True(agent.ReachedDestination());
+        }
+    }
+}
