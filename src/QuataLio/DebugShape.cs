@@ -74,6 +74,9 @@ public class DebugShape : MonoBehaviour
 
     public static HashSetReader<DebugShape> Shapes => m_shapes;
 
+    private void OnEnable() => (m_shapes ??= new HashSet<DebugShape>()).Add(this);
+    private void OnDisable() => m_shapes?.Remove(this);
+
 
     public void Render(Camera camera = null)
     {

@@ -45,7 +45,7 @@ namespace Unity.Kit
         string m_text;
 
         void OnGUI() {
-            if (m_lastUpdate < Time.realtimeSinceStartup + 0.5) {
+            if (m_lastUpdate + 0.5f < Time.realtimeSinceStartup) {
                 m_text = $"Triangles per frame @60 fps: {(TrianglesPerSecond / 60 / 1e6f):0.00}M";
                 m_lastUpdate = Time.realtimeSinceStartup;
             }
@@ -53,7 +53,7 @@ namespace Unity.Kit
             BeginArea(new Rect(Screen.width / 2 - 60, 10, 120, 300));
 
             BeginVertical(GUI.skin.box);
-            Label(m_text.GetTempContent());
+            Label(Rock.GuiUtils.GetTempContent(m_text));
 
             if (Button("Reset"))
                 Restart();

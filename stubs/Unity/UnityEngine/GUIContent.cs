@@ -5,6 +5,8 @@ namespace UnityEngine
     public class GUIContent
     {
         public string text;
+        public Texture image;
+        public string tooltip;
 
         public GUIContent()
         {

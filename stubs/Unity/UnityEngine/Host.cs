@@ -141,6 +141,7 @@ namespace UnityEngine
         public static void Reset(string dataFolder = null)
         {
             ScriptRunner.ResetWorld();
+            Drawn.Clear();
             SceneManager.ResetScenes();
             Time.Reset();
             Application.isPlaying = true;

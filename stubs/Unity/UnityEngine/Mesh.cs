@@ -8,5 +8,10 @@ namespace UnityEngine
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public int[] triangles { get; set; } = new int[0];
+
+        /// <summary>The stand-in's mesh holds one index list: one sub-mesh.</summary>
+        public int subMeshCount => 1;
+
+        public uint GetIndexCount(int submesh) => (uint)triangles.Length;
     }
 }

@@ -37,6 +37,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls the method after time seconds (scaled time), as a message.</summary>
+        public void Invoke(string methodName, float time)
+        {
+            StartCoroutine(InvokeLater(methodName, time));
+        }
+
+        private IEnumerator InvokeLater(string methodName, float time)
+        {
+            yield return new WaitForSeconds(time);
+            ScriptRunner.SendMessage(this, methodName);
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in m_coroutines.ToArray())

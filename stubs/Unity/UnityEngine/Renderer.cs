@@ -4,5 +4,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
+
+        public Material sharedMaterial { get; set; }
     }
 }

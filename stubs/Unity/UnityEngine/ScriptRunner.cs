@@ -306,8 +306,22 @@ namespace UnityEngine
             ResumeWaiting(Coroutine.WaitKind.FixedUpdate);
         }
 
+        /// <summary>The frame renders (each camera's onPreCull, then OnGUI with Layout and Repaint), then end-of-frame waits resume.</summary>
         internal static void EndOfFrameStep()
         {
+            Camera.RenderAll();
+            foreach (MonoBehaviour behaviour in s_behaviours.ToArray())
+            {
+                if (behaviour.m_started && !behaviour.m_destroyed && behaviour.m_onEnableCalled)
+                {
+                    foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+                    {
+                        Event.current = new Event { type = type };
+                        SendMessage(behaviour, "OnGUI");
+                    }
+                    Event.current = null;
+                }
+            }
             ResumeWaiting(Coroutine.WaitKind.EndOfFrame);
         }
 

@@ -239,7 +239,7 @@ namespace Rock.Tests
         public void WorldTexture_RequiresAnisoLevel4()
         {
             var decal = new GameObject("decal").AddComponent<Decal>();
-            var texture = new Texture2D { name = "wall" };
+            var texture = new Texture2D(1, 1, TextureFormat.RGBA32, false) { name = "wall" };
             decal.Albedo = texture;
             Assert.Equal(new[] { "World texture 'wall' should have anisoLevel 4, path: " }, ValidatorRunner.Validate(decal, "Albedo").Errors.ToArray());
 
@@ -253,7 +253,7 @@ namespace Rock.Tests
             var decal = new GameObject("decal").AddComponent<Decal>();
             Assert.False(ValidatorRunner.Validate(decal, "Icon").HasErrors);
 
-            decal.Icon = Sprite.Create(new Texture2D(), new Rect(0, 0, 1, 1), Vector2.zero);
+            decal.Icon = Sprite.Create(new Texture2D(1, 1, TextureFormat.RGBA32, false), new Rect(0, 0, 1, 1), Vector2.zero);
             Assert.True(ValidatorRunner.Validate(decal, "Icon").HasErrors);
 
             decal.Other = decal.gameObject;

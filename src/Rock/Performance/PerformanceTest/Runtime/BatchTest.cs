@@ -1,4 +1,5 @@
 using System.Linq;
+using Rock;
 using UnityEngine;
 
 [ExecuteInEditMode]

@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Text;
+using Rock.Unity;
+using Unity.Kit;
 using UnityEngine;
 
 public class PerformanceTestRunner : MonoBehaviour

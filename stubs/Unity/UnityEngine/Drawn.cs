@@ -1,0 +1,35 @@
+// Stand-in for what the Unity engine would put on screen: nothing renders; the drawing calls of Graphics, GL, Gizmos
+// and GUILayout are recorded here for a test to read. Host.Reset clears them.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Drawn
+    {
+        /// <summary>Graphics.DrawMesh calls.</summary>
+        public static readonly List<(Mesh mesh, Matrix4x4 matrix, Material material, Camera camera, MaterialPropertyBlock properties)> Meshes = new List<(Mesh, Matrix4x4, Material, Camera, MaterialPropertyBlock)>();
+
+        /// <summary>Gizmos lines and wire spheres, in world space (Gizmos.matrix applied).</summary>
+        public static readonly List<(Vector3 from, Vector3 to)> GizmoLines = new List<(Vector3, Vector3)>();
+        public static readonly List<(Vector3 center, float radius)> GizmoSpheres = new List<(Vector3, float)>();
+
+        /// <summary>GL vertices given between GL.Begin and GL.End, with the colour current then.</summary>
+        public static readonly List<(Vector3 vertex, Color color)> GLVertices = new List<(Vector3, Color)>();
+
+        /// <summary>GUILayout labels of the last OnGUI passes.</summary>
+        public static readonly List<string> Labels = new List<string>();
+
+        /// <summary>The text of the GUILayout.Button that the user clicks: it answers true once, in a non-layout event.</summary>
+        public static string Click;
+
+        internal static void Clear()
+        {
+            Meshes.Clear();
+            GizmoLines.Clear();
+            GizmoSpheres.Clear();
+            GLVertices.Clear();
+            Labels.Clear();
+            Click = null;
+        }
+    }
+}

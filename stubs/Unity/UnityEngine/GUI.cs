@@ -1,0 +1,105 @@
+// Stand-in for the Unity engine's IMGUI (UnityEngine.GUI and its styles): holds the skin, styles and group stack.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class GUI
+    {
+        private static readonly Stack<Rect> s_groups = new Stack<Rect>();
+
+        public static GUISkin skin { get; set; } = new GUISkin();
+
+        public static void BeginGroup(Rect position)
+        {
+            s_groups.Push(position);
+        }
+
+        public static void EndGroup()
+        {
+            s_groups.Pop();
+        }
+    }
+
+    public sealed class GUISkin
+    {
+        public GUIStyle box { get; set; } = new GUIStyle();
+        public GUIStyle label { get; set; } = new GUIStyle { normal = { textColor = Color.white } };
+    }
+
+    public class GUIStyle
+    {
+        public GUIStyle()
+        {
+        }
+
+        public GUIStyle(GUIStyle other)
+        {
+            normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
+            alignment = other.alignment;
+            padding = other.padding;
+            margin = other.margin;
+            wordWrap = other.wordWrap;
+        }
+
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public TextAnchor alignment { get; set; }
+        public RectOffset padding { get; set; } = new RectOffset();
+        public RectOffset margin { get; set; } = new RectOffset();
+        public bool wordWrap { get; set; }
+    }
+
+    public sealed class GUIStyleState
+    {
+        public Texture2D background { get; set; }
+        public Color textColor { get; set; }
+    }
+
+    public class RectOffset
+    {
+        public RectOffset()
+        {
+        }
+
+        public RectOffset(int left, int right, int top, int bottom)
+        {
+            this.left = left;
+            this.right = right;
+            this.top = top;
+            this.bottom = bottom;
+        }
+
+        public int left { get; set; }
+        public int right { get; set; }
+        public int top { get; set; }
+        public int bottom { get; set; }
+    }
+
+    public enum TextAnchor
+    {
+        UpperLeft,
+        UpperCenter,
+        UpperRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        LowerLeft,
+        LowerCenter,
+        LowerRight,
+    }
+
+    public enum EventType
+    {
+        MouseDown = 0,
+        MouseUp = 1,
+        Repaint = 7,
+        Layout = 8,
+    }
+
+    /// <summary>The IMGUI event being processed; the frame runner sends Layout then Repaint to every OnGUI.</summary>
+    public sealed class Event
+    {
+        public static Event current { get; set; }
+
+        public EventType type { get; set; }
+    }
+}
