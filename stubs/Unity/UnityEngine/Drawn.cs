@@ -19,7 +19,7 @@ namespace UnityEngine
         /// <summary>GUILayout labels of the last OnGUI passes.</summary>
         public static readonly List<string> Labels = new List<string>();
 
-        /// <summary>The text of the GUILayout.Button that the user clicks: it answers true once, in a non-layout event.</summary>
+        /// <summary>The text of the GUILayout.Button that the user clicks: the next OnGUI pass gets a MouseUp event, in which that button answers true once.</summary>
         public static string Click;
 
         internal static void Clear()

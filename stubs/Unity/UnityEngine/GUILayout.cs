@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static bool Button(string text)
         {
-            if (Event.current == null || Event.current.type == EventType.Layout || Event.current.type == EventType.Repaint || Drawn.Click != text)
+            if (Event.current?.type != EventType.MouseUp || Drawn.Click != text)
             {
                 return false;
             }

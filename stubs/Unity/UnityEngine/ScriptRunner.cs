@@ -306,7 +306,7 @@ namespace UnityEngine
             ResumeWaiting(Coroutine.WaitKind.FixedUpdate);
         }
 
-        /// <summary>The frame renders (each camera's onPreCull, then OnGUI with Layout and Repaint), then end-of-frame waits resume.</summary>
+        /// <summary>The frame renders (each camera's onPreCull, then OnGUI with Layout, a MouseUp while Drawn.Click is set, and Repaint), then end-of-frame waits resume.</summary>
         internal static void EndOfFrameStep()
         {
             Camera.RenderAll();
@@ -314,7 +314,7 @@ namespace UnityEngine
             {
                 if (behaviour.m_started && !behaviour.m_destroyed && behaviour.m_onEnableCalled)
                 {
-                    foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+                    foreach (EventType type in Drawn.Click == null ? new[] { EventType.Layout, EventType.Repaint } : new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint })
                     {
                         Event.current = new Event { type = type };
                         SendMessage(behaviour, "OnGUI");
