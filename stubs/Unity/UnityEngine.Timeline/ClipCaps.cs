@@ -6,7 +6,6 @@ namespace UnityEngine.Timeline
     [Flags]
     public enum ClipCaps
     {
-        None = 0,
         Looping = 1 << 0,
         Blending = 1 << 4,
     }
