@@ -13,6 +13,16 @@ namespace Unity.Collections.LowLevel.Unsafe
             Buffer.MemoryCopy(source, destination, size, size);
         }
 
+        public static void MemClear(void* destination, long size)
+        {
+            System.Runtime.InteropServices.NativeMemory.Clear(destination, (nuint)size);
+        }
+
+        public static int SizeOf<T>() where T : struct
+        {
+            return System.Runtime.CompilerServices.Unsafe.SizeOf<T>();
+        }
+
         public static ref TTo As<TFrom, TTo>(ref TFrom from)
         {
             return ref System.Runtime.CompilerServices.Unsafe.As<TFrom, TTo>(ref from);

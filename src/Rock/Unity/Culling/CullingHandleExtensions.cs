@@ -27,7 +27,7 @@ namespace Rock.Unity.Culling
                 enterRange * enterRange, exitRange * exitRange,
                 false);
             
-            CullingUtility.UpdateVisibility(ref data.Runtime, transform.position, CullingObservers.Positions[data.Runtime.ObserverIndex]);
+            data.Runtime.UpdateVisibility(transform.position, CullingObservers.Positions[data.Runtime.ObserverIndex]);
             isVisible = data.Runtime.IsVisible;
             
             handle.Update(data, isDynamic);

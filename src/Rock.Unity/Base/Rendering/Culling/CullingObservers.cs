@@ -55,6 +55,9 @@ namespace Rock.Unity.Culling
                     position = new float3();
                 }
 
+                if (Index >= m_positions.Length)
+                    NativeArrayExtensions.Resize(ref m_positions, m_positions.Length * 2, Allocator.Persistent);
+
                 m_positions[Index] = position;
             }
 
