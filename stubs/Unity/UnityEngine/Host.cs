@@ -142,6 +142,7 @@ namespace UnityEngine
         {
             ScriptRunner.ResetWorld();
             Drawn.Clear();
+            Playables.PlayableGraphData.ResetAll();
             SceneManager.ResetScenes();
             Time.Reset();
             Application.isPlaying = true;

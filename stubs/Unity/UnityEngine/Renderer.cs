@@ -6,5 +6,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
 
         public Material sharedMaterial { get; set; }
+
+        public Material[] sharedMaterials { get; set; } = new Material[0];
     }
 }
