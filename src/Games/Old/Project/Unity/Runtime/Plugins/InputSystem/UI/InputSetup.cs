@@ -176,7 +176,7 @@ public class InputSetup : MonoBehaviour
                         continue;
                     }
 
-                    actionMap.devices = m_uiActive ? new ReadOnlyArray<InputDevice>(m_gameplayDevices.Data, 0, m_gameplayDevices.Count) : null;
+                    actionMap.devices = m_uiActive ? new ReadOnlyArray<InputDevice>(m_gameplayDevices.Data, 0, m_gameplayDevices.Count) : (ReadOnlyArray<InputDevice>?)null;
                 }
             }
 
