@@ -20,7 +20,5 @@ namespace UnityEngine.InputSystem.Utilities
         }
 
         public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(m_value ?? string.Empty);
-
-        public override string ToString() => m_value ?? string.Empty;
     }
 }

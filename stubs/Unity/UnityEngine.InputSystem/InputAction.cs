@@ -169,7 +169,7 @@ namespace UnityEngine.InputSystem
             }
             else if (phase == InputActionPhase.Waiting && resolved.Control.IsActuated(InputSystem.settings.defaultButtonPressPoint))
             {
-                Perform(resolved.Control, false);
+                Perform(false);
             }
             else if (phase != InputActionPhase.Waiting && !resolved.Control.IsActuated(InputSystem.settings.defaultButtonPressPoint * InputSystem.settings.buttonReleaseThreshold))
             {
@@ -177,11 +177,11 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        internal void Perform(InputControl control, bool stayStarted)
+        internal void Perform(bool stayStarted)
         {
             phase = InputActionPhase.Performed;
             m_performedFrame = Time.frameCount;
-            performed?.Invoke(new CallbackContext(this, control));
+            performed?.Invoke(new CallbackContext(this));
             phase = stayStarted ? InputActionPhase.Started : InputActionPhase.Performed;
         }
 
@@ -206,15 +206,12 @@ namespace UnityEngine.InputSystem
 
         public struct CallbackContext
         {
-            internal CallbackContext(InputAction action, InputControl control)
+            internal CallbackContext(InputAction action)
             {
                 this.action = action;
-                this.control = control;
             }
 
             public InputAction action { get; }
-
-            public InputControl control { get; }
         }
     }
 }

@@ -21,7 +21,7 @@ namespace UnityEngine.InputSystem
 
         public bool ControlIsActuated(float threshold = 0) => control.IsActuated(threshold);
 
-        public void PerformedAndStayStarted() => action.Perform(control, true);
+        public void PerformedAndStayStarted() => action.Perform(true);
 
         public void SetTimeout(float seconds) => action.SetTimeout(m_resolved, seconds);
 
