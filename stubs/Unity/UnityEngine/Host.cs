@@ -141,6 +141,7 @@ namespace UnityEngine
         public static void Reset(string dataFolder = null)
         {
             ScriptRunner.ResetWorld();
+            Playables.PlayableGraphData.ResetAll();
             SceneManager.ResetScenes();
             Time.Reset();
             Cursor.Reset();
