@@ -33,9 +33,9 @@ namespace UnityEngine.UI
             {
                 if (m_Texture == value) return;
 
-                UnloadMipMaps();
+                if (isActiveAndEnabled) UnloadMipMaps();
                 m_Texture = value;
-                LoadMipMaps();
+                if (isActiveAndEnabled) LoadMipMaps();
 
                 SetVerticesDirty();
                 SetMaterialDirty();

@@ -1,3 +1,4 @@
+using Rock.Unity;
 namespace UnityEngine.UI
 {
     public class ScrollRectUtils : MonoBehaviour

@@ -1,3 +1,4 @@
+using Rock.Unity;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -32,11 +33,11 @@ public class ImageLayoutElement : UIBehaviour, ILayoutElement
 
     public virtual float minWidth => -1;
 
-    public virtual float minHeight => m_minHeight ? Rect.sizeDelta.x * Image.preferredHeight / Image.preferredWidth : -1;
+    public virtual float minHeight => m_minHeight && Image.preferredWidth > 0 ? Rect.sizeDelta.x * Image.preferredHeight / Image.preferredWidth : -1;
 
     public virtual float preferredWidth => -1;
 
-    public virtual float preferredHeight => m_preferredHeight ? Rect.sizeDelta.x * Image.preferredHeight / Image.preferredWidth : -1;
+    public virtual float preferredHeight => m_preferredHeight && Image.preferredWidth > 0 ? Rect.sizeDelta.x * Image.preferredHeight / Image.preferredWidth : -1;
 
     public virtual float flexibleWidth => -1;
 
