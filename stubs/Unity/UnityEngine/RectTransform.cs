@@ -138,16 +138,6 @@ namespace UnityEngine
             }
         }
 
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            Matrix4x4 matrix = localToWorldMatrix;
-            fourCornersArray[0] = matrix.MultiplyPoint3x4(new Vector3(r.xMin, r.yMin, 0f));
-            fourCornersArray[1] = matrix.MultiplyPoint3x4(new Vector3(r.xMin, r.yMax, 0f));
-            fourCornersArray[2] = matrix.MultiplyPoint3x4(new Vector3(r.xMax, r.yMax, 0f));
-            fourCornersArray[3] = matrix.MultiplyPoint3x4(new Vector3(r.xMax, r.yMin, 0f));
-        }
-
         /// <summary>Sets a value that the rect size depends on; a changed size is reported to the UI scripts.</summary>
         private void Change(ref Vector2 field, Vector2 value)
         {
