@@ -25,7 +25,7 @@ public class LocalizedUiTooltip : Tooltip, ILocalizable
 	{
 		base.OnInitialize();
 
-		m_textComponent = ElementInstance.GetComponentInChildren<TextMeshProUGUI>();
+		m_textComponent = ElementInstance.GetComponentInChildren<TextMeshProUGUI>(true);
 	}
 
 	protected override bool UpdateContent()

@@ -24,7 +24,7 @@ public class TooltipText : Tooltip
     protected override void OnInitialize()
     {
         base.OnInitialize();
-        m_textComponent = ElementInstance.GetComponentInChildren<TextMeshProUGUI>();
+        m_textComponent = ElementInstance.GetComponentInChildren<TextMeshProUGUI>(true);
     }
 
     protected override bool UpdateContent()

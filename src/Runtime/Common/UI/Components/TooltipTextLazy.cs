@@ -13,7 +13,7 @@ public class TooltipTextLazy : Tooltip, IFormattableValue, ILocalizable
     protected override void OnInitialize()
     {
         base.OnInitialize();
-        m_text = ElementInstance.GetComponentInChildren<TextMeshProUGUI>();
+        m_text = ElementInstance.GetComponentInChildren<TextMeshProUGUI>(true);
     }
 
     protected override bool UpdateContent()
