@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Material: holds its shader and the property values set by id;
+// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture and the property values set by id;
 // SetPass makes it the one GL draws with. Nothing is rendered.
 using System.Collections.Generic;
 
@@ -15,6 +15,8 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
+
+        public Texture mainTexture { get; set; }
 
         public Vector4 GetVector(int nameID) => m_vectors.GetValueOrDefault(nameID);
 

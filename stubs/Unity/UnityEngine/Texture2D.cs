@@ -1,36 +1,56 @@
-// Stand-in for the Unity engine's UnityEngine.Texture2D: holds its size and pixels.
+// Stand-in for the Unity engine's UnityEngine.Texture2D: holds its size and pixels; mip streaming keeps the requested level.
 namespace UnityEngine
 {
     /// <summary>A 2D texture asset.</summary>
     public class Texture2D : Texture
     {
-        private static Texture2D s_white;
-        private readonly Color[] m_pixels;
+        private static Texture2D s_whiteTexture;
+        private bool m_streamingMipmaps;
+        private int m_requestedMipmapLevel = -1;
+        private Color[] m_pixels;
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
             m_pixels = new Color[width * height];
         }
 
-        public int width { get; }
-        public int height { get; }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+            : this(width, height)
+        {
+        }
 
+        /// <summary>The engine's 4x4 white texture.</summary>
         public static Texture2D whiteTexture
         {
             get
             {
-                if (s_white == null)
+                if (s_whiteTexture == null)
                 {
-                    s_white = new Texture2D(4, 4, TextureFormat.RGBA32, false) { name = "UnityWhite" };
-                    for (int i = 0; i < s_white.m_pixels.Length; i++)
+                    s_whiteTexture = new Texture2D(4, 4) { name = "UnityWhite" };
+                    for (int i = 0; i < s_whiteTexture.m_pixels.Length; i++)
                     {
-                        s_white.m_pixels[i] = Color.white;
+                        s_whiteTexture.m_pixels[i] = Color.white;
                     }
                 }
-                return s_white;
+                return s_whiteTexture;
             }
+        }
+
+        /// <summary>Set by the texture's import settings.</summary>
+        public bool streamingMipmaps => m_streamingMipmaps;
+
+        /// <summary>Mip level requested by a script; -1 when none is.</summary>
+        public int requestedMipmapLevel
+        {
+            get { return m_requestedMipmapLevel; }
+            set { m_requestedMipmapLevel = value; }
+        }
+
+        public void ClearRequestedMipmapLevel()
+        {
+            m_requestedMipmapLevel = -1;
         }
 
         public void SetPixel(int x, int y, Color color)
