@@ -1,8 +1,5 @@
-namespace Unity.Kit
-{
     public abstract class Data
     {
         protected Data() {
         }
     }
-}

@@ -1,3 +1,4 @@
+using Rock;
 using UnityEngine;
 
 public static class PlayerId

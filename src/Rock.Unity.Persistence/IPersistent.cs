@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an object that takes part in save and load.
+/// </summary>
+public interface IPersistent
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Saved state of one persistent component.
+/// </summary>
+public class DataComponent : Data
+{
+}
