@@ -1,12 +1,19 @@
-// Stand-in for UNet's UnityEngine.Networking.NetworkIdentity (engine fork): the networked object, marked when the server spawns it.
+// Stand-in for the UNet HLAPI UnityEngine.Networking.NetworkIdentity: holds the netId given at spawn.
+using System.Collections.Generic;
+
 namespace UnityEngine.Networking
 {
-    /// <summary>Identity of a networked object; isServer once NetworkServer.Spawn took it.</summary>
-    [DisallowMultipleComponent]
+    /// <summary>Network identity of a GameObject; spawned identities are found by netId.</summary>
     public class NetworkIdentity : MonoBehaviour
     {
-        internal bool m_isServer;
+        internal static readonly Dictionary<uint, NetworkIdentity> s_spawned = new Dictionary<uint, NetworkIdentity>();
 
-        public bool isServer => m_isServer;
+        private NetworkInstanceId m_netId;
+
+        public NetworkInstanceId netId
+        {
+            get { return m_netId; }
+            internal set { m_netId = value; }
+        }
     }
 }

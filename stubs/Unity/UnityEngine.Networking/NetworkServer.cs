@@ -1,14 +1,12 @@
-// Stand-in for UNet's UnityEngine.Networking.NetworkServer (engine fork): whether the server runs and which identities it spawned.
-using System.Collections.Generic;
-
+// Stand-in for the UNet HLAPI UnityEngine.Networking.NetworkServer: whether the server runs; spawning gives identities their netIds.
 namespace UnityEngine.Networking
 {
-    /// <summary>The server side: active between Listen and Shutdown; Spawn records the identity.</summary>
     public static class NetworkServer
     {
+        private static uint s_nextNetId = 1;
         private static bool s_active;
-        private static readonly List<NetworkIdentity> s_spawned = new List<NetworkIdentity>();
 
+        /// <summary>True between Listen and Shutdown.</summary>
         public static bool active => s_active;
 
         public static void Listen(int serverPort)
@@ -19,22 +17,13 @@ namespace UnityEngine.Networking
         public static void Shutdown()
         {
             s_active = false;
-            foreach (NetworkIdentity identity in s_spawned)
-            {
-                identity.m_isServer = false;
-            }
-            s_spawned.Clear();
         }
 
+        /// <summary>Gives the identity the next netId and makes it findable by that id.</summary>
         public static void Spawn(NetworkIdentity identity)
         {
-            if (!s_active)
-            {
-                Debug.LogError("SpawnObject for " + identity + ", NetworkServer is not active. Cannot spawn objects without an active server.");
-                return;
-            }
-            identity.m_isServer = true;
-            s_spawned.Add(identity);
+            identity.netId = new NetworkInstanceId(s_nextNetId++);
+            NetworkIdentity.s_spawned[identity.netId.Value] = identity;
         }
     }
 }
