@@ -4,6 +4,7 @@ using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using Rock;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;
@@ -170,6 +171,7 @@ public static class PersistenceExtensions
             var prefab = ExposedPrefab.Deserialize(data.ObjectId);
             if (prefab != null)
             {
+                if (rotation.Equals(default(Quaternion))) rotation = Quaternion.identity;
                 ExposedPrefab obj = UnityEngine.Object.Instantiate(prefab, position, rotation, parent);
                 obj.gameObject.Load(data);
                 return obj;
@@ -358,7 +360,7 @@ public static class PersistenceJsonExtensions
         }
     }
 
-    public static Data ReadFromString(string jsonString)
+    public static Data ReadFromString(this string jsonString)
     {
         var serializer = JsonSerializer.Create(JsonSettings.Save);
         using (var sr = new StringReader(jsonString))

@@ -1,4 +1,6 @@
 using Newtonsoft.Json;
+using Rock;
+using Rock.Unity;
 
 using System;
 

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using UnityEngine;
+using Rock.Unity;
 using UnityObject = UnityEngine.Object;
 
 [DisallowMultipleComponent]

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Rock;
 using UObject = UnityEngine.Object;
 
 public struct ObjectReference
