@@ -46,11 +46,9 @@ namespace Rock.Tests
             public bool ShouldSave() => !Skip;
         }
 
-        /// <summary>A game's saver: saves the objects into one DataExplicitGameObjects, loads them into others.</summary>
         struct ListSaver : IPersistentSaver<DataExplicitGameObjects>
         {
             public GameObject[] Objects;
-            public string Log;
 
             public void Save(ref DataExplicitGameObjects data)
             {
@@ -64,7 +62,7 @@ namespace Rock.Tests
                     obj.Load(data.Get(obj.name));
             }
 
-            public void LateLoad(DataExplicitGameObjects data) => Log += "saver LateLoad;";
+            public void LateLoad(DataExplicitGameObjects data) { }
         }
 
         public static string Logs(Action action)
@@ -155,21 +153,13 @@ namespace Rock.Tests
             Assert.NotNull(first.GetComponent<PersistentTransform>());
             Assert.Equal(new Vector3(4, 5, 6), first.transform.position);
             Assert.Throws<InvalidOperationException>(() => PersistentContext.RegisterDynamicComponent<DataTransform, Health>());
-        }
 
-        [Fact]
-        public void ComponentExceptionsAreLoggedAndLoadGoesOn()
-        {
-            Host.Reset();
-            var health = NewHealth("Unit", 3);
-            var data = new DataGameObject();
-            data.Add(new DataHealth { Value = -1 });
-
-            string logs = Logs(() => health.gameObject.LoadStandalone(data));
-
-            Assert.Contains("bad value", logs);
-            Assert.Equal("Load;LateLoad;PostLoad;", health.Calls);
-            Assert.Equal(3, health.Value);
+            first.Calls = "";
+            var bad = new DataGameObject();
+            bad.Add(new DataHealth { Value = -1 });
+            Assert.Contains("bad value", Logs(() => first.gameObject.LoadStandalone(bad)));
+            Assert.Equal("Load;LateLoad;PostLoad;", first.Calls);
+            Assert.Equal(1, first.Value);
         }
 
         [Fact]
@@ -212,7 +202,7 @@ namespace Rock.Tests
 
             DataSceneObject sceneData = null;
             DataGameObject otherData = null;
-            new PersistentContext().Save(new Saver(() => { sceneData = health.gameObject.SaveSceneObject(); otherData = other.gameObject.Save(null); }), ref sceneData);
+            PersistenceExtensions.LoadStandalone(0, _ => { sceneData = health.gameObject.SaveSceneObject(); otherData = other.gameObject.Save(null); });
             Assert.Equal(id.Id + ", Door", sceneData.ObjectId);
             Assert.Equal(sceneData.ObjectId, otherData.GetComponent<DataHealth>().Target.ToString());
 
@@ -233,15 +223,6 @@ namespace Rock.Tests
             }));
             Assert.Contains("not found in scene", logs);
             Assert.Contains("component is missing", logs);
-        }
-
-        struct Saver : IPersistentSaver<DataSceneObject>
-        {
-            readonly Action m_save;
-            public Saver(Action save) => m_save = save;
-            public void Save(ref DataSceneObject data) => m_save();
-            public void Load(DataSceneObject data) { }
-            public void LateLoad(DataSceneObject data) { }
         }
 
         [Fact]
