@@ -29,7 +29,8 @@ namespace Rock.Tests
             public DataExplicitGameObjects Objects = new DataExplicitGameObjects();
         }
 
-        static DataGameObject NewData()
+        [Fact]
+        public void DataRoundTripsThroughStringsAndFiles()
         {
             var data = new DataGameObject { ObjectId = "Unit", IsEnabled = true, ReferenceId = 3 };
             data.Add(new DataTransform { Position = new Vector3(1.5f, -2, 3), Rotation = new Quaternion(0, 0.6f, 0, 0.8f) });
@@ -38,25 +39,13 @@ namespace Rock.Tests
             settings.Level = 4;
             settings.name = "S";
             data.Add(new DataStamp { Time = GameTime.MaxValue, Owner = new GUID(1, 2, 3, 0xffffffff), Ref = ObjectReference.Parse("#2, B"), Settings = settings });
-            return data;
-        }
-
-        static void AssertEqualData(DataGameObject expected, Data actual)
-        {
-            Assert.Equal(JsonConvert.SerializeObject(expected, JsonSettings.Save), JsonConvert.SerializeObject(actual, JsonSettings.Save));
-        }
-
-        [Fact]
-        public void DataRoundTripsThroughStringsAndFiles()
-        {
-            var data = NewData();
             string json = data.WriteToString();
             Assert.Contains("\"$type\": \"DataGameObject, Rock\"", json);
             Assert.DoesNotContain("Forward", json);
             Assert.DoesNotContain("\"name\"", json);
 
             var read = (DataGameObject)PersistenceJsonExtensions.ReadFromString(json);
-            AssertEqualData(data, read);
+            Assert.Equal(json, read.WriteToString());
             var stamp = read.GetComponent<DataStamp>();
             Assert.Equal(GameTime.MaxValue, stamp.Time);
             Assert.Equal(2, stamp.Ref.ReferenceId);
@@ -68,7 +57,7 @@ namespace Rock.Tests
             {
                 string path = Path.Combine(dir, "save.json");
                 data.WriteToFile(path);
-                AssertEqualData(data, PersistenceJsonExtensions.ReadFromFile(path));
+                Assert.Equal(json, PersistenceJsonExtensions.ReadFromFile(path).WriteToString());
                 Assert.Equal(json, PersistenceJsonExtensions.WriteToString(PersistenceJsonExtensions.ReadFromString<Data>(json)));
             }
             finally

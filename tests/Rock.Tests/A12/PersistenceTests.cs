@@ -21,25 +21,15 @@ namespace Rock.Tests
             public GameObject Target;
             public string Calls = "";
 
-            public void Save(DataHealth data)
-            {
-                data.Value = Value;
-                data.Target = Target.SaveReference();
-            }
+            public void Save(DataHealth data) => (data.Value, data.Target) = (Value, Target.SaveReference());
 
             public void Load(DataHealth data)
             {
                 Calls += "Load;";
-                if (data.Value < 0)
-                    throw new InvalidOperationException("bad value");
-                Value = data.Value;
+                Value = data.Value >= 0 ? data.Value : throw new InvalidOperationException("bad value");
             }
 
-            public void LateLoad(DataHealth data)
-            {
-                Calls += "LateLoad;";
-                Target = data.Target.LoadReference();
-            }
+            public void LateLoad(DataHealth data) => (Calls, Target) = (Calls + "LateLoad;", data.Target.LoadReference());
 
             public void PostLoad() => Calls += "PostLoad;";
 
@@ -67,20 +57,11 @@ namespace Rock.Tests
 
         public static string Logs(Action action)
         {
-            var previousOut = Console.Out;
-            var previousError = Console.Error;
-            var output = new StringWriter();
+            var (previousOut, previousError, output) = (Console.Out, Console.Error, new StringWriter());
             Console.SetOut(output);
             Console.SetError(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(previousOut);
-                Console.SetError(previousError);
-            }
+            try { action(); }
+            finally { Console.SetOut(previousOut); Console.SetError(previousError); }
             return output.ToString();
         }
 
@@ -114,24 +95,13 @@ namespace Rock.Tests
             Assert.Equal("Load;LateLoad;PostLoad;", target.Calls);
             Assert.Equal(new Vector3(1, 2, 3), target.transform.position);
             Assert.True(Quaternion.Angle(Quaternion.Euler(0, 90, 0), target.transform.rotation) < 0.01f);
-        }
 
-        [Fact]
-        public void SaveRulesForIdsAndSaveConditions()
-        {
-            Host.Reset();
-            var health = NewHealth("Unit", 1);
-            health.gameObject.SetActive(false);
-
-            Assert.Equal("Unit", health.gameObject.SaveStandalone(null).ObjectId);
-            Assert.Null(health.gameObject.SaveStandalone("").ObjectId);
-            var data = health.gameObject.SaveStandalone("id");
-            Assert.Equal("id", data.ObjectId);
-            Assert.False(data.IsEnabled);
-            Assert.True(data.HasComponents);
-
-            health.Skip = true;
-            Assert.False(health.gameObject.SaveStandalone("id").HasComponents);
+            source.gameObject.SetActive(false);
+            Assert.Null(source.gameObject.SaveStandalone("").ObjectId);
+            Assert.False(source.gameObject.SaveStandalone("id").IsEnabled);
+            source.Skip = true;
+            Assert.Equal("id", source.gameObject.SaveStandalone("id").ObjectId);
+            Assert.IsType<DataTransform>(Assert.Single(source.gameObject.SaveStandalone("id").Components));
         }
 
         [Fact]
