@@ -28,6 +28,14 @@ public static class Program
                 Console.WriteLine($"frame {Time.frameCount}, time {Time.time:0.00}s: Spinner rotation {spinner.transform.localEulerAngles.x:0}°, Door active {door.activeSelf}");
             }
         }
+
+        // A game's save and load: the Spinner's persistent transform to JSON, then into a fresh object.
+        spinner.AddComponent<PersistentTransform>();
+        string json = GameObjectSaver.Save(spinner, null).WriteToString();
+        var copy = new GameObject("Copy");
+        copy.AddComponent<PersistentTransform>();
+        GameObjectSaver.Load(copy, (DataGameObject)PersistenceJsonExtensions.ReadFromString(json));
+        Console.WriteLine($"saved {json.Length} bytes of JSON; loaded Copy rotation {copy.transform.localEulerAngles.x:0}°");
     }
 
     /// <summary>Sets serialized fields, as a scene file would.</summary>
