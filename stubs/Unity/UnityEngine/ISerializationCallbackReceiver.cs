@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.ISerializationCallbackReceiver: callbacks around serialization (the loader, or a test, calls them).
+// Stand-in for the Unity engine's UnityEngine.ISerializationCallbackReceiver: called by the loader around (de)serialization.
 namespace UnityEngine
 {
     public interface ISerializationCallbackReceiver
