@@ -1,10 +1,15 @@
-// Stand-in for the Unity.Mathematics package's math: component-wise clamp and select.
+// Stand-in for the Unity.Mathematics package's math: lengthsq, component-wise clamp and select.
 using System;
 
 namespace Unity.Mathematics
 {
     public static class math
     {
+        public static float lengthsq(float3 x)
+        {
+            return x.x * x.x + x.y * x.y + x.z * x.z;
+        }
+
         /// <summary>Each component of x clamped into [a, b].</summary>
         public static float2 clamp(float2 x, float2 a, float2 b)
         {

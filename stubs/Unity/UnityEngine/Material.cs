@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture, texture offsets and the property values set by id; nothing is rendered.
+// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture, texture offsets and the property values set by id;
+// SetPass makes it the one GL draws with. Nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -40,5 +41,11 @@ namespace UnityEngine
         public Vector2 GetTextureOffset(int nameID) => m_textureOffsets.GetValueOrDefault(nameID);
 
         public void SetTextureOffset(int nameID, Vector2 value) => m_textureOffsets[nameID] = value;
+
+        public bool SetPass(int pass)
+        {
+            GL.s_material = this;
+            return pass == 0;
+        }
     }
 }

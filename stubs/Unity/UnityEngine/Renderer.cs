@@ -7,12 +7,12 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
+        public Material sharedMaterial { get; set; }
+
         public Material[] sharedMaterials { get; set; } = new Material[0];
 
         private Material m_material;
         private readonly Dictionary<int, MaterialPropertyBlock> m_blocks = new Dictionary<int, MaterialPropertyBlock>();
-
-        public Material sharedMaterial { get; set; }
 
         /// <summary>The renderer's own material: on first read a copy of sharedMaterial.</summary>
         public Material material
