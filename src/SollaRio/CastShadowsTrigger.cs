@@ -1,3 +1,4 @@
+using Rock.Unity;
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Rock.Unity;
 using System.Collections.Generic;
 using UnityEngine;
 public class PhysicsShockwave : MonoBehaviour

@@ -42,22 +42,7 @@ public struct PixelData
     }
     public void Rotate180()
     {
-        for (int x = 0; x < Width / 2; x++)
-        {
-            for (int y = 0; y < Height / 2; y++)
-            {
-                int unwrappedY = Width - y - 1;
-                int unwrappedX = x;
-                int unwrappedM = Width - x - 1;
-                int unwrappedN = Height - y - 1;
-                int unwrappedOX = y;
-                int unwrappedOM = Height - x - 1;
-                Rotate180(ref Pixels[y * Width + x],
-                          ref Pixels[unwrappedX * Width + unwrappedY],
-                          ref Pixels[unwrappedN * Width + unwrappedM],
-                          ref Pixels[unwrappedOM * Width + unwrappedOX]);
-            }
-        }
+        System.Array.Reverse(Pixels, 0, Width * Height);
     }
     public PixelData Rotate90()
     {

@@ -1,3 +1,4 @@
+using Rock.Unity;
 namespace UnityEngine
 {
     public class ShaderWarmup : MonoBehaviour

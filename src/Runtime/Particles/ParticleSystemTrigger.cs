@@ -1,3 +1,4 @@
+using Rock.Unity;
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +16,7 @@ namespace UnityEngine
         [Display(22)] public ListReader<Collider> ActiveTriggers => m_activeTriggers;
 
         private List<Collider> m_activeTriggers = new List<Collider>(8);
+        private int m_writtenCount;
 
         public virtual bool IsTrigger(Collider collider)
         {
@@ -48,20 +50,25 @@ namespace UnityEngine
             if (ParticleSystems == null || ParticleSystems.Length == 0)
                 return;
 
+            int writtenCount = m_writtenCount;
             foreach (var system in ParticleSystems)
             {
                 if (system != null)
-                    SetTriggers(system, m_activeTriggers, TriggerStartIndex, MaxTriggerCount);
+                    writtenCount = SetTriggers(system, m_activeTriggers, TriggerStartIndex, MaxTriggerCount, m_writtenCount);
             }
+            m_writtenCount = writtenCount;
         }
 
-        private static void SetTriggers(ParticleSystem system, ListReader<Collider> triggers, int startIndex,
-            int maxCount)
+        private static int SetTriggers(ParticleSystem system, ListReader<Collider> triggers, int startIndex,
+            int maxCount, int writtenCount)
         {
             maxCount = maxCount >= 0 ? Math.Min(maxCount, triggers.Count) : triggers.Count;
 
             for (int i = 0; i < maxCount; ++i)
                 system.trigger.SetCollider(startIndex + i, triggers[i]);
+            for (int i = maxCount; i < writtenCount; ++i)
+                system.trigger.SetCollider(startIndex + i, null);
+            return maxCount;
         }
     }
 }

@@ -7,6 +7,9 @@ namespace UnityEngine
 
         public bool isTrigger { get; set; }
 
+        /// <summary>The Rigidbody on the object or its nearest parent.</summary>
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+
         /// <summary>World bounds: state that the physics queries (PhysicsScene.OverlapSphere) read.</summary>
         public Bounds bounds { get; set; }
     }

@@ -102,6 +102,24 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls the one-argument message (e.g. OnTriggerEnter) on each script of the object that has it.</summary>
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (var behaviour in GetComponents<MonoBehaviour>())
+            {
+                for (var type = behaviour.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+                {
+                    var method = type.GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                        | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, new[] { value.GetType() }, null);
+                    if (method != null)
+                    {
+                        method.Invoke(behaviour, new[] { value });
+                        break;
+                    }
+                }
+            }
+        }
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));

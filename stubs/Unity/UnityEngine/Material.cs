@@ -1,8 +1,11 @@
-// Stand-in for the Unity engine's UnityEngine.Material: holds its shader; SetPass makes it the one GL draws with.
+// Stand-in for the Unity engine's UnityEngine.Material: holds its shader and property values; SetPass makes it the one
+// GL draws with.
 namespace UnityEngine
 {
     public class Material : Object
     {
+        private readonly ShaderProperties m_properties = new ShaderProperties();
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -15,5 +18,24 @@ namespace UnityEngine
             GL.s_material = this;
             return pass == 0;
         }
+
+        public void SetColor(int id, Color value) => m_properties.Set(id, value);
+        public Color GetColor(int id) => m_properties.Get<Color>(id);
+        public void SetFloat(int id, float value) => m_properties.Set(id, value);
+        public float GetFloat(int id) => m_properties.Get<float>(id);
+        public void SetFloatArray(int id, float[] values) => m_properties.Set(id, values);
+        public float[] GetFloatArray(int id) => m_properties.Get<float[]>(id);
+        public void SetInteger(int id, int value) => m_properties.Set(id, value);
+        public int GetInteger(int id) => m_properties.Get<int>(id);
+        public void SetMatrix(int id, Matrix4x4 value) => m_properties.Set(id, value);
+        public Matrix4x4 GetMatrix(int id) => m_properties.Get<Matrix4x4>(id);
+        public void SetMatrixArray(int id, Matrix4x4[] values) => m_properties.Set(id, values);
+        public Matrix4x4[] GetMatrixArray(int id) => m_properties.Get<Matrix4x4[]>(id);
+        public void SetTexture(int id, Texture value) => m_properties.Set(id, value);
+        public Texture GetTexture(int id) => m_properties.Get<Texture>(id);
+        public void SetVector(int id, Vector4 value) => m_properties.Set(id, value);
+        public Vector4 GetVector(int id) => m_properties.Get<Vector4>(id);
+        public void SetVectorArray(int id, Vector4[] values) => m_properties.Set(id, values);
+        public Vector4[] GetVectorArray(int id) => m_properties.Get<Vector4[]>(id);
     }
 }

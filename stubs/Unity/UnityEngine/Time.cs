@@ -5,7 +5,7 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_time;
-        private static double s_unscaledTime;
+        internal static double s_unscaledTime;
         private static double s_fixedTime;
         private static float s_deltaTime;
         private static float s_fixedDeltaTime = 0.02f;

@@ -1,3 +1,4 @@
+using Rock.Unity;
 using UnityEngine;
 [CreateAssetMenu(menuName = "Shake")]
 public class ShakeData : ScriptableObject

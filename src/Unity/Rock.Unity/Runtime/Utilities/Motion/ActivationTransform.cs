@@ -1,4 +1,5 @@
 using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
+using Rock;
 using UnityEngine;
 #if UNITY_EDITOR
 using UnityEditor;

@@ -1,3 +1,4 @@
+using Rock.Unity;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,0 +1,95 @@
+// Stand-in for the Unity engine's UnityEngine.AudioSource: holds its settings; a scheduled clip "plays" on the
+// AudioSettings.dspTime clock (at pitch) until its end, or until Stop when looping. No sound is made.
+using System.Collections.Generic;
+using UnityEngine.Audio;
+
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+        private readonly Dictionary<AudioSourceCurveType, AnimationCurve> m_curves = new Dictionary<AudioSourceCurveType, AnimationCurve>();
+        private bool m_playing;
+        private double m_startTime;
+        private int m_timeSamples;
+
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float pitch { get; set; } = 1f;
+        public float volume { get; set; } = 1f;
+        public int priority { get; set; } = 128;
+        public bool mute { get; set; }
+        public bool bypassEffects { get; set; }
+        public bool bypassListenerEffects { get; set; }
+        public bool bypassReverbZones { get; set; }
+        public float panStereo { get; set; }
+        public AudioMixerGroup outputAudioMixerGroup { get; set; }
+        public bool spatialize { get; set; }
+        public bool spatializePostEffects { get; set; }
+        public float spatialBlend { get; set; }
+        public float dopplerLevel { get; set; } = 1f;
+        public float minDistance { get; set; } = 1f;
+        public float maxDistance { get; set; } = 500f;
+        public AudioRolloffMode rolloffMode { get; set; }
+
+        /// <summary>Read-back for tests: the clip last given to PlayOneShot.</summary>
+        public AudioClip lastOneShot { get; private set; }
+
+        private double SamplesPerSecond => clip.frequency * (double)pitch;
+
+        public bool isPlaying => m_playing && clip != null && (loop || AudioSettings.dspTime < m_startTime + clip.samples / SamplesPerSecond);
+
+        /// <summary>Play position: runs from the scheduled start at pitch (wrapping when looping); held when stopped.</summary>
+        public int timeSamples
+        {
+            get
+            {
+                if (!m_playing || clip == null || AudioSettings.dspTime < m_startTime)
+                {
+                    return m_timeSamples;
+                }
+                long played = (long)((AudioSettings.dspTime - m_startTime) * SamplesPerSecond);
+                return (int)(loop ? played % clip.samples : System.Math.Min(played, clip.samples));
+            }
+            set
+            {
+                m_timeSamples = value;
+                if (m_playing && clip != null)
+                {
+                    m_startTime = AudioSettings.dspTime - value / SamplesPerSecond;
+                }
+            }
+        }
+
+        public void PlayScheduled(double time)
+        {
+            m_playing = true;
+            m_startTime = time;
+        }
+
+        public void SetScheduledStartTime(double time)
+        {
+            m_startTime = time;
+        }
+
+        public void Stop()
+        {
+            m_playing = false;
+            m_timeSamples = 0;
+        }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            lastOneShot = clip;
+        }
+
+        public AnimationCurve GetCustomCurve(AudioSourceCurveType type)
+        {
+            return m_curves.TryGetValue(type, out var curve) ? curve : null;
+        }
+
+        public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve)
+        {
+            m_curves[type] = curve;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine's UnityEngine.ParticleSystemStopAction: what happens when a particle system stops.
+namespace UnityEngine
+{
+    public enum ParticleSystemStopAction
+    {
+        None,
+        Disable,
+        Destroy,
+        Callback,
+    }
+}
