@@ -56,8 +56,8 @@ public class PixelCache : Dictionary<Texture2D, PixelData>
                 {
                     var mipMapIndex = Mathf.Min(m_mipLevel, tex.mipmapCount - 1);
                     value.Pixels = tex.GetPixels(mipMapIndex);
-                    value.Width = tex.width >> mipMapIndex;
-                    value.Height = tex.height >> mipMapIndex;
+                    value.Width = Math.Max(1, tex.width >> mipMapIndex);
+                    value.Height = Math.Max(1, tex.height >> mipMapIndex);
                     value.Rotate(m_rotation);
                     Add(tex, value);
                 }

@@ -1,13 +1,12 @@
 // Stand-in for the Unity engine's UnityEngine.AudioSource: holds its settings; a scheduled clip "plays" on the
 // AudioSettings.dspTime clock (at pitch) until its end, or until Stop when looping. No sound is made.
-using System.Collections.Generic;
 using UnityEngine.Audio;
 
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        private readonly Dictionary<AudioSourceCurveType, AnimationCurve> m_curves = new Dictionary<AudioSourceCurveType, AnimationCurve>();
+        private AnimationCurve[] m_curves = new AnimationCurve[4];
         private bool m_playing;
         private double m_startTime;
         private int m_timeSamples;
@@ -84,12 +83,12 @@ namespace UnityEngine
 
         public AnimationCurve GetCustomCurve(AudioSourceCurveType type)
         {
-            return m_curves.TryGetValue(type, out var curve) ? curve : null;
+            return m_curves[(int)type];
         }
 
         public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve)
         {
-            m_curves[type] = curve;
+            m_curves[(int)type] = curve;
         }
     }
 }

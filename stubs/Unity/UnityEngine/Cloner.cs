@@ -111,7 +111,7 @@ namespace UnityEngine
                 bool engineType = type.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (engineType || IsSerialized(field))
+                    if ((engineType && !field.IsDefined(typeof(NonSerializedAttribute), false)) || IsSerialized(field))
                     {
                         field.SetValue(target, Remap(field.GetValue(source), map));
                     }

@@ -7,7 +7,7 @@ namespace UnityEngine
         private bool m_emissionEnabled = true;
         private bool m_playOnAwake = true;
         private ParticleSystemStopAction m_stopAction;
-        private readonly System.Collections.Generic.Dictionary<int, Component> m_triggerColliders = new System.Collections.Generic.Dictionary<int, Component>();
+        private System.Collections.Generic.List<Component> m_triggerColliders = new System.Collections.Generic.List<Component>();
 
         public bool isPlaying { get; private set; }
 
@@ -88,9 +88,16 @@ namespace UnityEngine
                 m_system = system;
             }
 
-            public void SetCollider(int index, Component collider) => m_system.m_triggerColliders[index] = collider;
+            public void SetCollider(int index, Component collider)
+            {
+                while (m_system.m_triggerColliders.Count <= index)
+                {
+                    m_system.m_triggerColliders.Add(null);
+                }
+                m_system.m_triggerColliders[index] = collider;
+            }
 
-            public Component GetCollider(int index) => m_system.m_triggerColliders.TryGetValue(index, out var collider) ? collider : null;
+            public Component GetCollider(int index) => index < m_system.m_triggerColliders.Count ? m_system.m_triggerColliders[index] : null;
         }
     }
 }

@@ -1,12 +1,12 @@
 // Stand-in for the Unity engine's UnityEngine.Renderer: holds the state that src/ sets (material, property block,
-// shadow mode); nothing is drawn.
+// shadow mode); nothing is drawn. The property block is not serialized: a clone starts without one.
 using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private readonly ShaderProperties m_properties = new ShaderProperties();
+        [System.NonSerialized] private readonly ShaderProperties m_properties = new ShaderProperties();
 
         public bool enabled { get; set; } = true;
 
