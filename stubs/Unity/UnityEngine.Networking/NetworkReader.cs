@@ -1,5 +1,7 @@
 // Stand-in for the UNet HLAPI (forked) UnityEngine.Networking.NetworkReader: reads back what NetworkWriter wrote.
 using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Text;
 
 namespace UnityEngine.Networking
@@ -9,10 +11,75 @@ namespace UnityEngine.Networking
     {
         private readonly byte[] m_buffer;
         private int m_position;
+        private readonly Dictionary<uint, NetworkIdentity> m_objects = NetworkIdentity.s_spawned;
 
         public NetworkReader(byte[] buffer)
         {
             m_buffer = buffer;
+        }
+
+        /// <summary>A reader whose netIds name the objects of the given table (the client's, for messages it receives).</summary>
+        internal NetworkReader(byte[] buffer, Dictionary<uint, NetworkIdentity> objects)
+        {
+            m_buffer = buffer;
+            m_objects = objects;
+        }
+
+        public int Length => m_buffer.Length;
+
+        public int Position => m_position;
+
+        public byte ReadByte()
+        {
+            return Next();
+        }
+
+        public ushort ReadUInt16()
+        {
+            return (ushort)(Next() | Next() << 8);
+        }
+
+        public uint ReadUInt32()
+        {
+            return (uint)ReadInt32();
+        }
+
+        public ulong ReadUInt64()
+        {
+            return ReadUInt32() | (ulong)ReadUInt32() << 32;
+        }
+
+        public Vector3 ReadVector3()
+        {
+            return new Vector3(ReadSingle(), ReadSingle(), ReadSingle());
+        }
+
+        public Quaternion ReadQuaternion()
+        {
+            return new Quaternion(ReadSingle(), ReadSingle(), ReadSingle(), ReadSingle());
+        }
+
+        public NetworkHash128 ReadNetworkHash128()
+        {
+            return MemoryMarshal.Read<NetworkHash128>(ReadBytes(16));
+        }
+
+        /// <summary>Reads what WriteNullablePackedUInt wrote: 0 is null, else the value + 1.</summary>
+        public uint? ReadNullablePackedUInt()
+        {
+            uint packed = ReadPackedUInt32();
+            return packed == 0 ? null : packed - 1;
+        }
+
+        /// <summary>The next count bytes, as a view of the buffer.</summary>
+        public ReadOnlySpan<byte> ReadBytes(int count)
+        {
+            if (count < 0 || count > m_buffer.Length - m_position)
+            {
+                throw new IndexOutOfRangeException("NetworkReader: read past the end of the buffer");
+            }
+            m_position += count;
+            return new ReadOnlySpan<byte>(m_buffer, m_position - count, count);
         }
 
         public bool ReadBool()
@@ -64,7 +131,7 @@ namespace UnityEngine.Networking
         /// <summary>The spawned identity with the netId read, null for 0 or an unknown id.</summary>
         public NetworkIdentity ReadNetworkIdentity()
         {
-            NetworkIdentity.s_spawned.TryGetValue(ReadPackedUInt32(), out NetworkIdentity identity);
+            m_objects.TryGetValue(ReadPackedUInt32(), out NetworkIdentity identity);
             return identity;
         }
 
