@@ -1,4 +1,5 @@
 using System;
+using Rock;
 using UnityEngine;
 using UnityEngine.Networking;
 using Debug = UnityEngine.Debug;

@@ -1,3 +1,5 @@
+using Rock;
+using Rock.Unity;
 using UnityEngine;
 using UnityEngine.Networking;
 

@@ -1,0 +1,22 @@
+using UnityEngine.Networking;
+
+/// <summary>Serializer of a call's arguments: the arguments in order, each in the network form of its type.</summary>
+public struct CompositeSerializer<T1, T2, T3, T4> : INetworkSerializer<(T1, T2, T3, T4)>
+{
+    public void Serialize(in (T1, T2, T3, T4) value, NetworkWriter writer)
+    {
+        NetworkSerializer<T1>.Default.Serialize(value.Item1, writer);
+        NetworkSerializer<T2>.Default.Serialize(value.Item2, writer);
+        NetworkSerializer<T3>.Default.Serialize(value.Item3, writer);
+        NetworkSerializer<T4>.Default.Serialize(value.Item4, writer);
+    }
+
+    public void Deserialize(out (T1, T2, T3, T4) value, NetworkReader reader)
+    {
+        value = default;
+        NetworkSerializer<T1>.Default.Deserialize(out value.Item1, reader);
+        NetworkSerializer<T2>.Default.Deserialize(out value.Item2, reader);
+        NetworkSerializer<T3>.Default.Deserialize(out value.Item3, reader);
+        NetworkSerializer<T4>.Default.Deserialize(out value.Item4, reader);
+    }
+}
