@@ -1,4 +1,4 @@
-// Stand-in for the Unity UI package's UnityEngine.EventSystems.IEventSystemHandler: the marker base of event handlers (holds the namespace that files import).
+// Stand-in for Unity's uGUI UnityEngine.EventSystems.IEventSystemHandler: base of the event handler interfaces.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler

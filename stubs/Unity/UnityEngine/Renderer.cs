@@ -4,5 +4,9 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
+
+        public Material sharedMaterial { get; set; }
+
+        public Material[] sharedMaterials { get; set; } = new Material[0];
     }
 }
