@@ -59,6 +59,21 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Play position in seconds (timeSamples at the clip's rate).</summary>
+        public float time
+        {
+            get => clip != null ? timeSamples / (float)clip.frequency : 0f;
+            set => timeSamples = clip != null ? (int)System.Math.Round(value * clip.frequency) : 0;
+        }
+
+        /// <summary>Plays now from the held position.</summary>
+        public void Play()
+        {
+            int position = m_timeSamples;
+            PlayScheduled(AudioSettings.dspTime);
+            timeSamples = position;
+        }
+
         public void PlayScheduled(double time)
         {
             m_playing = true;

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.Material: holds its shader and property values; SetPass makes it the one
-// GL draws with.
+// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture and property values by id;
+// SetPass makes it the one GL draws with.
 namespace UnityEngine
 {
     public class Material : Object
@@ -12,6 +12,8 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
+
+        public Texture mainTexture { get; set; }
 
         public bool SetPass(int pass)
         {

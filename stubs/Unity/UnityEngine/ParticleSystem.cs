@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.ParticleSystem: holds the play, emission, main and trigger state that
-// src/ sets; no particles are simulated. Stop sends OnParticleSystemStopped when stopAction is Callback.
+// Stand-in for the Unity engine's UnityEngine.ParticleSystem: holds the emission, main and trigger state, play state and time that
+// src/ sets; no particles are simulated. Stopping sends OnParticleSystemStopped when stopAction is Callback.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -9,32 +9,59 @@ namespace UnityEngine
         private ParticleSystemStopAction m_stopAction;
         private System.Collections.Generic.List<Component> m_triggerColliders = new System.Collections.Generic.List<Component>();
 
-        public bool isPlaying { get; private set; }
-
         public EmissionModule emission => new EmissionModule(this);
 
         public MainModule main => new MainModule(this);
 
         public TriggerModule trigger => new TriggerModule(this);
 
-        public void Play()
+        public bool isPlaying { get; private set; }
+
+        public bool isPaused { get; private set; }
+
+        public float time { get; set; }
+
+        public void Play(bool withChildren = true) => Apply(withChildren, s => (s.isPlaying, s.isPaused) = (true, false));
+
+        public void Pause(bool withChildren) => Apply(withChildren, s => (s.isPlaying, s.isPaused) = (false, true));
+
+        /// <summary>No particles are simulated, so stopping (with or without clearing) only ends play.</summary>
+        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
-            isPlaying = true;
+            Apply(withChildren, s =>
+            {
+                bool wasPlaying = s.isPlaying;
+                (s.isPlaying, s.isPaused) = (false, false);
+                if (wasPlaying && s.m_stopAction == ParticleSystemStopAction.Callback)
+                {
+                    foreach (var behaviour in s.gameObject.GetComponents<MonoBehaviour>())
+                    {
+                        ScriptRunner.SendMessage(behaviour, "OnParticleSystemStopped");
+                    }
+                }
+            });
         }
 
-        public void Stop()
+        /// <summary>Removes the particles: the stand-in simulates none, so there is nothing to remove.</summary>
+        public void Clear(bool withChildren)
         {
-            if (!isPlaying)
+        }
+
+        /// <summary>Fast-forwards by t (from 0 when restart) and leaves the systems paused, as in Unity.</summary>
+        public void Simulate(float t, bool withChildren, bool restart)
+        {
+            Apply(withChildren, s =>
             {
-                return;
-            }
-            isPlaying = false;
-            if (m_stopAction == ParticleSystemStopAction.Callback)
+                s.time = restart ? t : s.time + t;
+                (s.isPlaying, s.isPaused) = (false, true);
+            });
+        }
+
+        private void Apply(bool withChildren, System.Action<ParticleSystem> action)
+        {
+            foreach (ParticleSystem system in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
             {
-                foreach (var behaviour in gameObject.GetComponents<MonoBehaviour>())
-                {
-                    ScriptRunner.SendMessage(behaviour, "OnParticleSystemStopped");
-                }
+                action(system);
             }
         }
 

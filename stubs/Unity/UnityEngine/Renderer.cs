@@ -12,6 +12,8 @@ namespace UnityEngine
 
         public Material sharedMaterial { get; set; }
 
+        public Material[] sharedMaterials { get; set; } = new Material[0];
+
         public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
 
         /// <summary>Copies the renderer's property values into properties (empty when none were set).</summary>

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.Shader: a placeholder per name, property ids by name; nothing compiles or renders.
+// Stand-in for the Unity engine's UnityEngine.Shader: a placeholder per name (nothing compiles or renders), and
+// property names mapped to stable ids (from 1, in order of first use).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,17 +7,7 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         private static readonly Dictionary<string, Shader> s_shaders = new Dictionary<string, Shader>();
-        private static readonly Dictionary<string, int> s_propertyIds = new Dictionary<string, int>();
-
-        /// <summary>A unique id per property name, the same for the whole run.</summary>
-        public static int PropertyToID(string name)
-        {
-            if (!s_propertyIds.TryGetValue(name, out var id))
-            {
-                s_propertyIds[name] = id = s_propertyIds.Count + 1;
-            }
-            return id;
-        }
+        private static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
 
         public static Shader Find(string name)
         {
@@ -25,6 +16,16 @@ namespace UnityEngine
                 s_shaders[name] = shader = new Shader { name = name };
             }
             return shader;
+        }
+
+        public static int PropertyToID(string name)
+        {
+            if (!s_ids.TryGetValue(name, out int id))
+            {
+                id = s_ids.Count + 1;
+                s_ids.Add(name, id);
+            }
+            return id;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's UnityEngine.Texture2D: holds its size and the pixels of each mip level (bottom row
-// first); Apply rebuilds the smaller mips by 2×2 box averaging.
+// first); Apply rebuilds the smaller mips by 2×2 box averaging. Mip streaming keeps the requested level.
 using UnityEngine.Experimental.Rendering;
 
 namespace UnityEngine
@@ -9,6 +9,13 @@ namespace UnityEngine
     {
         private static Texture2D s_white;
         private readonly Color[][] m_mips;
+        private bool m_streamingMipmaps;
+        private int m_requestedMipmapLevel = -1;
+
+        public Texture2D(int width, int height)
+            : this(width, height, TextureFormat.RGBA32, true)
+        {
+        }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
@@ -31,8 +38,6 @@ namespace UnityEngine
         {
         }
 
-        public int width { get; }
-        public int height { get; }
         public int mipmapCount => m_mips.Length;
 
         public static Texture2D whiteTexture
@@ -49,6 +54,21 @@ namespace UnityEngine
                 }
                 return s_white;
             }
+        }
+
+        /// <summary>Set by the texture's import settings.</summary>
+        public bool streamingMipmaps => m_streamingMipmaps;
+
+        /// <summary>Mip level requested by a script; -1 when none is.</summary>
+        public int requestedMipmapLevel
+        {
+            get { return m_requestedMipmapLevel; }
+            set { m_requestedMipmapLevel = value; }
+        }
+
+        public void ClearRequestedMipmapLevel()
+        {
+            m_requestedMipmapLevel = -1;
         }
 
         private int MipWidth(int mip) => System.Math.Max(1, width >> mip);

@@ -18,7 +18,7 @@ namespace UnityEngine
         {
         }
 
-        internal void CopyStateFrom(Transform other)
+        internal virtual void CopyStateFrom(Transform other)
         {
             m_localPosition = other.m_localPosition;
             m_localRotation = other.m_localRotation;
@@ -56,6 +56,17 @@ namespace UnityEngine
             return new List<Transform>(m_children).GetEnumerator();
         }
 
+        /// <summary>The child at the path of names separated by '/', starting at the direct children; null if none.</summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                t = t?.m_children.Find(c => c.name == part);
+            }
+            return t;
+        }
+
         public bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.m_parent)
@@ -88,6 +99,7 @@ namespace UnityEngine
                     return;
                 }
             }
+            SendToTree("OnBeforeTransformParentChanged");
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
             Vector3 worldScale = lossyScale;
@@ -122,6 +134,7 @@ namespace UnityEngine
                 m_localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
             }
 
+            SendToTree("OnTransformParentChanged");
             bool isActive = gameObject.activeInHierarchy;
             if (isActive != wasActive)
             {
@@ -133,6 +146,15 @@ namespace UnityEngine
                 {
                     ScriptRunner.Deactivate(gameObject);
                 }
+            }
+        }
+
+        /// <summary>Sends a parent-change message to the scripts of this object and its children.</summary>
+        private void SendToTree(string message)
+        {
+            foreach (MonoBehaviour behaviour in gameObject.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                ScriptRunner.SendMessage(behaviour, message);
             }
         }
 
@@ -170,7 +192,7 @@ namespace UnityEngine
             SetSiblingIndex(SiblingList.Count - 1);
         }
 
-        public Vector3 localPosition
+        public virtual Vector3 localPosition
         {
             get { return m_localPosition; }
             set { m_localPosition = value; }
@@ -196,8 +218,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return m_parent != null ? m_parent.localToWorldMatrix.MultiplyPoint3x4(m_localPosition) : m_localPosition; }
-            set { m_localPosition = m_parent != null ? m_parent.worldToLocalMatrix.MultiplyPoint3x4(value) : value; }
+            get { return m_parent != null ? m_parent.localToWorldMatrix.MultiplyPoint3x4(localPosition) : localPosition; }
+            set { localPosition = m_parent != null ? m_parent.worldToLocalMatrix.MultiplyPoint3x4(value) : value; }
         }
 
         public Quaternion rotation
@@ -219,7 +241,7 @@ namespace UnityEngine
         {
             get
             {
-                Matrix4x4 local = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
+                Matrix4x4 local = Matrix4x4.TRS(localPosition, m_localRotation, m_localScale);
                 return m_parent != null ? m_parent.localToWorldMatrix * local : local;
             }
         }

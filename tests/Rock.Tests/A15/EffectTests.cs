@@ -152,5 +152,20 @@ namespace Rock.Tests
             Assert.Contains("Warmed up Cold in:", log.ToString());
             Assert.DoesNotContain("Warming up Warm", log.ToString());
         }
+
+        [Fact]
+        public void PauseGameStopsTimeAndAudioInSinglePlayerUntilDisabled()
+        {
+            Host.Reset();
+            var pause = A15Scene.Make<PauseGame>();
+
+            Host.Frame();
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(AudioListener.pause);
+
+            pause.enabled = false;
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(AudioListener.pause);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Rock;
+using Rock.Unity;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.Utilities;
@@ -174,7 +176,7 @@ public class InputSetup : MonoBehaviour
                         continue;
                     }
 
-                    actionMap.devices = m_uiActive ? new ReadOnlyArray<InputDevice>(m_gameplayDevices.Data, 0, m_gameplayDevices.Count) : null;
+                    actionMap.devices = m_uiActive ? new ReadOnlyArray<InputDevice>(m_gameplayDevices.Data, 0, m_gameplayDevices.Count) : (ReadOnlyArray<InputDevice>?)null;
                 }
             }
 
