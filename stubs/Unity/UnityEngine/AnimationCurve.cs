@@ -28,6 +28,18 @@ namespace UnityEngine
 
         public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
 
+        /// <summary>A straight line between two keys.</summary>
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+        }
+
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
+        }
+
         /// <summary>Ease in and out between two keys: zero tangents.</summary>
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {

@@ -1,13 +1,19 @@
-// Stand-in for the Unity engine's UnityEngine.AudioClip: its length from samples and frequency; no audio data.
+// Stand-in for the Unity engine's UnityEngine.AudioClip: holds its sample count and rate; no sample data.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length { get; private set; }
+        public int samples { get; private set; }
+
+        public int channels { get; private set; }
+
+        public int frequency { get; private set; }
+
+        public float length => samples / (float)frequency;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
         }
     }
 }

@@ -1,13 +1,12 @@
-// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture, texture offsets and the property values set by id;
-// SetPass makes it the one GL draws with. Nothing is rendered.
+// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture, texture offsets and property
+// values by id; SetPass makes it the one GL draws with. Nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Material : Object
     {
-        private readonly Dictionary<int, Vector4> m_vectors = new Dictionary<int, Vector4>();
-        private readonly Dictionary<int, float> m_floats = new Dictionary<int, float>();
+        private readonly ShaderProperties m_properties = new ShaderProperties();
         private readonly Dictionary<int, Vector2> m_textureOffsets = new Dictionary<int, Vector2>();
 
         public Material(Shader shader)
@@ -20,8 +19,7 @@ namespace UnityEngine
         {
             shader = source.shader;
             mainTexture = source.mainTexture;
-            m_vectors = new Dictionary<int, Vector4>(source.m_vectors);
-            m_floats = new Dictionary<int, float>(source.m_floats);
+            source.m_properties.CopyTo(m_properties);
             m_textureOffsets = new Dictionary<int, Vector2>(source.m_textureOffsets);
             name = source.name;
         }
@@ -29,14 +27,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
 
         public Texture mainTexture { get; set; }
-
-        public Vector4 GetVector(int nameID) => m_vectors.GetValueOrDefault(nameID);
-
-        public void SetVector(int nameID, Vector4 value) => m_vectors[nameID] = value;
-
-        public float GetFloat(int nameID) => m_floats.GetValueOrDefault(nameID);
-
-        public void SetFloat(int nameID, float value) => m_floats[nameID] = value;
 
         public Vector2 GetTextureOffset(int nameID) => m_textureOffsets.GetValueOrDefault(nameID);
 
@@ -47,5 +37,24 @@ namespace UnityEngine
             GL.s_material = this;
             return pass == 0;
         }
+
+        public void SetColor(int id, Color value) => m_properties.Set(id, value);
+        public Color GetColor(int id) => m_properties.Get<Color>(id);
+        public void SetFloat(int id, float value) => m_properties.Set(id, value);
+        public float GetFloat(int id) => m_properties.Get<float>(id);
+        public void SetFloatArray(int id, float[] values) => m_properties.Set(id, values);
+        public float[] GetFloatArray(int id) => m_properties.Get<float[]>(id);
+        public void SetInteger(int id, int value) => m_properties.Set(id, value);
+        public int GetInteger(int id) => m_properties.Get<int>(id);
+        public void SetMatrix(int id, Matrix4x4 value) => m_properties.Set(id, value);
+        public Matrix4x4 GetMatrix(int id) => m_properties.Get<Matrix4x4>(id);
+        public void SetMatrixArray(int id, Matrix4x4[] values) => m_properties.Set(id, values);
+        public Matrix4x4[] GetMatrixArray(int id) => m_properties.Get<Matrix4x4[]>(id);
+        public void SetTexture(int id, Texture value) => m_properties.Set(id, value);
+        public Texture GetTexture(int id) => m_properties.Get<Texture>(id);
+        public void SetVector(int id, Vector4 value) => m_properties.Set(id, value);
+        public Vector4 GetVector(int id) => m_properties.Get<Vector4>(id);
+        public void SetVectorArray(int id, Vector4[] values) => m_properties.Set(id, values);
+        public Vector4[] GetVectorArray(int id) => m_properties.Get<Vector4[]>(id);
     }
 }
