@@ -135,7 +135,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A fresh world: every object dropped without callbacks, one empty active scene, the clock at 0, no input devices,
-        /// Application.isPlaying true and the data folders under dataFolder (a temp folder when null). The player loop,
+        /// Application.isPlaying true, networking stopped and the data folders under dataFolder (a temp folder when null). The player loop,
         /// like the static state of the code, is kept.
         /// </summary>
         public static void Reset(string dataFolder = null)
@@ -147,6 +147,8 @@ namespace UnityEngine
             Time.Reset();
             Cursor.Reset();
             InputSystem.InputSystem.Reset();
+            Networking.ClientScene.Disconnect();
+            Networking.NetworkServer.Shutdown();
             Application.isPlaying = true;
             Application.isEditor = false;
             Application.ResetStackTraceLogTypes();
