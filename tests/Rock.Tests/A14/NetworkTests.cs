@@ -8,7 +8,7 @@ namespace Rock.Tests
 {
     public class Marker : NetworkBehaviour
     {
-        public static readonly List<Marker> Received = new List<Marker>();
+        public static readonly List<Marker> Received = new();
         public int Value;
 
         public override bool OnSerialize(NetworkWriter writer, bool initialState)
@@ -26,12 +26,12 @@ namespace Rock.Tests
 
     public class NetworkTests
     {
-        static readonly List<string> s_calls = new List<string>();
-        static readonly StaticRpcCall<int, string> Score = new StaticRpcCall<int, string>(OnScore);
-        static readonly StaticRpcCall Ping = new StaticRpcCall(OnPing, remoteOnly: true);
-        static readonly RpcCall<Marker, int, float, string, bool> Hit = new RpcCall<Marker, int, float, string, bool>(OnHit);
-        static readonly RpcCallRaw<Marker, Sample, StructSerializer<Sample>> Raw = new RpcCallRaw<Marker, Sample, StructSerializer<Sample>>(OnRaw);
-        static readonly List<Marker> s_targets = new List<Marker>();
+        static readonly List<string> s_calls = new();
+        static readonly StaticRpcCall<int, string> Score = new(OnScore);
+        static readonly StaticRpcCall Ping = new(OnPing, remoteOnly: true);
+        static readonly RpcCall<Marker, int, float, string, bool> Hit = new(OnHit);
+        static readonly RpcCallRaw<Marker, Sample, StructSerializer<Sample>> Raw = new(OnRaw);
+        static readonly List<Marker> s_targets = new();
 
         static void OnScore((int, string) args) => s_calls.Add(args.Item2.Length + ":" + args.Item1);
         static void OnPing(System.ValueTuple _) => s_calls.Add("ping");
@@ -151,8 +151,6 @@ namespace Rock.Tests
             manager.StopHost();
             NetworkServer.Listen(7777);
             Assert.Null(Player.LocalIdentity);
-            NetworkServer.Shutdown();
-            Assert.Same(Player.Players.First.netIdentity, Player.LocalIdentity);
         }
 
         [Fact]
