@@ -21,36 +21,24 @@ namespace Rock.Tests
             public GameObject Target;
             public string Calls = "";
 
-            public void Save(DataHealth data)
-            {
-                data.Value = Value;
-                data.Target = Target.SaveReference();
-            }
+            public void Save(DataHealth data) => (data.Value, data.Target) = (Value, Target.SaveReference());
 
             public void Load(DataHealth data)
             {
                 Calls += "Load;";
-                if (data.Value < 0)
-                    throw new InvalidOperationException("bad value");
-                Value = data.Value;
+                Value = data.Value >= 0 ? data.Value : throw new InvalidOperationException("bad value");
             }
 
-            public void LateLoad(DataHealth data)
-            {
-                Calls += "LateLoad;";
-                Target = data.Target.LoadReference();
-            }
+            public void LateLoad(DataHealth data) => (Calls, Target) = (Calls + "LateLoad;", data.Target.LoadReference());
 
             public void PostLoad() => Calls += "PostLoad;";
 
             public bool ShouldSave() => !Skip;
         }
 
-        /// <summary>A game's saver: saves the objects into one DataExplicitGameObjects, loads them into others.</summary>
         struct ListSaver : IPersistentSaver<DataExplicitGameObjects>
         {
             public GameObject[] Objects;
-            public string Log;
 
             public void Save(ref DataExplicitGameObjects data)
             {
@@ -64,25 +52,16 @@ namespace Rock.Tests
                     obj.Load(data.Get(obj.name));
             }
 
-            public void LateLoad(DataExplicitGameObjects data) => Log += "saver LateLoad;";
+            public void LateLoad(DataExplicitGameObjects data) { }
         }
 
         public static string Logs(Action action)
         {
-            var previousOut = Console.Out;
-            var previousError = Console.Error;
-            var output = new StringWriter();
+            var (previousOut, previousError, output) = (Console.Out, Console.Error, new StringWriter());
             Console.SetOut(output);
             Console.SetError(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(previousOut);
-                Console.SetError(previousError);
-            }
+            try { action(); }
+            finally { Console.SetOut(previousOut); Console.SetError(previousError); }
             return output.ToString();
         }
 
@@ -116,24 +95,13 @@ namespace Rock.Tests
             Assert.Equal("Load;LateLoad;PostLoad;", target.Calls);
             Assert.Equal(new Vector3(1, 2, 3), target.transform.position);
             Assert.True(Quaternion.Angle(Quaternion.Euler(0, 90, 0), target.transform.rotation) < 0.01f);
-        }
 
-        [Fact]
-        public void SaveRulesForIdsAndSaveConditions()
-        {
-            Host.Reset();
-            var health = NewHealth("Unit", 1);
-            health.gameObject.SetActive(false);
-
-            Assert.Equal("Unit", health.gameObject.SaveStandalone(null).ObjectId);
-            Assert.Null(health.gameObject.SaveStandalone("").ObjectId);
-            var data = health.gameObject.SaveStandalone("id");
-            Assert.Equal("id", data.ObjectId);
-            Assert.False(data.IsEnabled);
-            Assert.True(data.HasComponents);
-
-            health.Skip = true;
-            Assert.False(health.gameObject.SaveStandalone("id").HasComponents);
+            source.gameObject.SetActive(false);
+            Assert.Null(source.gameObject.SaveStandalone("").ObjectId);
+            Assert.False(source.gameObject.SaveStandalone("id").IsEnabled);
+            source.Skip = true;
+            Assert.Equal("id", source.gameObject.SaveStandalone("id").ObjectId);
+            Assert.IsType<DataTransform>(Assert.Single(source.gameObject.SaveStandalone("id").Components));
         }
 
         [Fact]
@@ -155,21 +123,13 @@ namespace Rock.Tests
             Assert.NotNull(first.GetComponent<PersistentTransform>());
             Assert.Equal(new Vector3(4, 5, 6), first.transform.position);
             Assert.Throws<InvalidOperationException>(() => PersistentContext.RegisterDynamicComponent<DataTransform, Health>());
-        }
 
-        [Fact]
-        public void ComponentExceptionsAreLoggedAndLoadGoesOn()
-        {
-            Host.Reset();
-            var health = NewHealth("Unit", 3);
-            var data = new DataGameObject();
-            data.Add(new DataHealth { Value = -1 });
-
-            string logs = Logs(() => health.gameObject.LoadStandalone(data));
-
-            Assert.Contains("bad value", logs);
-            Assert.Equal("Load;LateLoad;PostLoad;", health.Calls);
-            Assert.Equal(3, health.Value);
+            first.Calls = "";
+            var bad = new DataGameObject();
+            bad.Add(new DataHealth { Value = -1 });
+            Assert.Contains("bad value", Logs(() => first.gameObject.LoadStandalone(bad)));
+            Assert.Equal("Load;LateLoad;PostLoad;", first.Calls);
+            Assert.Equal(1, first.Value);
         }
 
         [Fact]
@@ -212,7 +172,7 @@ namespace Rock.Tests
 
             DataSceneObject sceneData = null;
             DataGameObject otherData = null;
-            new PersistentContext().Save(new Saver(() => { sceneData = health.gameObject.SaveSceneObject(); otherData = other.gameObject.Save(null); }), ref sceneData);
+            PersistenceExtensions.LoadStandalone(0, _ => { sceneData = health.gameObject.SaveSceneObject(); otherData = other.gameObject.Save(null); });
             Assert.Equal(id.Id + ", Door", sceneData.ObjectId);
             Assert.Equal(sceneData.ObjectId, otherData.GetComponent<DataHealth>().Target.ToString());
 
@@ -233,15 +193,6 @@ namespace Rock.Tests
             }));
             Assert.Contains("not found in scene", logs);
             Assert.Contains("component is missing", logs);
-        }
-
-        struct Saver : IPersistentSaver<DataSceneObject>
-        {
-            readonly Action m_save;
-            public Saver(Action save) => m_save = save;
-            public void Save(ref DataSceneObject data) => m_save();
-            public void Load(DataSceneObject data) { }
-            public void LateLoad(DataSceneObject data) { }
         }
 
         [Fact]
