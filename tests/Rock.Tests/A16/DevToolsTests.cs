@@ -204,6 +204,55 @@ namespace Rock.Tests
             Assert.Equal(0, go.transform.childCount);
         }
 
+        [Fact]
+        public void BatchTestSpawnsColouredCubesAndMeasuresBatchesPerFrame()
+        {
+            Host.Reset();
+            var go = new GameObject("Batches");
+            go.SetActive(false);
+            var test = go.AddComponent<BatchTest>();
+            test.Mesh = new Mesh();
+            test.TotalCount = 4;
+            test.RowSize = 2;
+            go.SetActive(true);
+
+            var cube = go.transform.GetChild(3).GetComponent<UserColor>();
+            Assert.Equal(new Color(0.5f, 0.01f, 0, 1), cube.Color);
+            Assert.Same(cube.GetComponent<MeshRenderer>(), Assert.Single(cube.Renderers));
+
+            Host.Frames(90, 1 / 60f);
+            Assert.Equal(4 * 60, test.BatchesPerSecond, 0);
+            Assert.Contains("Batches per frame @60 fps: 0.00k", Drawn.Labels);
+        }
+
+        [Fact]
+        public void PerformanceRunnerRunsBothTestsInTurnAndReports()
+        {
+            Host.Reset();
+            var triangles = new GameObject("Triangles").AddComponent<TriangleTest>();
+            triangles.Mesh = new Mesh { triangles = new int[6] };
+            triangles.TotalCount = 2;
+            var batches = new GameObject("Batches").AddComponent<BatchTest>();
+            batches.Mesh = new Mesh();
+            batches.TotalCount = 3;
+            var runner = new GameObject("Runner").AddComponent<PerformanceTestRunner>().Set("m_triangleTest", triangles).Set("m_batchTest", batches);
+
+            runner.Restart();
+            Assert.True(runner.IsRunning);
+            Assert.False(triangles.gameObject.activeSelf);
+            Host.Frames(3 * 60, 1 / 60f);
+            Assert.True(triangles.gameObject.activeSelf);
+            Host.Frames(7 * 60, 1 / 60f);
+
+            Assert.False(runner.IsRunning);
+            Assert.Equal(0, QualitySettings.vSyncCount);
+            Assert.False(batches.gameObject.activeSelf);
+            Assert.Equal(2 * 2 * 60, runner.TrianglesPerSecond, 0);
+            Assert.Equal(3 * 60, runner.BatchesPerSeconds, 0);
+            Assert.Contains("Triangles per frame @60 fps: 0.00M", runner.Report);
+            Assert.Contains("CPU Cores: " + Environment.ProcessorCount, runner.Report);
+        }
+
         [DllImport("libc", SetLastError = true)]
         static extern int pipe(int[] fds);
         [DllImport("libc")]
