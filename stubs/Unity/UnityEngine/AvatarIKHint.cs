@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum AvatarIKHint
     {
-        LeftKnee,
-        RightKnee,
-        LeftElbow,
-        RightElbow,
+        RightKnee = 1,
+        LeftElbow = 2,
     }
 }

@@ -65,8 +65,5 @@ namespace UnityEngine
     {
         Game = 1,
         SceneView = 2,
-        Preview = 4,
-        VR = 8,
-        Reflection = 16,
     }
 }
