@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Animator: holds the parameters, IK and look-at values that the code sets; maps human bones through its avatar. Nothing is animated.
+// Stand-in for the Unity engine's UnityEngine.Animator: holds the parameters and IK values that the code sets (look-at values are not kept); maps human bones through its avatar. Nothing is animated.
 using System;
 using System.Collections.Generic;
 
@@ -13,8 +13,6 @@ namespace UnityEngine
         private readonly float[] m_ikRotationWeights = new float[4];
         private readonly Vector3[] m_hintPositions = new Vector3[4];
         private readonly float[] m_hintWeights = new float[4];
-        private Vector3 m_lookAtPosition;
-        private readonly float[] m_lookAtWeights = new float[5];
 
         public Avatar avatar { get; set; }
 
@@ -53,17 +51,16 @@ namespace UnityEngine
         public float GetIKHintPositionWeight(AvatarIKHint hint) => m_hintWeights[(int)hint];
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) => m_hintWeights[(int)hint] = value;
 
-        public void SetLookAtPosition(Vector3 lookAtPosition) => m_lookAtPosition = lookAtPosition;
+        public void SetLookAtPosition(Vector3 lookAtPosition)
+        {
+        }
 
-        public void SetLookAtWeight(float weight) => m_lookAtWeights[0] = weight;
+        public void SetLookAtWeight(float weight)
+        {
+        }
 
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight)
         {
-            m_lookAtWeights[0] = weight;
-            m_lookAtWeights[1] = bodyWeight;
-            m_lookAtWeights[2] = headWeight;
-            m_lookAtWeights[3] = eyesWeight;
-            m_lookAtWeights[4] = clampWeight;
         }
 
         /// <summary>Writes the default values of the animated properties: the stand-in animates none, so there is nothing to write.</summary>

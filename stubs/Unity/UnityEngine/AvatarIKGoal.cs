@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum AvatarIKGoal
     {
-        LeftFoot,
-        RightFoot,
-        LeftHand,
-        RightHand,
+        RightFoot = 1,
+        LeftHand = 2,
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public Vector3 center
         {
             get => m_Center;
-            set => m_Center = value;
         }
 
         public Vector3 extents
@@ -31,7 +30,6 @@ namespace UnityEngine
         public Vector3 size
         {
             get => m_Extents * 2f;
-            set => m_Extents = value * 0.5f;
         }
 
         public Vector3 min
