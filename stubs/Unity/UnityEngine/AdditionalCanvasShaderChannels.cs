@@ -4,7 +4,6 @@ namespace UnityEngine
     [System.Flags]
     public enum AdditionalCanvasShaderChannels
     {
-        None = 0,
         TexCoord1 = 1,
     }
 }

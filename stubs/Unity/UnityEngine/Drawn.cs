@@ -9,9 +9,8 @@ namespace UnityEngine
         /// <summary>Graphics.DrawMesh calls.</summary>
         public static readonly List<(Mesh mesh, Matrix4x4 matrix, Material material, Camera camera, MaterialPropertyBlock properties)> Meshes = new List<(Mesh, Matrix4x4, Material, Camera, MaterialPropertyBlock)>();
 
-        /// <summary>Gizmos lines and wire spheres, in world space (Gizmos.matrix applied).</summary>
+        /// <summary>Gizmos lines, in world space (Gizmos.matrix applied).</summary>
         public static readonly List<(Vector3 from, Vector3 to)> GizmoLines = new List<(Vector3, Vector3)>();
-        public static readonly List<(Vector3 center, float radius)> GizmoSpheres = new List<(Vector3, float)>();
 
         /// <summary>GL vertices given between GL.Begin and GL.End, with the colour current then.</summary>
         public static readonly List<(Vector3 vertex, Color color)> GLVertices = new List<(Vector3, Color)>();
@@ -26,7 +25,6 @@ namespace UnityEngine
         {
             Meshes.Clear();
             GizmoLines.Clear();
-            GizmoSpheres.Clear();
             GLVertices.Clear();
             Labels.Clear();
             Click = null;

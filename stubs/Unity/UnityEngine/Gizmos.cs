@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Gizmos: only the members that src/ calls.
 namespace UnityEngine
 {
-    /// <summary>Editor debug drawing: keeps matrix and color; lines and wire spheres are recorded in Drawn.</summary>
+    /// <summary>Editor debug drawing: keeps matrix and color; lines are recorded in Drawn.</summary>
     public static class Gizmos
     {
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public static void DrawWireSphere(Vector3 center, float radius)
         {
-            Drawn.GizmoSpheres.Add((matrix.MultiplyPoint(center), radius));
         }
 
         public static void DrawWireCube(Vector3 center, Vector3 size)
