@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.ContextMenu: state only.
+// Stand-in for the Unity engine's UnityEngine.ContextMenu: a marker only; the item name is not kept.
 using System;
 
 namespace UnityEngine

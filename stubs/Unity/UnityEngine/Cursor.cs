@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Cursor: holds the cursor state that the code sets.
+// Stand-in for the Unity engine's UnityEngine.Cursor: holds the visibility and lock state that the code sets.
 namespace UnityEngine
 {
     /// <summary>The hardware cursor: visibility and lock state; the image set is not kept.</summary>

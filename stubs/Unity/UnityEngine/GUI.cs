@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         private static readonly Stack<Rect> s_groups = new Stack<Rect>();
 
-        public static GUISkin skin { get; set; } = new GUISkin();
+        public static GUISkin skin { get; } = new GUISkin();
 
         public static void BeginGroup(Rect position)
         {
@@ -22,8 +22,8 @@ namespace UnityEngine
 
     public sealed class GUISkin
     {
-        public GUIStyle box { get; set; } = new GUIStyle();
-        public GUIStyle label { get; set; } = new GUIStyle { normal = { textColor = Color.white } };
+        public GUIStyle box { get; } = new GUIStyle();
+        public GUIStyle label { get; } = new GUIStyle { normal = { textColor = Color.white } };
     }
 
     public class GUIStyle
