@@ -4,8 +4,6 @@ namespace UnityEngine
     public enum ParticleSystemStopAction
     {
         None,
-        Disable,
-        Destroy,
-        Callback,
+        Callback = 3,
     }
 }
