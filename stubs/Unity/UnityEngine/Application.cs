@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public static string streamingAssetsPath { get; internal set; }
 
-        public static string temporaryCachePath { get; internal set; }
-
         public static StackTraceLogType GetStackTraceLogType(LogType logType)
         {
             return s_stackTraceLogTypes.TryGetValue(logType, out StackTraceLogType type) ? type : StackTraceLogType.ScriptOnly;

@@ -157,7 +157,6 @@ namespace UnityEngine
             Application.dataPath = dataFolder + "/Assets";
             Application.persistentDataPath = dataFolder + "/persistent";
             Application.streamingAssetsPath = dataFolder + "/StreamingAssets";
-            Application.temporaryCachePath = dataFolder + "/Temp";
             Directory.CreateDirectory(Application.persistentDataPath);
             Directory.CreateDirectory(Application.streamingAssetsPath);
         }
