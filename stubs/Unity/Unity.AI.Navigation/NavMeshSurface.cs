@@ -6,9 +6,8 @@ namespace Unity.AI.Navigation
 {
     public enum CollectObjects
     {
-        All,
-        Volume,
-        Children,
+        Volume = 1,
+        Children = 2,
     }
 
     public class NavMeshSurface : MonoBehaviour

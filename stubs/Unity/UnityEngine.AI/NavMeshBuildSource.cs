@@ -15,11 +15,8 @@ namespace UnityEngine.AI
     public enum NavMeshBuildSourceShape
     {
         Mesh,
-        Terrain,
-        Box,
-        Sphere,
-        Capsule,
-        ModifierBox,
+        Box = 2,
+        ModifierBox = 5,
     }
 
     public enum NavMeshCollectGeometry
@@ -61,8 +58,6 @@ namespace UnityEngine.AI
 
     public enum NavMeshPathStatus
     {
-        PathComplete,
-        PathPartial,
-        PathInvalid,
+        PathInvalid = 2,
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine.Animations
     [System.Flags]
     public enum Axis
     {
-        None = 0,
         X = 1,
         Y = 2,
         Z = 4,

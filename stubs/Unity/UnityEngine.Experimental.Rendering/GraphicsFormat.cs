@@ -3,9 +3,7 @@ namespace UnityEngine.Experimental.Rendering
 {
     public enum GraphicsFormat
     {
-        None = 0,
         R8G8B8A8_UNorm = 8,
-        R8G8B8A8_SRGB = 4,
         R32G32B32A32_SFloat = 52,
     }
 }

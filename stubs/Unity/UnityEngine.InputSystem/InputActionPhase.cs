@@ -6,6 +6,5 @@ namespace UnityEngine.InputSystem
         Waiting,
         Started,
         Performed,
-        Canceled,
     }
 }

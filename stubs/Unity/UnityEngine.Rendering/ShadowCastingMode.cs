@@ -3,9 +3,8 @@ namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
-        Off,
-        On,
-        TwoSided,
-        ShadowsOnly,
+        On = 1,
+        TwoSided = 2,
+        ShadowsOnly = 3,
     }
 }

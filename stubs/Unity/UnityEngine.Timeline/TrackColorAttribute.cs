@@ -6,11 +6,8 @@ namespace UnityEngine.Timeline
     [AttributeUsage(AttributeTargets.Class)]
     public class TrackColorAttribute : Attribute
     {
-        public readonly Color color;
-
         public TrackColorAttribute(float r, float g, float b)
         {
-            color = new Color(r, g, b, 1f);
         }
     }
 }

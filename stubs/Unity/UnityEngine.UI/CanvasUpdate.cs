@@ -3,10 +3,6 @@ namespace UnityEngine.UI
 {
     public enum CanvasUpdate
     {
-        Prelayout = 0,
-        Layout = 1,
-        PostLayout = 2,
         PreRender = 3,
-        LatePreRender = 4,
     }
 }
