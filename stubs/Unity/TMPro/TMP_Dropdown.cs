@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's TMPro.TMP_Dropdown: holds the options that src/ sets; RefreshShownValue copies the selected option's text to the caption; holds whether the list is shown.
+// Stand-in for TextMeshPro's TMPro.TMP_Dropdown: holds the options that src/ fills; RefreshShownValue copies the selected option's text to the caption; holds whether the list is shown.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -16,7 +16,7 @@ namespace TMPro
             }
         }
 
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        public List<OptionData> options { get; } = new List<OptionData>();
 
         public int value { get; set; }
 

@@ -20,7 +20,6 @@ namespace UnityEngine.AI
 
         public Object owner
         {
-            get => m_added?.owner;
             set
             {
                 if (m_added != null)

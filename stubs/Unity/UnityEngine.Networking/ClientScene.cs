@@ -45,7 +45,7 @@ namespace UnityEngine.Networking
                     int size = reader.ReadUInt16();
                     short msgType = (short)reader.ReadUInt16();
                     byte[] body = reader.ReadBytes(size).ToArray();
-                    ClientMessageHandlers.Invoke(new NetworkMessage { msgType = msgType, conn = s_fromServer, reader = new NetworkReader(body, s_objects) });
+                    ClientMessageHandlers.Invoke(new NetworkMessage { msgType = msgType, reader = new NetworkReader(body, s_objects) });
                 }
             }
         }

@@ -1,10 +1,9 @@
-// Stand-in for the UNet HLAPI UnityEngine.Networking.NetworkMessage: one received message, its type, body reader and connection.
+// Stand-in for the UNet HLAPI UnityEngine.Networking.NetworkMessage: one received message, its type and body reader.
 namespace UnityEngine.Networking
 {
     public class NetworkMessage
     {
         public short msgType;
-        public NetworkConnection conn;
         public NetworkReader reader;
     }
 }

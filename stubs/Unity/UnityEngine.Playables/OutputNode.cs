@@ -20,7 +20,5 @@ namespace UnityEngine.Playables
             this.target = target;
             graph.outputs.Add(this);
         }
-
-        internal bool IsValid => graph != null && !graph.destroyed;
     }
 }

@@ -20,11 +20,6 @@ namespace UnityEngine.UI
         public Color color
         {
             get { return m_Color; }
-            set
-            {
-                m_Color = value;
-                SetVerticesDirty();
-            }
         }
 
         public bool raycastTarget
@@ -36,11 +31,6 @@ namespace UnityEngine.UI
         public virtual Material material
         {
             get { return m_Material; }
-            set
-            {
-                m_Material = value;
-                SetMaterialDirty();
-            }
         }
 
         public virtual Texture mainTexture => s_WhiteTexture;

@@ -38,7 +38,6 @@ namespace UnityEngine.UI
         public bool vertical
         {
             get { return m_Vertical; }
-            set { m_Vertical = value; }
         }
 
         private RectTransform ViewRect => m_Viewport != null ? m_Viewport : (RectTransform)transform;

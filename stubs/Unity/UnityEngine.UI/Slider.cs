@@ -1,4 +1,4 @@
-// Stand-in for Unity's uGUI UnityEngine.UI.Slider: a value clamped to [minValue, maxValue], also readable as normalizedValue.
+// Stand-in for Unity's uGUI UnityEngine.UI.Slider: a value clamped to [minValue, maxValue], also settable as normalizedValue.
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
@@ -12,13 +12,11 @@ namespace UnityEngine.UI
 
         public float minValue
         {
-            get { return m_MinValue; }
             set { m_MinValue = value; }
         }
 
         public float maxValue
         {
-            get { return m_MaxValue; }
             set { m_MaxValue = value; }
         }
 
@@ -30,7 +28,6 @@ namespace UnityEngine.UI
 
         public float normalizedValue
         {
-            get { return Mathf.InverseLerp(m_MinValue, m_MaxValue, m_Value); }
             set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
         }
     }
