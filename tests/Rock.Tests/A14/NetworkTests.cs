@@ -64,7 +64,6 @@ namespace Rock.Tests
         public void StaticRpcReachesReadyClientsOnTheNextFrameAndOnlyFromTheServer()
         {
             var manager = StartHost();
-            Assert.True(NetworkManager.IsSingleplayer);
 
             Score.CallRpc(3, "abc");
             Ping.CallRpc();
@@ -74,8 +73,6 @@ namespace Rock.Tests
             Host.Frame();
             Assert.Equal(new[] { "3:3", "300:4" }, s_calls);
 
-            NetworkServer.AddExternalConnection(new NetworkConnection());
-            Assert.False(NetworkManager.IsSingleplayer);
             manager.StopHost();
             Assert.Contains("CallRpc called on client", ConsoleErrors.Of(() => Score.CallRpc(5, "c")));
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Animations;
+using UnityEngine.Networking;
 using UnityEngine.Rendering;
 using Xunit;
 
@@ -156,9 +157,13 @@ namespace Rock.Tests
         [Fact]
         public void PauseGameStopsTimeAndAudioInSinglePlayerUntilDisabled()
         {
-            Host.Reset();
+            var manager = NetworkTests.StartHost();
+            NetworkServer.AddExternalConnection(new NetworkConnection());
             var pause = A15Scene.Make<PauseGame>();
+            Host.Frame();
+            Assert.Equal(1f, Time.timeScale);
 
+            manager.StopHost();
             Host.Frame();
             Assert.Equal(0f, Time.timeScale);
             Assert.True(AudioListener.pause);

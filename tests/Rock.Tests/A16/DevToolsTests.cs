@@ -63,6 +63,7 @@ namespace Rock.Tests
             var mesh = new Mesh();
             var go = new GameObject("Shape");
             go.transform.position = new Vector3(1, 2, 3);
+            go.transform.localScale = Vector3.one * 3;
             var shape = go.AddComponent<DebugShape>().Set("m_mesh", mesh).Set("m_category", "Nav").Set("m_size", 2f).Set("m_color", Color.white);
             new GameObject("Other").AddComponent<DebugShape>().Set("m_mesh", mesh).Set("m_category", "Audio");
             DebugShapeRenderer.SetEnabledCategories(new List<string> { "nav" });
@@ -74,8 +75,8 @@ namespace Rock.Tests
                 DevMode.Enabled = true;
                 Host.Frame();
                 var drawn = Assert.Single(Drawn.Meshes);
-                Assert.Same(shape, Drawn.Meshes.Count == 1 ? shape : null);
-                Assert.Equal(Matrix4x4.TRS(new Vector3(1, 2, 3), Quaternion.identity, Vector3.one * 2), drawn.matrix);
+                Assert.Same(mesh, drawn.mesh);
+                Assert.Equal(Matrix4x4.TRS(new Vector3(1, 2, 3), Quaternion.identity, Vector3.one * 6), drawn.matrix);
                 Assert.Equal(Color.white, drawn.properties.GetColor("_BaseColor"));
                 Assert.Equal(CameraType.Game, drawn.camera.cameraType);
 
