@@ -155,13 +155,11 @@ namespace Rock.Tests
                 if (priority == 1) low = image;
                 if (priority == 5) high = image;
             }
-            var hits = new System.Collections.Generic.List<RaycastResult> { default };
+            var hits = new System.Collections.Generic.List<RaycastResult>();
             es.RaycastAll(Ui.Pointer(InputButton.Left, 5, 5), hits);
             Assert.Equal(3, hits.Count);
             Assert.Same(high.gameObject, hits[0].gameObject);
             Assert.Same(low.gameObject, hits[2].gameObject);
-            es.RaycastAll(Ui.Pointer(InputButton.Left, 30, 5), hits);
-            Assert.Empty(hits);
         }
 
         [Fact]

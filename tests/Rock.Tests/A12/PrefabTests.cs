@@ -80,9 +80,11 @@ namespace Rock.Tests
             Assert.Equal(new Vector3(1, 2, 3), data.Position);
 
             GameObject loaded = null;
+            data.Rotation = new Quaternion(float.NaN, 0, 0, 1);
             PersistenceExtensions.LoadStandalone(data, d => loaded = PersistentDynamicObject.Load(d));
             Assert.Equal(4, loaded.GetComponent<Health>().Value);
             Assert.Equal(new Vector3(1, 2, 3), loaded.transform.position);
+            Assert.Equal(Quaternion.identity, loaded.transform.rotation);
 
             prefab.GetComponent<PersistentDynamicObject>().Set("m_factory", prefab.gameObject.AddComponent<Factory>());
             PersistenceExtensions.LoadStandalone(data, d => loaded = PersistentDynamicObject.Load(d));
