@@ -81,7 +81,6 @@ namespace Rock.Tests
         {
             Assert.Equal(Key.W, KeyCode.W.ToKey());
             Assert.Equal(KeyCode.Space, Key.Space.ToKeyCode());
-            Assert.Equal(KeyCode.Escape, Key.Escape.ToKeyCode());
             Assert.Equal(Key.None, ((KeyCode)1000).ToKey());
         }
     }

@@ -146,6 +146,23 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void DestroyedBehaviourIsSkippedWhenItsEntryFlips()
+        {
+            Start();
+            s_eye.position = Vector3.zero;
+            var lamp = Spawn(false, new Vector3(30, 0, 0));
+            var handle = new CullingHandle();
+            handle.Update<Eye>(lamp, lamp.transform, false, 10, 12, false);
+            Object.DestroyImmediate(lamp.gameObject);
+
+            s_eye.position = new Vector3(30, 0, 0);
+            Host.Frame();
+
+            Assert.Equal(0, lamp.Calls);
+            handle.Remove();
+        }
+
+        [Fact]
         public void NinthObserverTypeGetsAPositionSlot()
         {
             int[] indices =

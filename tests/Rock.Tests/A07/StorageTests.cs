@@ -37,6 +37,10 @@ namespace Rock.Tests
             Console.SetError(previous);
             Assert.Contains("Invalid slot", error.ToString());
             Assert.Equal(new[] { 30, 20, 40 }, storage.Data.AsSpan(0, 3).ToArray());
+
+            table.Clear();
+            Assert.Equal(0, table.Count);
+            Assert.Equal((0, 0), (table.Add(out int slot).Index, slot));
         }
 
         [Fact]

@@ -56,7 +56,9 @@ namespace Rock.Unity.Culling
                 }
 
                 if (Index >= m_positions.Length)
+                {
                     NativeArrayExtensions.Resize(ref m_positions, m_positions.Length * 2, Allocator.Persistent);
+                }
 
                 m_positions[Index] = position;
             }

@@ -47,7 +47,9 @@ public static class LocalizationImport
         var idIndex         = m_tmpRecord.IndexOf(ColumnId, StringComparer.OrdinalIgnoreCase);
         var translatedIndex = m_tmpRecord.IndexOf(ColumnTranslated, StringComparer.OrdinalIgnoreCase);
         if (translatedIndex == -1)
+        {
             translatedIndex = m_tmpRecord.IndexOf("Text", StringComparer.OrdinalIgnoreCase);
+        }
 
         if (idIndex == -1 || translatedIndex == -1)
         {
