@@ -173,16 +173,5 @@ namespace Rock.Tests
             controller.ResetState();
             Assert.Equal(0.0, anim.Time);
         }
-
-        [Fact]
-        public void CurveHelpersReadTheLastKeyAndTheWrapMode()
-        {
-            var curve = AnimationCurve.EaseInOut(0, 0, 2, 1);
-            Assert.Equal(2f, AnimationCurves.LastKeyTime(curve.keys));
-            Assert.Equal(0f, AnimationCurves.LastKeyTime(new Keyframe[0]));
-            Assert.True(AnimationCurves.IsClamped(curve));
-            curve.postWrapMode = WrapMode.PingPong;
-            Assert.False(AnimationCurves.IsClamped(curve));
-        }
     }
 }

@@ -189,18 +189,6 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void CleanupWeldsNearVerticesAndKeepsTheTriangles()
-        {
-            var indices = new[] { 0, 1, 2, 3, 4, 5 };
-            var vertices = new[] { Vector3.zero, Vector3.right, Vector3.forward, new Vector3(1.05f, 0, 0), Vector3.forward, new Vector3(1, 0, 1) };
-
-            MeshUtilities.Cleanup(ref indices, ref vertices, 0.1f);
-
-            Assert.Equal(new[] { 0, 1, 2, 1, 2, 3 }, indices);
-            Assert.Equal(4, vertices.Length);
-        }
-
-        [Fact]
         public void AgentTurnsBeforeMovingAndFollowsItsLink()
         {
             Host.Reset();

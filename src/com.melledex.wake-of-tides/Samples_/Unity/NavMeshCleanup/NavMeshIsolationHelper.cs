@@ -1,16 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The object whose NavMesh is shown alone (isolated) and the isolation value; Isolate(null, 0) ends the isolation.
+/// Shows one object's NavMesh alone (an editor view mode); at runtime there is no isolation, so Isolate(null, 0),
+/// which ends it, has nothing to do.
 /// </summary>
 public static class NavMeshIsolationHelper
 {
-	static Object s_target;
-	static int s_value;
-
 	public static void Isolate(Object target, int value)
 	{
-		s_target = target;
-		s_value = value;
 	}
 }

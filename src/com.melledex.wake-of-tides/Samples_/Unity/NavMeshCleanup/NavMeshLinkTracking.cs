@@ -1,24 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the links of its GameObject in the NavMesh while enabled; RemoveData takes them out without disabling it.
+/// Marks a GameObject whose links are kept in the NavMesh; RemoveData takes them out without disabling it. The
+/// links here add no separate nav data, so there is nothing to remove.
 /// </summary>
 public class NavMeshLinkTracking : MonoBehaviour
 {
-	bool m_added;
-
-	void OnEnable()
-	{
-		m_added = true;
-	}
-
-	void OnDisable()
-	{
-		RemoveData(this);
-	}
-
 	public static void RemoveData(NavMeshLinkTracking tracker)
 	{
-		tracker.m_added = false;
 	}
 }
