@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Animator: holds the parameters and IK values that the code sets (look-at values are not kept); maps human bones through its avatar. Nothing is animated.
+// Stand-in for the Unity engine's UnityEngine.Animator: holds the parameters, IK and look-at values that the code sets; maps human bones through its avatar. Nothing is animated.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +13,9 @@ namespace UnityEngine
         private readonly float[] m_ikRotationWeights = new float[4];
         private readonly Vector3[] m_hintPositions = new Vector3[4];
         private readonly float[] m_hintWeights = new float[4];
+        private Vector3 m_lookAtPosition;
+        private float m_lookAtWeight;
+        private Vector4 m_lookAtPartWeights;
 
         public Avatar avatar { get; set; }
 
@@ -51,17 +54,21 @@ namespace UnityEngine
         public float GetIKHintPositionWeight(AvatarIKHint hint) => m_hintWeights[(int)hint];
         public void SetIKHintPositionWeight(AvatarIKHint hint, float value) => m_hintWeights[(int)hint] = value;
 
-        public void SetLookAtPosition(Vector3 lookAtPosition)
-        {
-        }
+        public void SetLookAtPosition(Vector3 lookAtPosition) => m_lookAtPosition = lookAtPosition;
 
-        public void SetLookAtWeight(float weight)
-        {
-        }
+        /// <summary>Unity's defaults for the other weights: body 0, head 1, eyes 0, clamp 0.5.</summary>
+        public void SetLookAtWeight(float weight) => SetLookAtWeight(weight, 0f, 1f, 0f, 0.5f);
 
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight, float eyesWeight, float clampWeight)
         {
+            m_lookAtWeight = weight;
+            m_lookAtPartWeights = new Vector4(bodyWeight, headWeight, eyesWeight, clampWeight);
         }
+
+        /// <summary>Stand-in only, for tests: the look-at position and weights last set (parts = body, head, eyes, clamp).</summary>
+        public Vector3 GetLookAtPosition() => m_lookAtPosition;
+        public float GetLookAtWeight() => m_lookAtWeight;
+        public Vector4 GetLookAtPartWeights() => m_lookAtPartWeights;
 
         /// <summary>Writes the default values of the animated properties: the stand-in animates none, so there is nothing to write.</summary>
         public void WriteDefaultValues()

@@ -54,6 +54,11 @@ namespace Rock.Tests
             animator.SetIK(AvatarIKGoal.LeftHand, null);
             animator.SetIK(AvatarIKHint.LeftElbow, null);
             Assert.Equal(0f, animator.GetIKPositionWeight(AvatarIKGoal.LeftHand) + animator.GetIKHintPositionWeight(AvatarIKHint.LeftElbow));
+            animator.SetLookAtIK(target, 0.5f, new Vector4(0.1f, 0.2f, 0.3f, 0.4f));
+            Assert.Equal(target.position, animator.GetLookAtPosition());
+            Assert.Equal((0.5f, new Vector4(0.1f, 0.2f, 0.3f, 0.4f)), (animator.GetLookAtWeight(), animator.GetLookAtPartWeights()));
+            animator.SetLookAtIK(null, 1f, 1f, 1f, 1f, 1f);
+            Assert.Equal(0f, animator.GetLookAtWeight());
 
             var parameters = new[] { new AnimatorControllerParameter { name = "Speed" }, new AnimatorControllerParameter { name = "Jump" } };
             Assert.Equal(1, parameters.GetParameterIndex("Jump"));

@@ -216,6 +216,12 @@ namespace Rock.Tests
         {
             Host.Reset();
             var agent = new GameObject("Agent").AddComponent<NavMeshAgent>();
+            Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(10, 1, 10));
+            var data = new NavMeshData();
+            NavMeshBuilder.UpdateNavMeshDataAsync(data, NavMesh.GetSettingsByID(0), NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 3), new Bounds(Vector3.zero, 100 * Vector3.one));
+            NavMesh.AddNavMeshData(data, Vector3.zero, Quaternion.identity);
+            Assert.Equal(3, agent.GetMeshArea());
+
             var target = Box("Target", new Vector3(0, 1.8f, 10), Vector3.one);
             var wall = Box("Wall", new Vector3(0, 1.8f, 5), new Vector3(4, 4, 0.5f)).GetComponent<Collider>();
             Assert.False(agent.HasLineOfSight(target, new Vector3(0, 1.8f, 10), ~0, 0));
