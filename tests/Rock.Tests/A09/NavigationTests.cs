@@ -60,6 +60,16 @@ namespace Rock.Tests
             {
                 Assert.True(box.Min.x >= 28 && box.Max.x <= 32, box.Min + " " + box.Max);
             }
+
+            surface.enabled = false;
+            Assert.Empty(TriangleCentresX());
+            surface.enabled = true;
+            surface.UpdatePosition = true;
+            surface.transform.position = new Vector3(100, 0, 0);
+            Host.Frame();
+            var moved = TriangleCentresX();
+            Assert.Equal(4, moved.Count);
+            Assert.All(moved, x => Assert.InRange(x, 80, 120));
         }
 
         [Fact]
