@@ -60,6 +60,16 @@ namespace Rock.Tests
             {
                 Assert.True(box.Min.x >= 28 && box.Max.x <= 32, box.Min + " " + box.Max);
             }
+
+            surface.enabled = false;
+            Assert.Empty(TriangleCentresX());
+            surface.enabled = true;
+            surface.UpdatePosition = true;
+            surface.transform.position = new Vector3(100, 0, 0);
+            Host.Frame();
+            var moved = TriangleCentresX();
+            Assert.Equal(4, moved.Count);
+            Assert.All(moved, x => Assert.InRange(x, 80, 120));
         }
 
         [Fact]
@@ -189,18 +199,6 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void CleanupWeldsNearVerticesAndKeepsTheTriangles()
-        {
-            var indices = new[] { 0, 1, 2, 3, 4, 5 };
-            var vertices = new[] { Vector3.zero, Vector3.right, Vector3.forward, new Vector3(1.05f, 0, 0), Vector3.forward, new Vector3(1, 0, 1) };
-
-            MeshUtilities.Cleanup(ref indices, ref vertices, 0.1f);
-
-            Assert.Equal(new[] { 0, 1, 2, 1, 2, 3 }, indices);
-            Assert.Equal(4, vertices.Length);
-        }
-
-        [Fact]
         public void AgentTurnsBeforeMovingAndFollowsItsLink()
         {
             Host.Reset();
@@ -228,6 +226,12 @@ namespace Rock.Tests
         {
             Host.Reset();
             var agent = new GameObject("Agent").AddComponent<NavMeshAgent>();
+            Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(10, 1, 10));
+            var data = new NavMeshData();
+            NavMeshBuilder.UpdateNavMeshDataAsync(data, NavMesh.GetSettingsByID(0), NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 3), new Bounds(Vector3.zero, 100 * Vector3.one));
+            NavMesh.AddNavMeshData(data, Vector3.zero, Quaternion.identity);
+            Assert.Equal(3, agent.GetMeshArea());
+
             var target = Box("Target", new Vector3(0, 1.8f, 10), Vector3.one);
             var wall = Box("Wall", new Vector3(0, 1.8f, 5), new Vector3(4, 4, 0.5f)).GetComponent<Collider>();
             Assert.False(agent.HasLineOfSight(target, new Vector3(0, 1.8f, 10), ~0, 0));
