@@ -1,12 +1,12 @@
 /* Stand-in for Windows' kernel32.dll and user32.dll, for the calls that src/ makes (ConsoleWindow, MainWindowFinder).
  * stubs/Unity/Unity.csproj builds this file with the machine's cc under both names beside the assemblies.
- * kernel32 holds the console state: allocated or not, input and output code pages.
+ * kernel32 holds the console state: allocated or not, and the output code page (the one read back).
  * user32 holds a window table (handle, owner, visible, process id) that the host's part fills with
  * StandInCreateWindow, the one entry that Windows does not have. */
 #include <stdint.h>
 
 static int s_console;
-static unsigned s_inputCodePage, s_outputCodePage;
+static unsigned s_outputCodePage;
 
 int AllocConsole(void)
 {
@@ -15,7 +15,7 @@ int AllocConsole(void)
         return 0;
     }
     s_console = 1;
-    s_inputCodePage = s_outputCodePage = 437;
+    s_outputCodePage = 437;
     return 1;
 }
 
@@ -31,12 +31,7 @@ int FreeConsole(void)
 
 int SetConsoleCP(unsigned codePage)
 {
-    if (!s_console || codePage == 0)
-    {
-        return 0;
-    }
-    s_inputCodePage = codePage;
-    return 1;
+    return s_console && codePage != 0;
 }
 
 int SetConsoleOutputCP(unsigned codePage)
@@ -47,11 +42,6 @@ int SetConsoleOutputCP(unsigned codePage)
     }
     s_outputCodePage = codePage;
     return 1;
-}
-
-unsigned GetConsoleCP(void)
-{
-    return s_console ? s_inputCodePage : 0;
 }
 
 unsigned GetConsoleOutputCP(void)

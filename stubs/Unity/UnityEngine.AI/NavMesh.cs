@@ -10,7 +10,6 @@ namespace UnityEngine.AI
         {
             public NavMeshData data;
             public Matrix4x4 pose;
-            public Object owner;
         }
 
         internal static readonly List<Added> s_added = new List<Added>();

@@ -18,15 +18,10 @@ namespace UnityEngine.AI
 
         public bool valid => m_added != null && NavMesh.s_added.Contains(m_added);
 
+        /// <summary>Not kept: nothing reads the owner back.</summary>
         public Object owner
         {
-            set
-            {
-                if (m_added != null)
-                {
-                    m_added.owner = value;
-                }
-            }
+            set { }
         }
 
         public void Remove()

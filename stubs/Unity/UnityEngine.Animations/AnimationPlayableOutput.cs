@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Animations.AnimationPlayableOutput: a graph output targeting an Animator.
+// Stand-in for the Unity engine's UnityEngine.Animations.AnimationPlayableOutput: a graph output for an Animator (the target is not kept: no pose is applied).
 using UnityEngine.Playables;
 
 namespace UnityEngine.Animations
@@ -11,7 +11,7 @@ namespace UnityEngine.Animations
 
         public static AnimationPlayableOutput Create(PlayableGraph graph, string name, Animator target)
         {
-            return new AnimationPlayableOutput { m_node = new OutputNode(graph.Data, name, target) };
+            return new AnimationPlayableOutput { m_node = new OutputNode(graph.Data) };
         }
     }
 }

@@ -3,15 +3,13 @@ namespace UnityEngine.Networking
 {
     public class NetworkManager : MonoBehaviour
     {
-        public int networkPort = 7777;
-
         /// <summary>True while no remote peer takes part: offline, or hosting with only the local client.</summary>
         public static bool IsSingleplayer => NetworkServer.active ? NetworkServer.connections.Count == (NetworkServer.localConnection != null ? 1 : 0) : !NetworkClient.active;
 
         /// <summary>Server plus a local client on a ready local connection.</summary>
         public void StartHost()
         {
-            NetworkServer.Listen(networkPort);
+            NetworkServer.Listen(7777);
             NetworkConnection toClient = new NetworkConnection { isReady = true };
             NetworkServer.localConnection = toClient;
             NetworkServer.AddExternalConnection(toClient);

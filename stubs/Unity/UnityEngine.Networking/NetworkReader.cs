@@ -123,9 +123,7 @@ namespace UnityEngine.Networking
             {
                 return null;
             }
-            string value = Encoding.UTF8.GetString(m_buffer, m_position, (int)length - 1);
-            m_position += (int)length - 1;
-            return value;
+            return Encoding.UTF8.GetString(ReadBytes((int)length - 1));
         }
 
         /// <summary>The spawned identity with the netId read, null for 0 or an unknown id.</summary>

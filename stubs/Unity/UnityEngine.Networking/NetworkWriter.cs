@@ -150,10 +150,7 @@ namespace UnityEngine.Networking
             }
             byte[] bytes = Encoding.UTF8.GetBytes(value);
             WritePackedUInt32((uint)bytes.Length + 1);
-            foreach (byte b in bytes)
-            {
-                Put(b);
-            }
+            WriteBytes(bytes);
         }
 
         /// <summary>The identity's netId (0 for none).</summary>

@@ -11,7 +11,7 @@ namespace UnityEngine.Playables
 
         public static PlayableGraph Create(string name)
         {
-            return new PlayableGraph { m_data = new PlayableGraphData(name) };
+            return new PlayableGraph { m_data = new PlayableGraphData() };
         }
 
         public bool IsValid() => m_data != null && !m_data.destroyed;

@@ -7,7 +7,6 @@ namespace UnityEngine.Playables
     {
         private static readonly List<PlayableGraphData> s_live = new List<PlayableGraphData>();
 
-        internal readonly string name;
         internal readonly List<PlayableNode> nodes = new List<PlayableNode>();
         internal readonly List<OutputNode> outputs = new List<OutputNode>();
         internal DirectorUpdateMode mode = DirectorUpdateMode.GameTime;
@@ -15,9 +14,8 @@ namespace UnityEngine.Playables
         internal bool destroyed;
         private int m_stamp;
 
-        internal PlayableGraphData(string name)
+        internal PlayableGraphData()
         {
-            this.name = name;
             s_live.Add(this);
         }
 

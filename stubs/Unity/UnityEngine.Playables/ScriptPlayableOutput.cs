@@ -9,7 +9,7 @@ namespace UnityEngine.Playables
 
         public static ScriptPlayableOutput Create(PlayableGraph graph, string name)
         {
-            return new ScriptPlayableOutput { m_node = new OutputNode(graph.Data, name, null) };
+            return new ScriptPlayableOutput { m_node = new OutputNode(graph.Data) };
         }
 
         public static implicit operator PlayableOutput(ScriptPlayableOutput output) => new PlayableOutput(output.m_node);

@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
 
         public string name => Data?.m_name;
 
-        public bool isLoaded => Data != null && Data.m_isLoaded;
+        public bool isLoaded => Data != null;
 
         public int rootCount => Data != null ? Data.m_roots.Count : 0;
 

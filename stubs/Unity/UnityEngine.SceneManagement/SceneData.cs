@@ -11,7 +11,6 @@ namespace UnityEngine.SceneManagement
         internal readonly string m_path;
         internal readonly int m_buildIndex;
         internal readonly List<GameObject> m_roots = new List<GameObject>();
-        internal bool m_isLoaded;
 
         internal SceneData(int handle, string name, string path, int buildIndex)
         {

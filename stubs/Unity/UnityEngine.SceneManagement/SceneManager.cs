@@ -67,7 +67,6 @@ namespace UnityEngine.SceneManagement
                 }
             }
             SceneData scene = new SceneData(s_nextHandle++, name, path, buildIndex);
-            scene.m_isLoaded = true;
             s_scenes.Add(scene);
             return scene;
         }
@@ -85,7 +84,7 @@ namespace UnityEngine.SceneManagement
         public static bool SetActiveScene(Scene scene)
         {
             SceneData data = scene.Data;
-            if (data == null || !data.m_isLoaded)
+            if (data == null)
             {
                 return false;
             }
@@ -185,7 +184,6 @@ namespace UnityEngine.SceneManagement
             {
                 Object.DestroyImmediate(root);
             }
-            data.m_isLoaded = false;
             s_scenes.Remove(data);
             if (s_active == data)
             {

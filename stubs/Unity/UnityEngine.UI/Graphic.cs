@@ -13,7 +13,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private Material m_Material;
         private bool m_VertsDirty;
-        private bool m_MaterialDirty;
 
         protected static Texture2D s_WhiteTexture => Texture2D.whiteTexture;
 
@@ -55,9 +54,9 @@ namespace UnityEngine.UI
             m_VertsDirty = true;
         }
 
+        /// <summary>Nothing to redo: the stand-in keeps no material state of the CanvasRenderer.</summary>
         public virtual void SetMaterialDirty()
         {
-            m_MaterialDirty = true;
         }
 
         /// <summary>The rect in local space (the canvas is not pixel-snapped).</summary>
@@ -87,7 +86,6 @@ namespace UnityEngine.UI
                 canvasRenderer.SetMesh(mesh);
                 m_VertsDirty = false;
             }
-            m_MaterialDirty = false;
         }
 
         /// <summary>A quad over the rect, uv 0..1, in the graphic's colour.</summary>
