@@ -12,17 +12,17 @@ namespace Unity.AI.Navigation
 
     public class NavMeshSurface : MonoBehaviour
     {
-        public NavMeshData navMeshData { get; }
-        public int agentTypeID { get; }
-        public int defaultArea { get; }
-        public float voxelSize { get; }
+        public NavMeshData navMeshData { get; set; }
+        public int agentTypeID { get; set; }
+        public int defaultArea { get; set; }
+        public float voxelSize { get; set; }
         public int tileSize { get; set; } = 256;
-        public float minRegionArea { get; } = 2;
+        public float minRegionArea { get; set; } = 2;
         public CollectObjects collectObjects { get; set; }
-        public NavMeshCollectGeometry useGeometry { get; }
-        public LayerMask layerMask { get; } = ~0;
+        public NavMeshCollectGeometry useGeometry { get; set; }
+        public LayerMask layerMask { get; set; } = ~0;
         public bool ignoreNavMeshAgent { get; set; } = true;
-        public bool ignoreNavMeshObstacle { get; } = true;
+        public bool ignoreNavMeshObstacle { get; set; } = true;
     }
 
     public class NavMeshLink : MonoBehaviour

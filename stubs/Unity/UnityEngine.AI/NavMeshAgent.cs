@@ -3,14 +3,14 @@ namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
-        public int agentTypeID { get; }
-        public int areaMask { get; } = -1;
+        public int agentTypeID { get; set; }
+        public int areaMask { get; set; } = -1;
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120;
-        public float baseOffset { get; }
-        public float height { get; } = 2;
-        public float radius { get; } = 0.5f;
-        public float stoppingDistance { get; }
+        public float baseOffset { get; set; }
+        public float height { get; set; } = 2;
+        public float radius { get; set; } = 0.5f;
+        public float stoppingDistance { get; set; }
         public float remainingDistance { get; set; }
         public Vector3 velocity { get; }
         public bool pathPending { get; set; }
@@ -37,7 +37,7 @@ namespace UnityEngine.AI
     {
         public bool activated { get; set; }
         public Vector3 endPos { get; set; }
-        public Object owner { get; }
+        public Object owner { get; set; }
     }
 
     public class NavMeshObstacle : Behaviour

@@ -5,10 +5,10 @@ namespace UnityEngine.InputSystem
     {
         public float defaultDeadzoneMin { get; set; } = 0.125f;
 
-        public float defaultDeadzoneMax { get; } = 0.925f;
+        public float defaultDeadzoneMax { get; set; } = 0.925f;
 
-        public float defaultButtonPressPoint { get; } = 0.5f;
+        public float defaultButtonPressPoint { get; set; } = 0.5f;
 
-        public float buttonReleaseThreshold { get; } = 0.75f;
+        public float buttonReleaseThreshold { get; set; } = 0.75f;
     }
 }
