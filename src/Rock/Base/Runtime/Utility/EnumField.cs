@@ -17,7 +17,7 @@ public static class EnumField
         for (int i = 0; i < names.Length; i++)
         {
             var value = (TFrom)Enum.Parse(typeof(TFrom), names[i]);
-            indices[i] = ToIndex(value);
+            indices[i] = Convert.ToInt64(value);
             maxIndex = Math.Max(maxIndex, indices[i]);
         }
 
@@ -30,17 +30,5 @@ public static class EnumField
             }
         }
         return table;
-    }
-
-    private static long ToIndex<TEnum>(TEnum value) where TEnum : struct, Enum
-    {
-        var underlying = Enum.GetUnderlyingType(typeof(TEnum));
-        if (underlying == typeof(ulong))
-        {
-            ulong unsigned = Convert.ToUInt64(value);
-            return unsigned > int.MaxValue ? -1 : (long)unsigned;
-        }
-        long signed = Convert.ToInt64(value);
-        return signed > int.MaxValue ? -1 : signed;
     }
 }

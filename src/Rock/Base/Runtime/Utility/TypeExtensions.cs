@@ -49,7 +49,7 @@ public static partial class TypeExtensions
     }
 
     /// <summary>
-    /// Delegate to a (possibly non-public) static method; parameters and a value-type result are converted as needed.
+    /// Delegate to a (possibly non-public) static method with the delegate's parameter types; a value-type result is converted as needed.
     /// </summary>
     public static TDelegate GetStaticMethod<TDelegate>(this Type type, string name) where TDelegate : class
     {
@@ -59,21 +59,10 @@ public static partial class TypeExtensions
         var method = type.GetMethod(name, AnyStatic, null, parameters, null);
         if (method == null)
         {
-            foreach (var candidate in type.GetMethods(AnyStatic))
-            {
-                if (candidate.Name == name && candidate.GetParameters().Length == parameters.Length)
-                {
-                    method = candidate;
-                    break;
-                }
-            }
-        }
-        if (method == null)
-        {
             throw new MissingMethodException(type.FullName, name);
         }
 
-        if (method.ReturnType == invoke.ReturnType && method.GetParameters().Length == parameters.Length)
+        if (method.ReturnType == invoke.ReturnType)
         {
             var exact = Delegate.CreateDelegate(typeof(TDelegate), method, false);
             if (exact != null)
@@ -83,14 +72,11 @@ public static partial class TypeExtensions
         }
 
         var lambdaParameters = new ParameterExpression[parameters.Length];
-        var arguments = new Expression[parameters.Length];
-        var methodParameters = method.GetParameters();
         for (int i = 0; i < parameters.Length; i++)
         {
             lambdaParameters[i] = Expression.Parameter(parameters[i], "p" + i);
-            arguments[i] = Convert(lambdaParameters[i], methodParameters[i].ParameterType);
         }
-        Expression body = Expression.Call(method, arguments);
+        Expression body = Expression.Call(method, lambdaParameters);
         if (invoke.ReturnType != typeof(void))
         {
             body = Convert(body, invoke.ReturnType);
