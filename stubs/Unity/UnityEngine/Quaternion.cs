@@ -66,11 +66,7 @@ namespace UnityEngine
         }
 
         /// <summary>Euler angles in degrees, each in [0, 360); Unity applies z, then x, then y.</summary>
-        public Vector3 eulerAngles
-        {
-            get => ToEuler(this);
-            set => this = Euler(value);
-        }
+        public Vector3 eulerAngles => ToEuler(this);
 
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
@@ -159,8 +155,6 @@ namespace UnityEngine
             Vector3 axisY = Vector3.Cross(axisZ, axisX);
             return FromAxes(axisX, axisY, axisZ);
         }
-
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         /// <summary>Shortest rotation that turns fromDirection onto toDirection.</summary>
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)

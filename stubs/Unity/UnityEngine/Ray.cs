@@ -16,16 +16,8 @@ namespace UnityEngine
             m_direction = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get => m_origin;
-            set => m_origin = value;
-        }
+        public Vector3 origin => m_origin;
 
-        public Vector3 direction
-        {
-            get => m_direction;
-            set => m_direction = value.normalized;
-        }
+        public Vector3 direction => m_direction;
     }
 }

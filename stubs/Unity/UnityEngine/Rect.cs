@@ -28,49 +28,17 @@ namespace UnityEngine
             m_Height = size.y;
         }
 
-        public float x
-        {
-            get => m_XMin;
-            set => m_XMin = value;
-        }
+        public float x => m_XMin;
 
-        public float y
-        {
-            get => m_YMin;
-            set => m_YMin = value;
-        }
+        public float y => m_YMin;
 
-        public float width
-        {
-            get => m_Width;
-            set => m_Width = value;
-        }
+        public float width => m_Width;
 
-        public float height
-        {
-            get => m_Height;
-            set => m_Height = value;
-        }
+        public float height => m_Height;
 
-        public Vector2 position
-        {
-            get => new Vector2(m_XMin, m_YMin);
-            set
-            {
-                m_XMin = value.x;
-                m_YMin = value.y;
-            }
-        }
+        public Vector2 position => new Vector2(m_XMin, m_YMin);
 
-        public Vector2 size
-        {
-            get => new Vector2(m_Width, m_Height);
-            set
-            {
-                m_Width = value.x;
-                m_Height = value.y;
-            }
-        }
+        public Vector2 size => new Vector2(m_Width, m_Height);
 
         public Vector2 min
         {

@@ -1,10 +1,8 @@
-// Stand-in for the Unity engine's UnityEngine.Rigidbody: forces change the held velocity; no simulation runs.
+// Stand-in for the Unity engine's UnityEngine.Rigidbody: forces change the held velocity (of a body of mass 1); no simulation runs.
 namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public float mass { get; set; } = 1f;
-
         public Vector3 velocity { get; set; }
 
         /// <summary>Pushes the body away from the explosion (lowered by upwardsModifier), fading to 0 at radius.</summary>
@@ -12,8 +10,7 @@ namespace UnityEngine
         {
             var offset = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
             float strength = explosionForce * Mathf.Clamp01(1 - offset.magnitude / explosionRadius);
-            bool byMass = mode == ForceMode.Impulse || mode == ForceMode.Force;
-            velocity += offset.normalized * (byMass ? strength / mass : strength);
+            velocity += offset.normalized * strength;
         }
     }
 }

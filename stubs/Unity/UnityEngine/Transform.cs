@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine's UnityEngine.Transform: only the members that src/ calls.
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     /// <summary>Position, rotation and scale of a GameObject, and its place in the hierarchy.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_parent;
         internal readonly List<Transform> m_children = new List<Transform>();
@@ -49,11 +48,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return m_children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(m_children).GetEnumerator();
         }
 
         /// <summary>The child at the path of names separated by '/', starting at the direct children; null if none.</summary>
@@ -163,33 +157,19 @@ namespace UnityEngine
             return divisor != 0f ? value / divisor : 0f;
         }
 
-        /// <summary>The list this transform is ordered in: its parent's children or its scene's roots.</summary>
-        private IList SiblingList
-        {
-            get
-            {
-                if (m_parent != null)
-                {
-                    return m_parent.m_children;
-                }
-                return (IList)gameObject.m_scene?.m_roots ?? new List<GameObject>();
-            }
-        }
-
-        private object SiblingEntry => m_parent != null ? this : gameObject;
-
-        public void SetSiblingIndex(int index)
-        {
-            IList list = SiblingList;
-            object entry = SiblingEntry;
-            list.Remove(entry);
-            index = index < 0 ? 0 : index > list.Count ? list.Count : index;
-            list.Insert(index, entry);
-        }
-
+        /// <summary>Moves this transform to the end of its parent's children or of its scene's roots.</summary>
         public void SetAsLastSibling()
         {
-            SetSiblingIndex(SiblingList.Count - 1);
+            if (m_parent != null)
+            {
+                m_parent.m_children.Remove(this);
+                m_parent.m_children.Add(this);
+            }
+            else if (gameObject.m_scene != null)
+            {
+                gameObject.m_scene.m_roots.Remove(gameObject);
+                gameObject.m_scene.m_roots.Add(gameObject);
+            }
         }
 
         public virtual Vector3 localPosition

@@ -11,7 +11,7 @@ namespace UnityEngine
             waitTime = time;
         }
 
-        public float waitTime { get; set; }
+        public float waitTime { get; }
 
         public override bool keepWaiting
         {
@@ -28,11 +28,6 @@ namespace UnityEngine
                 }
                 return waiting;
             }
-        }
-
-        public override void Reset()
-        {
-            m_waitUntil = -1f;
         }
     }
 }
