@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's UnityEngine.Object: only the members that src/ calls.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -122,26 +121,18 @@ namespace UnityEngine
             DestroyImmediate(obj);
         }
 
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
-            Object[] found = FindObjectsOfType(typeof(T), includeInactive);
-            T[] result = new T[found.Length];
-            Array.Copy(found, result, found.Length);
-            return result;
-        }
-
         public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object
         {
             return FindObjectsOfType<T>(false);
         }
 
         /// <summary>Live objects of the type, in creation order; inactive GameObjects/components only when asked.</summary>
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
-            List<Object> result = new List<Object>();
+            List<T> result = new List<T>();
             foreach (Object obj in s_live.Values)
             {
-                if (!type.IsInstanceOfType(obj))
+                if (!(obj is T found))
                 {
                     continue;
                 }
@@ -150,7 +141,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                result.Add(obj);
+                result.Add(found);
             }
             result.Sort((a, b) => b.m_instanceId.CompareTo(a.m_instanceId));
             return result.ToArray();

@@ -1,10 +1,10 @@
-// Stand-in for the Unity engine's UnityEngine.TerrainData: holds a square heightmap (0..1) and splat weights.
+// Stand-in for the Unity engine's UnityEngine.TerrainData: holds a square heightmap (0..1); the 16×16 splat map has one
+// unpainted layer (all weights 0).
 namespace UnityEngine
 {
     public class TerrainData : Object
     {
         private float[,] m_heights = new float[1, 1];
-        private readonly float[,,] m_alphamaps = new float[16, 16, 1];
 
         public Vector3 size { get; set; } = new Vector3(1000, 600, 1000);
 
@@ -14,9 +14,9 @@ namespace UnityEngine
             set => m_heights = new float[value, value];
         }
 
-        public int alphamapWidth => m_alphamaps.GetLength(1);
+        public int alphamapWidth => 16;
 
-        public int alphamapHeight => m_alphamaps.GetLength(0);
+        public int alphamapHeight => 16;
 
         /// <summary>Writes heights[y, x] into the heightmap from (xBase, yBase).</summary>
         public void SetHeights(int xBase, int yBase, float[,] heights)
@@ -42,20 +42,6 @@ namespace UnityEngine
             return Mathf.LerpUnclamped(bottom, top, fy - y0) * size.y;
         }
 
-        public float[,,] GetAlphamaps(int x, int y, int width, int height)
-        {
-            var result = new float[height, width, m_alphamaps.GetLength(2)];
-            for (int j = 0; j < height; j++)
-            {
-                for (int i = 0; i < width; i++)
-                {
-                    for (int layer = 0; layer < result.GetLength(2); layer++)
-                    {
-                        result[j, i, layer] = m_alphamaps[y + j, x + i, layer];
-                    }
-                }
-            }
-            return result;
-        }
+        public float[,,] GetAlphamaps(int x, int y, int width, int height) => new float[height, width, 1];
     }
 }
