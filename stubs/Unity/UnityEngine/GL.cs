@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public const int LINES = 1;
 
-        internal static Material s_material;
         private static bool s_drawing;
         private static UnityEngine.Color s_color = UnityEngine.Color.white;
 

@@ -1,22 +1,16 @@
-// Stand-in for the Unity engine's IMGUI (UnityEngine.GUI and its styles): holds the skin, styles and group stack.
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine's IMGUI (UnityEngine.GUI and its styles): holds the skin and styles; groups are not kept.
 namespace UnityEngine
 {
     public static class GUI
     {
-        private static readonly Stack<Rect> s_groups = new Stack<Rect>();
-
         public static GUISkin skin { get; } = new GUISkin();
 
         public static void BeginGroup(Rect position)
         {
-            s_groups.Push(position);
         }
 
         public static void EndGroup()
         {
-            s_groups.Pop();
         }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's UnityEngine.Material: holds its shader, main texture, texture offsets and property
-// values by id; SetPass makes it the one GL draws with. Nothing is rendered.
+// Stand-in for the Unity engine's UnityEngine.Material: holds its main texture, texture offsets and property values by
+// id; the shader is not kept. Nothing is rendered.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,20 +11,16 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
 
         /// <summary>A copy of source's state.</summary>
         public Material(Material source)
         {
-            shader = source.shader;
             mainTexture = source.mainTexture;
             source.m_properties.CopyTo(m_properties);
             m_textureOffsets = new Dictionary<int, Vector2>(source.m_textureOffsets);
             name = source.name;
         }
-
-        public Shader shader { get; set; }
 
         public Texture mainTexture { get; set; }
 
@@ -34,7 +30,6 @@ namespace UnityEngine
 
         public bool SetPass(int pass)
         {
-            GL.s_material = this;
             return pass == 0;
         }
 
