@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public float fieldOfView { get; set; } = 60f;
 
-        public float nearClipPlane { get; } = 0.3f;
+        public float nearClipPlane { get; set; } = 0.3f;
 
         public int pixelWidth { get; set; } = Screen.width;
 
