@@ -32,7 +32,7 @@ namespace Rock.Tests
             string[] dirs = null, files = null;
             bool gotDirs = true, gotFiles = true;
 
-            string errors = ConsoleErrors.Of(() =>
+            string errors = ConsoleCapture.Errors(() =>
             {
                 gotDirs = FileSystemHelpers.TryGetDirectories(missing, out dirs);
                 gotFiles = FileSystemHelpers.TryGetFiles(missing, out files);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -50,7 +49,7 @@ namespace Rock.Tests
             Host.Reset();
             var go = new GameObject("host");
 
-            string errors = ConsoleErrors.Of(() =>
+            string errors = ConsoleCapture.Errors(() =>
             {
                 go.transform.SetActive(false);
                 ((UnityEngine.Object)null).SetActive(false);
@@ -134,26 +133,6 @@ namespace Rock.Tests
             Assert.Equal(first.GetInstanceID(), firstId);
             Assert.Equal(second.GetInstanceID(), secondId);
             Assert.Equal(0, none);
-        }
-    }
-
-    /// <summary>Collects what the engine logs as errors while the action runs.</summary>
-    internal static class ConsoleErrors
-    {
-        public static string Of(Action action)
-        {
-            TextWriter previous = Console.Error;
-            var writer = new StringWriter();
-            Console.SetError(writer);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetError(previous);
-            }
-            return writer.ToString();
         }
     }
 }

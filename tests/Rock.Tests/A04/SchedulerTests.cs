@@ -60,7 +60,7 @@ namespace Rock.Tests
             owner.OnUpdate(0.01f, o => { ran.Add("throws"); throw new InvalidOperationException("boom"); });
             owner.OnUpdate(0.01f, o => ran.Add("next"));
 
-            string errors = ConsoleErrors.Of(() => Host.Frames(3, 0.02f));
+            string errors = ConsoleCapture.Errors(() => Host.Frames(3, 0.02f));
 
             Assert.Equal(new[] { "throws", "next" }, ran);
             Assert.Single(errors.Split("boom")[1..]);

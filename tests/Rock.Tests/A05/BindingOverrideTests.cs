@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -24,24 +23,6 @@ namespace Rock.Tests
             return asset;
         }
 
-        internal static string Capture(Action action)
-        {
-            var output = new StringWriter();
-            var (previousOut, previousError) = (Console.Out, Console.Error);
-            Console.SetOut(output);
-            Console.SetError(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(previousOut);
-                Console.SetError(previousError);
-            }
-            return output.ToString();
-        }
-
         [Fact]
         public void ExportThenApply_RestoresOverriddenPathsByGuid()
         {
@@ -56,7 +37,7 @@ namespace Rock.Tests
 
             saved.Add(new InputBindingOverrideData(GUID.Create(), "<Keyboard>/x", null));
             saved.Add(new InputBindingOverrideData(move, move.bindings[0], "<Keyboard>/k"));
-            var log = Capture(() => asset.ApplyBindingOverrides(saved.ToArray()));
+            var log = ConsoleCapture.All(() => asset.ApplyBindingOverrides(saved.ToArray()));
 
             Assert.Equal("<Keyboard>/j", jump.bindings[0].effectivePath);
             Assert.Equal("<Keyboard>/upArrow", move.bindings[1].effectivePath);

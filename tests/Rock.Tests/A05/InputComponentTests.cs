@@ -141,7 +141,7 @@ namespace Rock.Tests
             InputSystem.AddDevice(keyboard);
             InputState.Change(keyboard["space"], 1f);
 
-            var log = BindingOverrideTests.Capture(() =>
+            var log = ConsoleCapture.All(() =>
             {
                 Host.RunLoadHooks(typeof(InputSystemLogging).Assembly);
                 InputSystem.RemoveDevice(keyboard);

@@ -159,7 +159,7 @@ namespace Rock.Tests
             bake.MaxIslandCount = 3;
 
             NavMeshCleanSurfaceUpgradeUtility.Upgrade(surface);
-            var errors = ConsoleErrors.Of(() => NavMeshCleanSurfaceUpgradeUtility.Upgrade(surface));
+            var errors = ConsoleCapture.Errors(() => NavMeshCleanSurfaceUpgradeUtility.Upgrade(surface));
 
             var clean = Assert.Single(go.GetComponents<NavMeshCleanSurface>());
             Assert.Equal(128, clean.TileSize);

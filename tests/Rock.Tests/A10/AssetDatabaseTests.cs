@@ -17,7 +17,7 @@ namespace Rock.Tests
             RuntimeAssetDatabase.Clear();
             var sword = Definition.Create<TestWeapon>(Sword);
             sword.name = "Sword";
-            string missing = ConsoleErrors.Of(() => Definition.Serialize(sword));
+            string missing = ConsoleCapture.Errors(() => Definition.Serialize(sword));
             RuntimeAssetDatabase.Add(sword);
 
             string text = Definition.Serialize(sword);
@@ -76,7 +76,7 @@ namespace Rock.Tests
             Assert.Equal("0123456789abcdef0123456789abcdef, Barrel", text);
             Assert.Same(prefab, ExposedPrefab.Deserialize(text));
             ExposedPrefab unknown = prefab;
-            string errors = ConsoleErrors.Of(() => unknown = ExposedPrefab.Deserialize("00000000000000000000000000000009"));
+            string errors = ConsoleCapture.Errors(() => unknown = ExposedPrefab.Deserialize("00000000000000000000000000000009"));
             Assert.Null(unknown);
             Assert.Contains("ExposedPrefab not found in database", errors);
         }
@@ -117,7 +117,7 @@ namespace Rock.Tests
             Assert.Equal(1, loads);
 
             Definition none = first;
-            string errors = ConsoleErrors.Of(() => none = DynamicAssetDatabase.LoadDynamicDefinition(DynamicAssetDatabase.CreateDynamicAssetId(8, 0, 1)));
+            string errors = ConsoleCapture.Errors(() => none = DynamicAssetDatabase.LoadDynamicDefinition(DynamicAssetDatabase.CreateDynamicAssetId(8, 0, 1)));
             Assert.Null(none);
             Assert.Contains("Unknown loader id: 8", errors);
         }

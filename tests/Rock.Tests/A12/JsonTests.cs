@@ -103,7 +103,7 @@ namespace Rock.Tests
                           " { \"$type\": \"UnityEngine.GameObject, Unity\" }," +
                           " { \"$type\": \"Missing, Assembly-CSharp\" } ] }";
             DataGameObject data = null;
-            string logs = PersistenceTests.Logs(() => data = (DataGameObject)PersistenceJsonExtensions.ReadFromString(json));
+            string logs = ConsoleCapture.All(() => data = (DataGameObject)PersistenceJsonExtensions.ReadFromString(json));
 
             Assert.Equal(Color.red, Assert.IsType<DataUserColor>(Assert.Single(data.Components)).Color);
             Assert.Contains("Selmeros", logs);

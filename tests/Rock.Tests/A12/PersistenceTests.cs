@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.Networking;
 using Xunit;
@@ -53,16 +52,6 @@ namespace Rock.Tests
             }
 
             public void LateLoad(DataExplicitGameObjects data) { }
-        }
-
-        public static string Logs(Action action)
-        {
-            var (previousOut, previousError, output) = (Console.Out, Console.Error, new StringWriter());
-            Console.SetOut(output);
-            Console.SetError(output);
-            try { action(); }
-            finally { Console.SetOut(previousOut); Console.SetError(previousError); }
-            return output.ToString();
         }
 
         static Health NewHealth(string name, int value)
@@ -127,7 +116,7 @@ namespace Rock.Tests
             first.Calls = "";
             var bad = new DataGameObject();
             bad.Add(new DataHealth { Value = -1 });
-            Assert.Contains("bad value", Logs(() => first.gameObject.LoadStandalone(bad)));
+            Assert.Contains("bad value", ConsoleCapture.All(() => first.gameObject.LoadStandalone(bad)));
             Assert.Equal("Load;LateLoad;PostLoad;", first.Calls);
             Assert.Equal(1, first.Value);
         }
@@ -155,7 +144,7 @@ namespace Rock.Tests
             Assert.True(postLoad);
 
             GameObject early = null;
-            string logs = Logs(() => PersistenceExtensions.LoadStandalone(data, d => early = ObjectReference.Parse("#1, B").LoadReference()));
+            string logs = ConsoleCapture.All(() => PersistenceExtensions.LoadStandalone(data, d => early = ObjectReference.Parse("#1, B").LoadReference()));
             Assert.Null(early);
             Assert.Contains("only in LateLoad", logs);
         }
@@ -186,7 +175,7 @@ namespace Rock.Tests
             Assert.Equal(5, health.Value);
             Assert.Same(health.gameObject, other.Target);
 
-            string logs = Logs(() => PersistenceExtensions.LoadStandalone(0, _ =>
+            string logs = ConsoleCapture.All(() => PersistenceExtensions.LoadStandalone(0, _ =>
             {
                 Assert.Null(new DataSceneObject { ObjectId = new GUID(9, 9, 9, 9) + ", X" }.LoadSceneObject());
                 Assert.Null(other.gameObject.SaveSceneObject());

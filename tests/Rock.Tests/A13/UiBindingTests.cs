@@ -107,7 +107,7 @@ namespace Rock.Tests
             Assert.Equal(2f, speed.Value.AsFloat);
 
             controller.Set("m_bindings", new[] { Bind("Speed", speed), Bind("Missing", missing) });
-            string log = BindingOverrideTests.Capture(() => Host.Frame());
+            string log = ConsoleCapture.All(() => Host.Frame());
             Assert.Contains("Cannot bind property", log);
             Assert.Contains("Missing", Assert.Single(Validate(controller)));
         }

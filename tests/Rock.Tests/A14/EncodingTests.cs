@@ -64,7 +64,7 @@ namespace Rock.Tests
             writer.SerializeDynamicDefinition(dynamic);
             writer.SerializePropertyItem(new PropertyItem(speed, 2.5f));
             writer.SerializePrefabRef(prefab);
-            string errors = ConsoleErrors.Of(() => writer.SerializePrefabRef(stray));
+            string errors = ConsoleCapture.Errors(() => writer.SerializePrefabRef(stray));
             writer.SerializePrefabSpawn(spawned.netIdentity, prefab);
             var bytes = writer.ToArray();
             var reader = new NetworkReader(bytes);

@@ -74,7 +74,7 @@ namespace Rock.Tests
             Assert.Equal(new[] { "3:3", "300:4" }, s_calls);
 
             manager.StopHost();
-            Assert.Contains("CallRpc called on client", ConsoleErrors.Of(() => Score.CallRpc(5, "c")));
+            Assert.Contains("CallRpc called on client", ConsoleCapture.Errors(() => Score.CallRpc(5, "c")));
         }
 
         [Fact]
@@ -114,7 +114,7 @@ namespace Rock.Tests
             ExposedPrefab.SetAssetId(bare.AddComponent<ExposedPrefab>(), new GUID(0, 0, 0, 7));
             RuntimeAssetDatabase.Add(bare);
             var unspawnable = Object.Instantiate(bare).AddComponent<Marker>();
-            string errors = ConsoleErrors.Of(() =>
+            string errors = ConsoleCapture.Errors(() =>
             {
                 NetworkServer.Spawn(plain.netIdentity);
                 NetworkServer.Spawn(unspawnable.netIdentity);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -13,22 +12,6 @@ namespace Rock.Tests
 {
     public class DevToolsTests
     {
-        static string ConsoleOutput(Action action)
-        {
-            TextWriter previous = Console.Out;
-            var writer = new StringWriter();
-            Console.SetOut(writer);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(previous);
-            }
-            return writer.ToString();
-        }
-
         [Fact]
         public void DevModeLogsAndNotifiesOnlyOnChange()
         {
@@ -37,7 +20,7 @@ namespace Rock.Tests
             DevMode.Changed += callback;
             try
             {
-                var output = ConsoleOutput(() =>
+                var output = ConsoleCapture.Output(() =>
                 {
                     DevMode.Enabled = true;
                     DevMode.Enabled = true;
@@ -100,7 +83,7 @@ namespace Rock.Tests
         public void DelayedLogFlushesGatheredTextOnceWhenLongOrLateEnough()
         {
             var log = new DelayedLog(64);
-            var output = ConsoleOutput(() =>
+            var output = ConsoleCapture.Output(() =>
             {
                 log.Flush(null);
                 log.Builder.Append("short");
