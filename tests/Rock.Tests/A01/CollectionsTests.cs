@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static Rock.Tests.SliceList;
 
 namespace Rock.Tests
 {
@@ -28,23 +29,13 @@ namespace Rock.Tests
             store.Add(ring);
             store.Add(square);
 
-            Assert.Equal(new[] { circle, ring }, ToList(store.Get(typeof(Circle))));
-            Assert.Equal(new[] { circle, ring, square }, ToList(store.Get(typeof(Shape))));
-            Assert.Equal(new[] { ring }, ToList(store.Get(store.GetOrCreateIndex<Ring>())));
-            Assert.Empty(ToList(store.Get(typeof(Triangle))));
+            Assert.Equal(new[] { circle, ring }, Items(store.Get(typeof(Circle))));
+            Assert.Equal(new[] { circle, ring, square }, Items(store.Get(typeof(Shape))));
+            Assert.Equal(new[] { ring }, Items(store.Get(store.GetOrCreateIndex<Ring>())));
+            Assert.Empty(Items(store.Get(typeof(Triangle))));
 
             store.Clear();
-            Assert.Empty(ToList(store.Get(typeof(Shape))));
-        }
-
-        static List<T> ToList<T>(ArraySlice<T> slice)
-        {
-            var list = new List<T>();
-            foreach (T item in slice)
-            {
-                list.Add(item);
-            }
-            return list;
+            Assert.Empty(Items(store.Get(typeof(Shape))));
         }
 
         class Triangle : Shape {}

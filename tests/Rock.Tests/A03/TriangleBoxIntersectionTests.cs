@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -6,19 +5,12 @@ namespace Rock.Tests
 {
     public class TriangleBoxIntersectionTests
     {
-        private static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         // Set up as a scene file would: serialized fields first, then the object becomes active (OnEnable).
         private static TriangleBoxIntersectionTest Create(MeshFilter triangle, Transform box)
         {
             var gameObject = new GameObject("test");
             gameObject.SetActive(false);
-            var test = gameObject.AddComponent<TriangleBoxIntersectionTest>();
-            SetField(test, "m_triangle", triangle);
-            SetField(test, "m_box", box);
+            var test = gameObject.AddComponent<TriangleBoxIntersectionTest>().Set("m_triangle", triangle).Set("m_box", box);
             gameObject.SetActive(true);
             return test;
         }

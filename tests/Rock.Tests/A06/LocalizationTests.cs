@@ -63,16 +63,6 @@ namespace Rock.Tests
             GlobalConfig<LocalizationTableContainer>.Value = container;
         }
 
-        static T Add<T>(GameObject go, params (string, object)[] fields) where T : Component
-        {
-            var component = go.AddComponent<T>();
-            foreach (var (name, value) in fields)
-            {
-                component.Set(name, value);
-            }
-            return component;
-        }
-
         static TMP_Text Label(string text, out GameObject go)
         {
             go = new GameObject("label");
@@ -91,10 +81,10 @@ namespace Rock.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "Mod.fr.csv"), "# Id,Text,Comment\nHELLO,Bonjour,\n");
             var hello = Label("Hello", out var go);
-            Add<LocalizedUiText>(go, ("m_id", "HELLO"), ("m_text", hello));
+            go.AddComponent<LocalizedUiText>().Set("m_id", "HELLO").Set("m_text", hello);
             go.SetActive(true);
             var bye = Label("Bye", out var hidden);
-            Add<LocalizedUiText>(hidden, ("m_id", "BYE"), ("m_text", bye));
+            hidden.AddComponent<LocalizedUiText>().Set("m_id", "BYE").Set("m_text", bye);
             int changes = 0;
             Action changed = () => changes++;
             LocalizationManager.LanguageChanged += changed;
@@ -290,7 +280,7 @@ namespace Rock.Tests
             {
                 LocalizationManager.SetLanguage("en");
                 var label = Label("a {{sfx:b}}", out var go);
-                var ui = Add<LocalizedUiText>(go, ("m_id", "A"), ("m_text", label), ("m_preprocessing", true));
+                var ui = go.AddComponent<LocalizedUiText>().Set("m_id", "A").Set("m_text", label).Set("m_preprocessing", true);
                 go.SetActive(true);
                 Assert.Equal("a b!", label.text);
 
@@ -315,7 +305,7 @@ namespace Rock.Tests
         {
             Start();
             Label("plain", out var go);
-            var ui = Add<LocalizedUiText>(go, ("m_text", Label("plain", out _)), ("m_preprocessing", true));
+            var ui = go.AddComponent<LocalizedUiText>().Set("m_text", Label("plain", out _)).Set("m_preprocessing", true);
 
             Assert.Equal("Preprocessing tags not detected, preprocessing should be disabled", ValidatorRunner.Validate(ui, "ValidatePreprocessing").Errors[0]);
             Assert.True(ValidatorRunner.Validate(ui, "ValidateText").HasErrors);
@@ -333,7 +323,7 @@ namespace Rock.Tests
             dropdown.captionText = go.AddComponent<TMP_Text>();
             dropdown.value = 1;
             var options = new List<LocalizedUiDropdown.OptionInfo> { new() { Id = "EN", Text = "English" }, new() { Id = "DE", Text = "German" } };
-            Add<LocalizedUiDropdown>(go, ("m_dropdown", dropdown), ("m_baseId", "LANG."), ("m_options", options));
+            go.AddComponent<LocalizedUiDropdown>().Set("m_dropdown", dropdown).Set("m_baseId", "LANG.").Set("m_options", options);
             go.SetActive(true);
 
             LocalizationManager.SetLanguage("de");

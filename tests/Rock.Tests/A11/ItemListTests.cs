@@ -4,6 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Rock.Tests.SliceList;
 
 namespace Rock.Tests
 {
@@ -21,14 +22,6 @@ namespace Rock.Tests
             public string Value;
 
             public override void SetData(in (string, int) data) => Value = data.Item1 + data.Item2;
-        }
-
-        static List<T> Items<T>(ArraySlice<T> slice)
-        {
-            var items = new List<T>();
-            foreach (var item in slice)
-                items.Add(item);
-            return items;
         }
 
         static T Template<T>(Transform list) where T : Component
