@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
-using static Rock.Tests.SliceList;
 
 namespace Rock.Tests
 {
@@ -29,13 +28,13 @@ namespace Rock.Tests
             store.Add(ring);
             store.Add(square);
 
-            Assert.Equal(new[] { circle, ring }, Items(store.Get(typeof(Circle))));
-            Assert.Equal(new[] { circle, ring, square }, Items(store.Get(typeof(Shape))));
-            Assert.Equal(new[] { ring }, Items(store.Get(store.GetOrCreateIndex<Ring>())));
-            Assert.Empty(Items(store.Get(typeof(Triangle))));
+            Assert.Equal(new[] { circle, ring }, store.Get(typeof(Circle)).Items());
+            Assert.Equal(new[] { circle, ring, square }, store.Get(typeof(Shape)).Items());
+            Assert.Equal(new[] { ring }, store.Get(store.GetOrCreateIndex<Ring>()).Items());
+            Assert.Empty(store.Get(typeof(Triangle)).Items());
 
             store.Clear();
-            Assert.Empty(Items(store.Get(typeof(Shape))));
+            Assert.Empty(store.Get(typeof(Shape)).Items());
         }
 
         class Triangle : Shape {}

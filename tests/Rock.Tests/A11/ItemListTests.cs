@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static Rock.Tests.SliceList;
 
 namespace Rock.Tests
 {
@@ -31,7 +30,7 @@ namespace Rock.Tests
 
         static Sprite[] Sprites(ItemCollectionStorage<ItemElement<Sprite>> storage)
         {
-            return Items(storage.BackingStore).Select(e => e.gameObject.activeSelf ? e.GetComponent<Image>().sprite : null).ToArray();
+            return storage.BackingStore.Items().Select(e => e.gameObject.activeSelf ? e.GetComponent<Image>().sprite : null).ToArray();
         }
 
         [Fact]
@@ -68,21 +67,21 @@ namespace Rock.Tests
             Host.Reset();
             var list = Ui.Rect("list", null, 100, 100);
             var ints = new ItemCollection<int>(Template<IntItem>(list));
-            int[] Values(ItemCollectionStorage<ItemElement<int>> s) => Items(s.Elements).Select(e => ((IntItem)e).Value).ToArray();
+            int[] Values(ItemCollectionStorage<ItemElement<int>> s) => s.Elements.Items().Select(e => ((IntItem)e).Value).ToArray();
 
             ints.SetData(3, 2);
             Assert.Equal(new[] { 2, 3, 4 }, Values(ints.Storage));
             ints.SetData(new List<int> { 1, 2, 3, 4 }.GetEnumerator(), x => x % 2 == 0);
             Assert.Equal(new[] { 2, 4 }, Values(ints.Storage));
-            Assert.Equal(new[] { true, true, false }, Items(ints.Storage.BackingStore).Select(e => e.gameObject.activeSelf));
+            Assert.Equal(new[] { true, true, false }, ints.Storage.BackingStore.Items().Select(e => e.gameObject.activeSelf));
 
             var typed = new ItemCollection<int, IntItem>(Template<IntItem>(list));
             typed.SetData(2);
-            Assert.Equal(new[] { 0, 1 }, Items(typed.Storage.Elements).Select(e => e.Value));
+            Assert.Equal(new[] { 0, 1 }, typed.Storage.Elements.Items().Select(e => e.Value));
 
             var pairs = new ItemCollection<(string, int)>(Template<PairItem>(list));
             pairs.SetData("x", new List<int> { 1, 2, 3 }.GetEnumerator(), x => x != 2);
-            Assert.Equal(new[] { "x1", "x3" }, Items(pairs.Storage.Elements).Select(e => ((PairItem)e).Value));
+            Assert.Equal(new[] { "x1", "x3" }, pairs.Storage.Elements.Items().Select(e => ((PairItem)e).Value));
         }
 
         [Fact]
