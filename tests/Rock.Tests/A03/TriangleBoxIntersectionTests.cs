@@ -5,16 +5,6 @@ namespace Rock.Tests
 {
     public class TriangleBoxIntersectionTests
     {
-        // Set up as a scene file would: serialized fields first, then the object becomes active (OnEnable).
-        private static TriangleBoxIntersectionTest Create(MeshFilter triangle, Transform box)
-        {
-            var gameObject = new GameObject("test");
-            gameObject.SetActive(false);
-            var test = gameObject.AddComponent<TriangleBoxIntersectionTest>().Set("m_triangle", triangle).Set("m_box", box);
-            gameObject.SetActive(true);
-            return test;
-        }
-
         [Fact]
         public void EnablingBuildsTheTriangleAndTheBoxIsTestedAgainstIt()
         {
@@ -24,7 +14,7 @@ namespace Rock.Tests
             box.position = new Vector3(0.2f, 0, 0.2f);
             box.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 
-            var test = Create(triangle, box);
+            var test = A15Scene.Make<TriangleBoxIntersectionTest>("m_triangle", triangle, "m_box", box);
 
             var mesh = triangle.sharedMesh;
             Assert.Equal(new[] { Vector3.zero, Vector3.right, Vector3.forward }, mesh.vertices);
@@ -49,7 +39,7 @@ namespace Rock.Tests
             box.position = new Vector3(1.5f, 0, 0.2f);
             box.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 
-            var test = Create(triangle, box);
+            var test = A15Scene.Make<TriangleBoxIntersectionTest>("m_triangle", triangle, "m_box", box);
 
             Assert.Same(existing, triangle.sharedMesh);
             Assert.False(test.Intersects);
