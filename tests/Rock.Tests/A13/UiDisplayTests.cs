@@ -8,9 +8,9 @@ namespace Rock.Tests
 {
     public class UiDisplayTests
     {
-        /// <summary>A fresh world with the localization started, as the game does before its UI shows.</summary>
         internal static LocalizedString Text(string id, string text) => new LocalizedString("a13." + id, text, "");
 
+        /// <summary>A fresh world with the localization started, as the game does before its UI shows.</summary>
         internal static void Start()
         {
             Host.Reset();
@@ -70,7 +70,7 @@ namespace Rock.Tests
             var image = go.AddComponent<Image>();
             var display = go.AddComponent<UiSpriteDisplay>().Set("m_image", image);
             go.SetActive(true);
-            var sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero);
+            var sprite = Ui.Sprite(4, 4);
             display.Bind(sprite);
             Assert.Same(sprite, image.overrideSprite);
         }

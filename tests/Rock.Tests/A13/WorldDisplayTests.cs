@@ -185,7 +185,7 @@ namespace Rock.Tests
             var go = Scene();
             var spriteRenderer = go.AddComponent<SpriteRenderer>();
             var sprites = go.AddComponent<WorldSpriteDisplay>();
-            sprites.NullSprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            sprites.NullSprite = Ui.Sprite(1, 1);
             sprites.NullSpriteDisplay = new GameObject("none");
             var strings = go.AddComponent<WorldStringDisplay>();
             strings.Text = go.AddComponent<TextMeshPro>();
@@ -194,7 +194,7 @@ namespace Rock.Tests
 
             Assert.Same(sprites.NullSprite, spriteRenderer.sprite);
             Assert.True(sprites.NullSpriteDisplay.activeSelf);
-            var sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
+            var sprite = Ui.Sprite(1, 1);
             sprites.Bind(sprite);
             Assert.Same(sprite, spriteRenderer.sprite);
             Assert.False(sprites.NullSpriteDisplay.activeSelf);
