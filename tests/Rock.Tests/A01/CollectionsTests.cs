@@ -28,23 +28,13 @@ namespace Rock.Tests
             store.Add(ring);
             store.Add(square);
 
-            Assert.Equal(new[] { circle, ring }, ToList(store.Get(typeof(Circle))));
-            Assert.Equal(new[] { circle, ring, square }, ToList(store.Get(typeof(Shape))));
-            Assert.Equal(new[] { ring }, ToList(store.Get(store.GetOrCreateIndex<Ring>())));
-            Assert.Empty(ToList(store.Get(typeof(Triangle))));
+            Assert.Equal(new[] { circle, ring }, store.Get(typeof(Circle)).Items());
+            Assert.Equal(new[] { circle, ring, square }, store.Get(typeof(Shape)).Items());
+            Assert.Equal(new[] { ring }, store.Get(store.GetOrCreateIndex<Ring>()).Items());
+            Assert.Empty(store.Get(typeof(Triangle)).Items());
 
             store.Clear();
-            Assert.Empty(ToList(store.Get(typeof(Shape))));
-        }
-
-        static List<T> ToList<T>(ArraySlice<T> slice)
-        {
-            var list = new List<T>();
-            foreach (T item in slice)
-            {
-                list.Add(item);
-            }
-            return list;
+            Assert.Empty(store.Get(typeof(Shape)).Items());
         }
 
         class Triangle : Shape {}
