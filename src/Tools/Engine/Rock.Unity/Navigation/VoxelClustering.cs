@@ -32,16 +32,7 @@ public class VoxelClustering
     /// <summary>Adds every voxel of the inclusive box.</summary>
     public void AddInput(BoundsI box)
     {
-        for (var x = box.Min.x; x <= box.Max.x; x++)
-        {
-            for (var y = box.Min.y; y <= box.Max.y; y++)
-            {
-                for (var z = box.Min.z; z <= box.Max.z; z++)
-                {
-                    m_voxels.Add(new Vector3I(x, y, z));
-                }
-            }
-        }
+        m_voxels.UnionWith(Voxels(box));
     }
 
     /// <summary>Removes, layers times, the voxels on the outside of the volume (a missing neighbour).</summary>
@@ -94,7 +85,7 @@ public class VoxelClustering
             {
                 box.Max.z++;
             }
-            Take(free, box);
+            free.ExceptWith(Voxels(box));
             boxes.Add(box);
         }
         for (var i = 0; i < mergeIterations && method != Method.ExtraSimple && Merge(boxes); i++)
@@ -109,23 +100,18 @@ public class VoxelClustering
         var layer = box;
         SetAxis(ref layer.Min, axis, GetAxis(box.Max, axis) + 1);
         SetAxis(ref layer.Max, axis, GetAxis(box.Max, axis) + 1);
-        for (var x = layer.Min.x; x <= layer.Max.x; x++)
+        foreach (var voxel in Voxels(layer))
         {
-            for (var y = layer.Min.y; y <= layer.Max.y; y++)
+            if (!free.Contains(voxel))
             {
-                for (var z = layer.Min.z; z <= layer.Max.z; z++)
-                {
-                    if (!free.Contains(new Vector3I(x, y, z)))
-                    {
-                        return false;
-                    }
-                }
+                return false;
             }
         }
         return true;
     }
 
-    static void Take(HashSet<Vector3I> free, BoundsI box)
+    /// <summary>Every voxel of the inclusive box.</summary>
+    static IEnumerable<Vector3I> Voxels(BoundsI box)
     {
         for (var x = box.Min.x; x <= box.Max.x; x++)
         {
@@ -133,7 +119,7 @@ public class VoxelClustering
             {
                 for (var z = box.Min.z; z <= box.Max.z; z++)
                 {
-                    free.Remove(new Vector3I(x, y, z));
+                    yield return new Vector3I(x, y, z);
                 }
             }
         }

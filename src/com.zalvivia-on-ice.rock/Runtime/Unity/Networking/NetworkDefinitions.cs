@@ -36,10 +36,11 @@ public class NetworkDefinitions
 
         public void Serialize(NetworkWriter writer, T item)
         {
-            if (item != null && !TryGet(item, out _))
+            uint id = 0;
+            if (item != null && !m_ids.TryGetValue(item, out id))
                 Debug.LogError($"Cannot serialize {item.name}, it's not in NetworkDefinitions");
 
-            writer.WritePackedUInt32(item != null ? m_ids.GetValueOrDefault(item) : 0);
+            writer.WritePackedUInt32(id);
         }
 
         public T Deserialize(NetworkReader reader)

@@ -32,13 +32,7 @@ public readonly struct ArrayReader<T> : IReadOnlyList<T>
     /// </summary>
     public T[] ToArray()
     {
-        if (m_array == null || m_array.Length == 0)
-        {
-            return new T[0];
-        }
-        var result = new T[m_array.Length];
-        Array.Copy(m_array, result, m_array.Length);
-        return result;
+        return m_array == null ? new T[0] : (T[])m_array.Clone();
     }
 
     public Enumerator GetEnumerator()
