@@ -435,7 +435,7 @@ public class AudioSourceLoop : MonoBehaviour
                 m_endSource.SetScheduledStartTime(startScheduledTime);
             }
         }
-        if (m_audioSource.isPlaying && m_endSource.isPlaying)
+        else if (m_audioSource.isPlaying && m_endSource.isPlaying)
         {
             double endScheduledTime = AudioSettings.dspTime + GetRemainingLength(m_audioSource);
             m_endSource.SetScheduledStartTime(endScheduledTime);

@@ -10,10 +10,35 @@ namespace UnityEngine
         private bool m_playing;
         private double m_startTime;
         private int m_timeSamples;
+        private bool m_loop;
+        private float m_pitch = 1f;
 
         public AudioClip clip { get; set; }
-        public bool loop { get; set; }
-        public float pitch { get; set; } = 1f;
+
+        /// <summary>Set on a playing source, the play position reached so far is kept and runs on from there.</summary>
+        public bool loop
+        {
+            get => m_loop;
+            set
+            {
+                int position = timeSamples;
+                m_loop = value;
+                KeepPosition(position);
+            }
+        }
+
+        /// <summary>Set on a playing source, the play position reached so far is kept and runs on at the new pitch.</summary>
+        public float pitch
+        {
+            get => m_pitch;
+            set
+            {
+                int position = timeSamples;
+                m_pitch = value;
+                KeepPosition(position);
+            }
+        }
+
         public float volume { get; set; } = 1f;
         public int priority { get; set; } = 128;
         public bool mute { get; set; }
@@ -56,6 +81,14 @@ namespace UnityEngine
                 {
                     m_startTime = AudioSettings.dspTime - value / SamplesPerSecond;
                 }
+            }
+        }
+
+        private void KeepPosition(int position)
+        {
+            if (m_playing && clip != null && AudioSettings.dspTime >= m_startTime)
+            {
+                m_startTime = AudioSettings.dspTime - position / SamplesPerSecond;
             }
         }
 

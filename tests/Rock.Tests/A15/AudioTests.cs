@@ -64,7 +64,7 @@ namespace Rock.Tests
             Assert.True(player.StartSource.isPlaying && player.LoopSource.isPlaying);
             Assert.False(player.EndSource.isPlaying);
 
-            Host.Frames(15, 0.1f);
+            Host.Frames(35, 0.1f);
             Assert.False(player.StartSource.isPlaying);
             Assert.InRange(player.LoopSource.timeSamples, 500 - 5, 500 + 5);
 
@@ -82,9 +82,14 @@ namespace Rock.Tests
         {
             var player = NewLoop(loop: false);
             Assert.True(player.EndSource.isPlaying);
-            Host.Frames(35, 0.1f);
+            Host.Frames(5, 0.1f);
+            player.Pitch = 0.5f;
+            Host.Frames(45, 0.1f);
+            Assert.True(player.LoopSource.isPlaying);
+            Assert.Equal(0, player.EndSource.timeSamples);
+            Host.Frames(10, 0.1f);
             Assert.False(player.LoopSource.isPlaying);
-            Assert.InRange(player.EndSource.timeSamples, 500 - 5, 500 + 5);
+            Assert.InRange(player.EndSource.timeSamples, 250 - 5, 250 + 5);
 
             player.Stop();
             Assert.False(player.EndSource.isPlaying);
