@@ -12,6 +12,12 @@ namespace UnityEngine
         /// <summary>Gizmos lines, in world space (Gizmos.matrix applied).</summary>
         public static readonly List<(Vector3 from, Vector3 to)> GizmoLines = new List<(Vector3, Vector3)>();
 
+        /// <summary>Gizmos wire spheres: centre in world space (Gizmos.matrix applied), radius.</summary>
+        public static readonly List<(Vector3 center, float radius)> GizmoSpheres = new List<(Vector3, float)>();
+
+        /// <summary>Gizmos wire cubes: centre in world space (Gizmos.matrix applied), size.</summary>
+        public static readonly List<(Vector3 center, Vector3 size)> GizmoCubes = new List<(Vector3, Vector3)>();
+
         /// <summary>GL vertices given between GL.Begin and GL.End, with the colour current then.</summary>
         public static readonly List<(Vector3 vertex, Color color)> GLVertices = new List<(Vector3, Color)>();
 
@@ -25,6 +31,8 @@ namespace UnityEngine
         {
             Meshes.Clear();
             GizmoLines.Clear();
+            GizmoSpheres.Clear();
+            GizmoCubes.Clear();
             GLVertices.Clear();
             Labels.Clear();
             Click = null;

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Gizmos: only the members that src/ calls.
 namespace UnityEngine
 {
-    /// <summary>Editor debug drawing: keeps matrix and color; lines are recorded in Drawn.</summary>
+    /// <summary>Editor debug drawing: keeps matrix and color; lines, wire spheres and wire cubes are recorded in Drawn.</summary>
     public static class Gizmos
     {
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
@@ -14,10 +14,12 @@ namespace UnityEngine
 
         public static void DrawWireSphere(Vector3 center, float radius)
         {
+            Drawn.GizmoSpheres.Add((matrix.MultiplyPoint(center), radius));
         }
 
         public static void DrawWireCube(Vector3 center, Vector3 size)
         {
+            Drawn.GizmoCubes.Add((matrix.MultiplyPoint(center), size));
         }
     }
 }

@@ -130,6 +130,10 @@ namespace Rock.Tests
             Assert.NotEmpty(Drawn.GizmoLines);
             Assert.Contains(Drawn.GizmoLines, line => Vector3.Distance(line.from, line.to) > 3.9f);
             Assert.All(Drawn.GizmoLines, line => Assert.True(Mathf.Abs(new Vector2(line.to.x, line.to.z).magnitude - 1) < 1.01f));
+
+            GizmoExtension.DrawCapsule(Vector3.one, Vector3.one, 2);
+            GizmoExtension.DrawCapsuleFast(Vector3.zero, Vector3.up * 4, 1);
+            Assert.Equal(new[] { (Vector3.one, 2f), (Vector3.zero, 1f), (Vector3.up * 4, 1f) }, Drawn.GizmoSpheres);
         }
 
         [Fact]
