@@ -25,6 +25,7 @@ namespace Rock.Tests
             var cursor = ScriptableObject.CreateInstance<CursorData>();
             cursor.Visible = true;
             cursor.Lock = CursorLockMode.Confined;
+            cursor.Texture = new Texture2D(2, 2);
             var game = NewInput(0, false);
             var menu = NewInput(10, true, cursor).Set("m_showHud", false);
             var hud = NewInput(5, false);
@@ -36,6 +37,7 @@ namespace Rock.Tests
             Assert.True(menu.HasCursor);
             Assert.False(InputManager.ShowHud);
             Assert.Equal(CursorLockMode.Confined, Cursor.lockState);
+            Assert.Same(cursor.Texture, Cursor.image.texture);
 
             Cursor.lockState = CursorLockMode.Locked;
             Host.Frame();
@@ -46,6 +48,7 @@ namespace Rock.Tests
             menu.enabled = false;
             Assert.Equal((false, false), (hud.HasInput, menu.HasCursor));
             Assert.Equal(CursorLockMode.None, Cursor.lockState);
+            Assert.Null(Cursor.image.texture);
             Host.Frame();
             Assert.True(hud.HasInput && game.HasInput);
 
