@@ -12,7 +12,7 @@ namespace UnityEngine.AI
         public float radius { get; set; } = 0.5f;
         public float stoppingDistance { get; set; }
         public float remainingDistance { get; set; }
-        public Vector3 velocity { get; }
+        public Vector3 velocity { get; set; }
         public bool pathPending { get; set; }
         public NavMeshPathStatus pathStatus { get; set; }
         public Vector3 nextPosition { get; set; }

@@ -249,6 +249,10 @@ namespace Rock.Tests
             agent.pathPending = false;
             agent.remainingDistance = 2;
             Assert.False(agent.ReachedDestination());
+            agent.remainingDistance = 0;
+            Assert.True(agent.ReachedDestination());
+            agent.velocity = Vector3.forward;
+            Assert.False(agent.ReachedDestination());
             agent.pathStatus = NavMeshPathStatus.PathInvalid;
             Assert.True(agent.ReachedDestination());
         }
