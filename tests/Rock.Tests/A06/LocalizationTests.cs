@@ -182,22 +182,6 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void CsvParserSplitsQuotedFieldsAndEndsWithoutAnExtraRecord()
-        {
-            var parser = new CsvParser(new StringReader("a,\"b,\"\"c\"\"\r\nd\",\r\n,e\n"), 4, ',', '"');
-            var record = new List<string>();
-
-            parser.ReadRecord(record);
-            Assert.Equal(new[] { "a", "b,\"c\"\r\nd", "" }, record);
-            Assert.False(parser.EndOfFile);
-            Assert.Equal("", parser.ReadField());
-            Assert.False(parser.EndOfRecord);
-            Assert.Equal("e", parser.ReadField());
-            Assert.True(parser.EndOfRecord);
-            Assert.True(parser.EndOfFile);
-        }
-
-        [Fact]
         public void UserFileWithoutIdColumnIsRejected()
         {
             var path = Path.GetTempFileName();

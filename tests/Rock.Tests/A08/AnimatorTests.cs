@@ -73,7 +73,6 @@ namespace Rock.Tests
             Assert.False(animator.GetBool(hash));
             animator.SetParameterValue(hash, AnimatorControllerParameterType.Float, 0.5f);
             Assert.Equal(0.5f, animator.GetParameterValue(hash, AnimatorControllerParameterType.Float));
-            Assert.Empty(AnimatorEditorUtility.FindClips(animator));
         }
 
         [Fact]

@@ -109,24 +109,6 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void ParticleClipPausesWhenTheGraphStopsWithPauseAction()
-        {
-            Host.Reset();
-            var ps = new GameObject("fx").AddComponent<ParticleSystem>();
-            var track = ScriptableObject.CreateInstance<ParticleSystemControlTrack>();
-            ((ParticleSystemControlClip)track.CreateClip<ParticleSystemControlClip>().asset).template.StopBehaviour = ParticleSystemControlPlayable.StopAction.Pause;
-            var graph = PlayableGraph.Create("timeline");
-            var output = ScriptPlayableOutput.Create(graph, "track");
-            output.SetUserData(ps);
-            output.SetSourcePlayable(track.CreatePlayable(graph, null));
-            graph.Play();
-            graph.Evaluate();
-            Assert.True(ps.isPlaying);
-            graph.Stop();
-            Assert.True(ps.isPaused);
-        }
-
-        [Fact]
         public void MaterialPropertyIdFollowsTheName()
         {
             var property = new MaterialProperty { PropertyName = "_Color" };

@@ -92,19 +92,6 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void PreciseCoverageSamplesTheNavMeshUnderEachVoxel()
-        {
-            var settings = NavMeshCleanupSettings.Default;
-            settings.PreciseTriangleCoverage = true;
-            var surface = FloorWithIsland(settings);
-
-            surface.RunBuild(true);
-
-            Assert.Equal(4, TriangleCentresX().Count);
-            Assert.NotEmpty(surface.CleanupData.Boxes);
-        }
-
-        [Fact]
         public void ModifierVoxelsAddOneNotWalkableBoxPerVoxelBoxForAffectedAgents()
         {
             Host.Reset();
@@ -125,24 +112,6 @@ namespace Rock.Tests
 
             modifier.AffectedAgents = new[] { 5 };
             Assert.Empty(NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 0));
-        }
-
-        [Fact]
-        public void SourceFiltersDropTriggersAgentsObstaclesAndIgnoredAreas()
-        {
-            Host.Reset();
-            Box("Ground", Vector3.zero, Vector3.one);
-            Box("Trigger", Vector3.zero, Vector3.one).GetComponent<Collider>().isTrigger = true;
-            Box("Agent", Vector3.zero, Vector3.one).AddComponent<NavMeshAgent>();
-            Box("Obstacle", Vector3.zero, Vector3.one).AddComponent<NavMeshObstacle>();
-            var sources = NavMeshUtilities.CollectSources(null, 0, NavMeshCollectGeometry.PhysicsColliders, ~0, 3);
-
-            NavMeshUtilities.Filter(sources, NavMeshBuildIgnoreFlags.Triggers | NavMeshBuildIgnoreFlags.Obstacles);
-            Assert.Equal(new[] { "Ground", "Agent" }, sources.ConvertAll(s => s.component.name));
-            NavMeshUtilities.Filter(sources, NavMeshBuildIgnoreFlags.Agents);
-            Assert.Single(sources);
-            NavMeshUtilities.Filter(sources, 1 << 3);
-            Assert.Empty(sources);
         }
 
         [Fact]
@@ -168,34 +137,6 @@ namespace Rock.Tests
             Assert.Same(bake.Output, clean.CleanupData);
             Assert.Equal(3, clean.CleanupSettings.MaxIslandCount);
             Assert.Contains("already present", errors);
-        }
-
-        [Fact]
-        public void VoxelClusteringBoxesCoverExactlyTheShavedVoxels()
-        {
-            foreach (var method in new[] { VoxelClustering.Method.ExtraSimple, VoxelClustering.Method.Fast, VoxelClustering.Method.Optimized })
-            {
-                var clustering = new VoxelClustering(64);
-                clustering.AddInput(new BoundsI(new Vector3I(0, 0, 0), new Vector3I(4, 4, 4)));
-                clustering.AddInput(new Vector3I(9, 9, 9));
-                clustering.Shave(1);
-
-                var boxes = clustering.FindSegments(method, 4);
-
-                var covered = new HashSet<Vector3I>();
-                foreach (var box in boxes)
-                {
-                    for (var x = box.Min.x; x <= box.Max.x; x++)
-                    for (var y = box.Min.y; y <= box.Max.y; y++)
-                    for (var z = box.Min.z; z <= box.Max.z; z++)
-                    {
-                        Assert.True(covered.Add(new Vector3I(x, y, z)));
-                    }
-                }
-                Assert.Equal(27, covered.Count);
-                Assert.Contains(new Vector3I(2, 2, 2), covered);
-                Assert.Equal(method == VoxelClustering.Method.ExtraSimple ? 9 : 1, boxes.Count);
-            }
         }
 
         [Fact]

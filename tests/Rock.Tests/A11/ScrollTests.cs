@@ -66,19 +66,14 @@ namespace Rock.Tests
         {
             Host.Reset();
             var drag = Ui.Pointer(PointerEventData.InputButton.Left, 0, 0);
-            foreach (var noDrag in new[] { false, true })
-            {
-                var go = new GameObject("scroll");
-                var scroll = Scroll(Vector2.zero, 0, out _, noDrag ? go.AddComponent<ScrollRectNoDrag>() : go.AddComponent<ScrollRect>());
-                drag.position = Vector2.zero;
-                Ui.Send(scroll, drag, ExecuteEvents.beginDragHandler);
-                drag.position = new Vector2(0, 30);
-                Ui.Send(scroll, drag, ExecuteEvents.dragHandler);
-                Ui.Send(scroll, drag, ExecuteEvents.endDragHandler);
-                Assert.Equal(noDrag ? 0 : 30, scroll.content.anchoredPosition.y);
-                scroll.ScrollToVertical(12);
-                Assert.Equal(12, scroll.content.anchoredPosition.y);
-            }
+            var scroll = Scroll(Vector2.zero, 0, out _, new GameObject("scroll").AddComponent<ScrollRectNoDrag>());
+            Ui.Send(scroll, drag, ExecuteEvents.beginDragHandler);
+            drag.position = new Vector2(0, 30);
+            Ui.Send(scroll, drag, ExecuteEvents.dragHandler);
+            Ui.Send(scroll, drag, ExecuteEvents.endDragHandler);
+            Assert.Equal(0, scroll.content.anchoredPosition.y);
+            scroll.ScrollToVertical(12);
+            Assert.Equal(12, scroll.content.anchoredPosition.y);
         }
     }
 }

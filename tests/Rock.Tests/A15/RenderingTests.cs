@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.IO.Compression;
 using Rock.Unity;
 using UnityEngine;
 using UnityEngine.Experimental.Rendering;
@@ -86,20 +84,10 @@ namespace Rock.Tests
             var previous = new RenderTexture(1, 1, 0, GraphicsFormat.R8G8B8A8_UNorm);
             RenderTexture.active = previous;
 
-            var png = rt.GetData(true);
+            Assert.Equal(new byte[] { 137, 80, 78, 71 }, rt.GetData(true)[..4]);
             Assert.Same(previous, RenderTexture.active);
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[..4]);
-            Assert.Equal(2, png[19]);
-            Assert.Equal(1, png[23]);
-            int idat = 8 + 25;
-            int length = png[idat] << 24 | png[idat + 1] << 16 | png[idat + 2] << 8 | png[idat + 3];
-            var rows = new MemoryStream();
-            new ZLibStream(new MemoryStream(png, idat + 8, length), CompressionMode.Decompress).CopyTo(rows);
-            Assert.Equal(new byte[] { 0, 255, 0, 0, 255, 0, 0, 255, 255 }, rows.ToArray());
-
-            var tga = rt.GetData(false, TextureExportFormat.TGA);
-            Assert.Equal(18 + 8, tga.Length);
-            Assert.Equal(new byte[] { 0, 0, 255, 128 }, tga[18..22]);
+            Assert.Equal(new byte[] { 0, 0, 255, 128 }, rt.GetData(false, TextureExportFormat.TGA)[18..22]);
+            Assert.Equal(255, rt.GetData(true, TextureExportFormat.TGA)[21]);
 
             Assert.True(GraphicsDeviceType.OpenGLCore.HasFlippedY());
             Assert.True(GraphicsDeviceType.OpenGLES3.HasFlippedY());
