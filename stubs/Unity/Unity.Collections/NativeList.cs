@@ -23,19 +23,12 @@ namespace Unity.Collections
             m_ListData->m_length = 0;
         }
 
-        /// <summary>Sets the length, growing the capacity to it when needed.</summary>
-        public void Resize(int length, NativeArrayOptions options)
+        /// <summary>Sets the capacity; the length only drops to it when it was larger.</summary>
+        public void SetCapacity(int capacity)
         {
-            if (length > m_ListData->m_capacity)
-            {
-                m_ListData->Ptr = (T*)NativeMemory.Realloc(m_ListData->Ptr, (nuint)(length * sizeof(T)));
-                m_ListData->m_capacity = length;
-            }
-            if (options == NativeArrayOptions.ClearMemory && length > m_ListData->m_length)
-            {
-                NativeMemory.Clear(m_ListData->Ptr + m_ListData->m_length, (nuint)((length - m_ListData->m_length) * sizeof(T)));
-            }
-            m_ListData->m_length = length;
+            m_ListData->Ptr = (T*)NativeMemory.Realloc(m_ListData->Ptr, (nuint)(capacity * sizeof(T)));
+            m_ListData->m_capacity = capacity;
+            m_ListData->m_length = System.Math.Min(m_ListData->m_length, capacity);
         }
 
         public NativeArray<T> AsArray()

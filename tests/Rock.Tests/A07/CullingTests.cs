@@ -146,6 +146,25 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void StoragesGrowPastTheirCapacityWithoutStrayResults()
+        {
+            Start();
+            s_eye.position = new Vector3(0, 0, 50);
+            var lamps = new System.Collections.Generic.List<Lamp>();
+            for (int i = 0; i < 1300; i++)
+            {
+                lamps.Add(Spawn(true, Vector3.zero));
+                lamps.Add(Spawn(false, Vector3.zero));
+            }
+            Assert.Equal(0, CullingDynamicStorage.Data.Results.Length);
+            Assert.Equal(0, CullingStaticStorage.Data.Results.Length);
+
+            s_eye.position = Vector3.zero;
+            Host.Frame();
+            Assert.All(lamps, lamp => Assert.True(lamp.Visible));
+        }
+
+        [Fact]
         public void DestroyedBehaviourIsSkippedWhenItsEntryFlips()
         {
             Start();

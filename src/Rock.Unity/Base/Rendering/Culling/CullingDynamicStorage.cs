@@ -52,7 +52,7 @@ namespace Rock.Unity.Culling
             System.Array.Resize(ref Behaviours, capacity);
             TransformComponents.Resize(capacity);
             Runtimes.Resize(capacity, Allocator.Persistent, NativeArrayOptions.UninitializedMemory);
-            Results.Resize(capacity, NativeArrayOptions.UninitializedMemory);
+            Results.SetCapacity(capacity);
         }
 
         void IStorage.RemoveAtSwapBack(int removedSlot, int lastSlot)
@@ -138,6 +138,7 @@ namespace Rock.Unity.Culling
         {
             if (m_dependency.IsCompleted)
             {
+                m_dependency.Complete();
                 CullingJobs.ApplyResults(m_storage.Data.Behaviours, m_storage.Data.Results);
                 m_storage.Data.Results.Clear();
             }
