@@ -18,18 +18,18 @@ namespace UnityEngine
         private Material m_material;
         [System.NonSerialized] private readonly Dictionary<int, ShaderProperties> m_blocks = new Dictionary<int, ShaderProperties>();
 
-        /// <summary>The renderer's own material: on first read a copy of sharedMaterial.</summary>
+        /// <summary>The renderer's own material in the one slot that sharedMaterial reads: on first read a copy of sharedMaterial.</summary>
         public Material material
         {
             get
             {
-                if (m_material == null && sharedMaterial != null)
+                if (m_material != sharedMaterial && sharedMaterial != null)
                 {
-                    m_material = new Material(sharedMaterial);
+                    m_material = sharedMaterial = new Material(sharedMaterial);
                 }
-                return m_material;
+                return sharedMaterial;
             }
-            set { m_material = value; }
+            set { m_material = sharedMaterial = value; }
         }
 
         /// <summary>Copies the values kept for the material index into properties (none kept: cleared).</summary>

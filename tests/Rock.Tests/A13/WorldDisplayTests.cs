@@ -15,7 +15,7 @@ namespace Rock.Tests
             var go = Scene();
             var source = go.AddComponent<A13Source>();
             var renderer = new GameObject("r").AddComponent<SpriteRenderer>();
-            renderer.sharedMaterial = new Material((Shader) null) { name = "base" };
+            var baseMaterial = renderer.sharedMaterial = new Material((Shader) null) { name = "base" };
             var red = new Material((Shader) null) { name = "red" };
             go.AddComponent<WorldEnumMaterials>().Set("m_renderers", new Renderer[] { renderer })
                 .Set("m_states", new[] { new WorldEnumMaterials.Item { EnumValue = "Red", Material = red } });
@@ -29,7 +29,7 @@ namespace Rock.Tests
             Assert.Same(red, renderer.material);
             source.Color = A13Color.Blue;
             Host.Frame();
-            Assert.Same(renderer.sharedMaterial, renderer.material);
+            Assert.Same(baseMaterial, renderer.material);
         }
 
         [Fact]
@@ -131,14 +131,14 @@ namespace Rock.Tests
             Host.Reset();
             var go = Scene();
             var renderer = go.AddComponent<SpriteRenderer>();
-            renderer.sharedMaterial = new Material((Shader) null);
+            var shared = renderer.sharedMaterial = new Material((Shader) null);
             var shift = go.AddComponent<WorldNumericUvShift>().Set("m_renderer", renderer).Set("m_textureNames", new[] { "_MainTex", "_Detail" })
                 .Set("m_uvAxis", 1).Set("m_zeroPoint", 1f).Set("m_onePoint", 3f);
             go.SetActive(true);
 
             shift.Bind(0.5f);
             Assert.Equal(new Vector2(0, 2), renderer.material.GetTextureOffset(Shader.PropertyToID("_Detail")));
-            Assert.Equal(Vector2.zero, renderer.sharedMaterial.GetTextureOffset(Shader.PropertyToID("_MainTex")));
+            Assert.Equal(Vector2.zero, shared.GetTextureOffset(Shader.PropertyToID("_MainTex")));
 
             Application.isPlaying = false;
             shift.Bind(1f);

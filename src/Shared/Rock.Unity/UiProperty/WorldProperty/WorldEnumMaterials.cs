@@ -51,6 +51,11 @@ public class WorldEnumMaterials : EnumUiProperty
 
     private EnumCache m_cache;
 
+    /// <summary>
+    /// Materials the renderers had before any state was applied
+    /// </summary>
+    private Material[] m_defaultMaterials;
+
     #endregion
 
     #region UiProperty Implementation
@@ -58,6 +63,7 @@ public class WorldEnumMaterials : EnumUiProperty
     protected override void UpdateDisplay()
     {
         var value = this.Value;
+        m_defaultMaterials ??= Array.ConvertAll(m_renderers, renderer => renderer.sharedMaterial);
 
         // first, we want to find enum value from states cached in m_cache.EnumType     
         if (value.EnumType != null)
@@ -92,9 +98,9 @@ public class WorldEnumMaterials : EnumUiProperty
 
         if (!found)
         {
-            foreach (var renderer in m_renderers)
+            for (int i = 0; i < m_renderers.Length; i++)
                 // we restore the a default one 
-                renderer.material = renderer.sharedMaterial;
+                m_renderers[i].material = m_defaultMaterials[i];
         }
     }
 
