@@ -69,6 +69,7 @@ namespace Rock.Tests
             A03Assert.Near(Vector3.right, Parent.Forward);
             A03Assert.Near(Vector3.back, Parent.Right);
             A03Assert.Near(Vector3.up, Parent.Up);
+            A03Assert.Near(Vector3.forward, QTransform.FromPoints(Vector3.right, new Vector3(1, 0, 5), Vector3.up).Forward);
         }
 
         [Fact]

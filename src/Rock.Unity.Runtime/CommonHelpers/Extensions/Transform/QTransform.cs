@@ -39,7 +39,7 @@ namespace Rock
 
         public static QTransform FromPoints(Vector3 position, Vector3 target, Vector3 up)
         {
-            var forward = (position - target).normalized;
+            var forward = (target - position).normalized;
             return new QTransform(position, forward, up.Orthonormalize(forward));
         }
 
