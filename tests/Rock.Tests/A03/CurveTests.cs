@@ -52,7 +52,12 @@ namespace Rock.Tests
 
             curve.Clear();
             Assert.Equal(0, curve.SegmentCount);
-            A03Assert.Near(new Vector3(0, 0, 5), curve.GetPoint(5));
+            A03Assert.Near(new Vector3(0, 0, 4), curve.GetPoint(5));
+
+            var placed = new Curve(new Vector3(1, 0, 0), Vector3.right);
+            placed.AddLine(2);
+            placed.Clear();
+            A03Assert.Near(new Vector3(3, 0, 0), placed.GetPoint(2));
         }
 
         [Fact]

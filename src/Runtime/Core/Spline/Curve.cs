@@ -180,7 +180,7 @@ namespace Rock
 		/// </summary>
 		public void Clear()
 		{
-			Clear(Vector3.zero, Vector3.forward);
+			Clear(m_startPosition, m_startDirection);
 		}
 		
 		/// <summary>
