@@ -9,15 +9,13 @@ namespace UnityEngine.SceneManagement
         internal readonly int m_handle;
         internal readonly string m_name;
         internal readonly string m_path;
-        internal readonly int m_buildIndex;
         internal readonly List<GameObject> m_roots = new List<GameObject>();
 
-        internal SceneData(int handle, string name, string path, int buildIndex)
+        internal SceneData(int handle, string name, string path)
         {
             m_handle = handle;
             m_name = name;
             m_path = path;
-            m_buildIndex = buildIndex;
         }
     }
 }

@@ -56,17 +56,15 @@ namespace UnityEngine.SceneManagement
 
         private static SceneData AddScene(string name, string path)
         {
-            int buildIndex = -1;
             for (int i = 0; i < s_buildScenes.Count; i++)
             {
                 if (s_buildScenes[i] == path || Path.GetFileNameWithoutExtension(s_buildScenes[i]) == name)
                 {
-                    buildIndex = i;
                     path = s_buildScenes[i];
                     break;
                 }
             }
-            SceneData scene = new SceneData(s_nextHandle++, name, path, buildIndex);
+            SceneData scene = new SceneData(s_nextHandle++, name, path);
             s_scenes.Add(scene);
             return scene;
         }
@@ -109,17 +107,10 @@ namespace UnityEngine.SceneManagement
             return new Scene(0);
         }
 
-        /// <summary>The loaded scene with that build index (invalid when it is not loaded).</summary>
-        public static Scene GetSceneByBuildIndex(int buildIndex)
+        /// <summary>The path of the build settings' scene at the index, or "" when there is none.</summary>
+        internal static string GetBuildScenePath(int buildIndex)
         {
-            foreach (SceneData scene in s_scenes)
-            {
-                if (scene.m_buildIndex == buildIndex)
-                {
-                    return new Scene(scene.m_handle);
-                }
-            }
-            return new Scene(0);
+            return buildIndex >= 0 && buildIndex < s_buildScenes.Count ? s_buildScenes[buildIndex] : "";
         }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)

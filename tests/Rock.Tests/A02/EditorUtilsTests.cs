@@ -98,10 +98,10 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void LoadScene_AndBuildSettingsSceneMeansLoadedAndListed()
+        public void LoadScene_AndBuildSettingsSceneMeansListed()
         {
             Host.SetBuildScenes("Assets/Scenes/Menu.unity", "Assets/Scenes/Level.unity");
-            Assert.False(EditorUtils.IsBuildSettingsScene("Level"));
+            Assert.True(EditorUtils.IsBuildSettingsScene("Level"));
 
             var level = EditorUtils.LoadScene("Level", new LoadSceneParameters(LoadSceneMode.Additive));
             Assert.Equal("Level", level.name);
@@ -109,7 +109,7 @@ namespace Rock.Tests
 
             Assert.True(EditorUtils.LoadSceneAtPathAsync("Assets/Scenes/Menu.unity", new LoadSceneParameters(LoadSceneMode.Single)).isDone);
             Assert.True(EditorUtils.IsBuildSettingsScene("Menu"));
-            Assert.False(EditorUtils.IsBuildSettingsScene("Level"));
+            Assert.True(EditorUtils.IsBuildSettingsScene("Level"));
 
             Assert.True(EditorUtils.LoadSceneAtPath("Assets/Sandbox.unity", new LoadSceneParameters(LoadSceneMode.Additive)).IsValid());
             Assert.False(EditorUtils.IsBuildSettingsScene("Sandbox"));

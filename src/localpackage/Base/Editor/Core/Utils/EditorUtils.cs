@@ -297,7 +297,7 @@ public static class EditorUtils {
     /// </summary>
     public static bool IsBuildSettingsScene(string sceneName) {
         for (int i = SceneManager.sceneCountInBuildSettings -1; i >= 0; i--) {
-            if (SceneManager.GetSceneByBuildIndex(i).name == sceneName) {
+            if (System.IO.Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(i)) == sceneName) {
                 return true;
             }
         }
