@@ -110,6 +110,7 @@ namespace Rock.Unity.Culling
         {
             if (m_dependency.IsCompleted)
             {
+                m_dependency.Complete();
                 m_storage.Apply();
                 m_storage.Data.Results.Clear();
 
