@@ -28,7 +28,7 @@ namespace Rock.Unity.Culling
             public void Execute(int index)
             {
                 ref CullingRuntime data = ref Runtimes.AsSpan()[index];
-                if (data.UpdateVisibility(Positions[index], Observers[(int)data.ObserverIndex]))
+                if (data.UpdateVisibility(Positions[index], Observers[data.ObserverIndex]))
                 {
                     Results.AddNoResize(new CullingResult(index, data.IsVisible));
                 }
@@ -50,7 +50,7 @@ namespace Rock.Unity.Culling
                 if (transform.isValid)
                 {
                     ref CullingRuntime runtime = ref Runtimes.AsSpan()[index];
-                    if (runtime.UpdateVisibility(transform.position, Observers[(int)runtime.ObserverIndex]))
+                    if (runtime.UpdateVisibility(transform.position, Observers[runtime.ObserverIndex]))
                     {
                         Results.AddNoResize(new CullingResult(index, runtime.IsVisible));
                     }
@@ -79,7 +79,7 @@ namespace Rock.Unity.Culling
             for (int i = 0; i < dataCount; i++)
             {
                 ref CullingRuntime data = ref runtimes[i];
-                if (data.UpdateVisibility(positions[i], observerPositions[(int)data.ObserverIndex]))
+                if (data.UpdateVisibility(positions[i], observerPositions[data.ObserverIndex]))
                 {
                     results->AddNoResize(new CullingResult(i, data.IsVisible));
                 }
