@@ -34,7 +34,7 @@ public static class RuntimeAssetDatabase
 	{
 		if (asset is Definition definition)
 			Add(definition);
-		else if (asset is GameObject go && go.CompareTag("Exposed") && go.TryGetComponent<ExposedPrefab>(out var prefab))
+		else if (asset is GameObject go && go.CompareTag(ExposedPrefab.TagLabel) && go.TryGetComponent<ExposedPrefab>(out var prefab))
 			Add(prefab);
 	}
 
