@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static class GizmoExtension
 {
-    const float CircleRadius = 32;
+    const float CircleSteps = 32;
     const float ArcSteps = 25;
 
     public static void DrawArc(Vector3 center, Vector3 direction, Vector3 up, float startAngle, float endAngle, float stepCount = ArcSteps)
@@ -34,7 +34,7 @@ public static class GizmoExtension
         Gizmos.DrawLine(center, center + p1);
     }
 
-    public static void DrawCircle(Vector3 center, Vector3 up, float radius, float stepCount = CircleRadius)
+    public static void DrawCircle(Vector3 center, Vector3 up, float radius, float stepCount = CircleSteps)
     {
         float angle = 360.0f / stepCount;
 
