@@ -26,7 +26,7 @@ public class InvocationActionList : List<Action> {
 
     public bool Unsubscribe(Action handler) {
 
-        if (m_state == 0) {
+        if (m_state == State.None) {
             return base.Remove(handler);
         }
 
