@@ -34,7 +34,7 @@ namespace Rock
         }
         public static float Gaussian(float stdDev = 1f, float mean = 0f)
         {
-            return (float)(mean + stdDev * GaussianValue);
+            return mean + stdDev * GaussianValue;
         }
 
         //===============================================================================================================
