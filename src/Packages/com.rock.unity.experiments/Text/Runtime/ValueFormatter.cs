@@ -21,9 +21,9 @@ public class ValueFormatter : ScriptableObject, ITextFormatter<IConvertible>, IT
 
 	public virtual void WriteBool(bool value, TextBuilder output, StringSpan format)
 	{
-		NumberFormatExt format2;
-		FormatParser.ParseFormat(format, ref m_defaultFormat, out format2);
-		NumberWriter.Append(output, value, ref format2);
+		NumberFormatExt numberFormat;
+		FormatParser.ParseFormat(format, ref m_defaultFormat, out numberFormat);
+		NumberWriter.Append(output, value, ref numberFormat);
 	}
 
 	public virtual void WriteChar(char value, TextBuilder output, StringSpan format)
@@ -33,23 +33,23 @@ public class ValueFormatter : ScriptableObject, ITextFormatter<IConvertible>, IT
 
 	public virtual void WriteInt(long value, TextBuilder output, StringSpan format)
 	{
-		NumberFormatExt format2;
-		FormatParser.ParseFormat(format, ref m_defaultFormat, out format2);
-		NumberWriter.Append(output, value, ref format2);
+		NumberFormatExt numberFormat;
+		FormatParser.ParseFormat(format, ref m_defaultFormat, out numberFormat);
+		NumberWriter.Append(output, value, ref numberFormat);
 	}
 
 	public virtual void WriteUInt(ulong value, TextBuilder output, StringSpan format)
 	{
-		NumberFormatExt format2;
-		FormatParser.ParseFormat(format, ref m_defaultFormat, out format2);
-		NumberWriter.Append(output, value, ref format2);
+		NumberFormatExt numberFormat;
+		FormatParser.ParseFormat(format, ref m_defaultFormat, out numberFormat);
+		NumberWriter.Append(output, value, ref numberFormat);
 	}
 
 	public virtual void WriteFloat(double value, TextBuilder output, StringSpan format)
 	{
-		NumberFormatExt format2;
-		FormatParser.ParseFormat(format, ref m_defaultFormat, out format2);
-		NumberWriter.Append(output, value, ref format2);
+		NumberFormatExt numberFormat;
+		FormatParser.ParseFormat(format, ref m_defaultFormat, out numberFormat);
+		NumberWriter.Append(output, value, ref numberFormat);
 	}
 
 	public virtual void WriteDateTime(DateTime value, TextBuilder output, StringSpan format)
