@@ -65,8 +65,8 @@ public class InvocationList<T> : List<EventHandler<T>>, IFormattable
 
 	private void ProcessHandlers(in T value)
 	{
-		for (int i = Count, j = 0; j < i; j++)
-			this[j](value);
+		for (int count = Count, i = 0; i < count; i++)
+			this[i](value);
 	}
 
 	public string ToString(string format, IFormatProvider formatProvider)
