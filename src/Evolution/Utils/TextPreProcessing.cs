@@ -35,13 +35,13 @@ public static class TextPreProcessing
     {
         return m_notify.Remove(notify);
     }
-    public static void RegisterHandler(string key, ITextPreProcessor postProcessor)
+    public static void RegisterHandler(string key, ITextPreProcessor processor)
     {
         if (!Application.isPlaying)
         {
             throw new InvalidOperationException("Cannot register handler in edit mode");
         }
-        m_handlers[key] = postProcessor;
+        m_handlers[key] = processor;
     }
     public static bool UnregisterHandler(string key)
     {
@@ -66,20 +66,20 @@ public static class TextPreProcessing
             int offset = 0;
             while(TryParse(originalText, ref offset, out var key, out var data))
             {
-                if (!m_handlers.TryGetValue(key, out var postProcessor))
+                if (!m_handlers.TryGetValue(key, out var processor))
                 {
                     continue;
                 }
                 result.Append(originalText, 0, key.Index - OpenTag.Length);
-                postProcessor.Handle(data, result);
-                ContinuePostProcessing(originalText, offset, result);
+                processor.Handle(data, result);
+                ContinueProcessing(originalText, offset, result);
                 return true;
             }
         }        
         result.Append(originalText);
         return false;
     }
-    private static void ContinuePostProcessing(string text, int offset, StringBuilder result)
+    private static void ContinueProcessing(string text, int offset, StringBuilder result)
     {
         int lastOffset = offset;
         while(true)
@@ -88,10 +88,10 @@ public static class TextPreProcessing
             {
                 break;
             }
-            if (m_handlers.TryGetValue(key, out var postProcessor))
+            if (m_handlers.TryGetValue(key, out var processor))
             {
                 result.Append(text, lastOffset, key.Index - OpenTag.Length - lastOffset);
-                postProcessor.Handle(data, result);
+                processor.Handle(data, result);
             }
             else
             {
