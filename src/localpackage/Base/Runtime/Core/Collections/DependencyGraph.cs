@@ -88,7 +88,7 @@ public struct DependencyGraph {
     /// in the cycle is added to the list and the second time it would be added to the result it's ignored instead.
     /// So in essence, if your result list is as follows:
     /// 
-    /// A -> B -> CşA -> B
+    /// A -> B -> C -> A -> B
     /// 
     /// Then C, A, and B will all be added to the brokenCycles list.
     /// </param>
@@ -110,7 +110,7 @@ public struct DependencyGraph {
     /// in the cycle is added to the list and the second time it would be added to the result it's ignored instead.
     /// So in essence, if your result list is as follows:
     /// 
-    /// A -> B -> CşA -> B
+    /// A -> B -> C -> A -> B
     /// 
     /// Then C, A, and B will all be added to the brokenCycles list.
     /// </param>
