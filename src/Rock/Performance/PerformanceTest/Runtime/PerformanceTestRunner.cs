@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class PerformanceTestRunner : MonoBehaviour
 {
-    const float m_duration = 9;
+    const float Duration = 9;
 
     [NotNull, SerializeField]
     TriangleTest m_triangleTest = default;
@@ -22,7 +22,7 @@ public class PerformanceTestRunner : MonoBehaviour
     TimeOffset m_testStart;
 
     public bool IsRunning => m_isRunning;
-    public float Progress => Mathf.Clamp01((TimeOffset.Now - m_testStart).SecondsF / m_duration);
+    public float Progress => Mathf.Clamp01((TimeOffset.Now - m_testStart).SecondsF / Duration);
     public string Report => m_report;
     public float TrianglesPerSecond => m_trianglesPerSecond;
     public float BatchesPerSeconds => m_batchesPerSecond;
