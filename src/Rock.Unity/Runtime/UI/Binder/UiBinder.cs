@@ -107,10 +107,10 @@ public static class UiBinderCache
 
     private static UiBinder CreateBinder(Type objectType, string memberName, UiProperty property)
     {
-        Type valueType = property.GetType();
-        PropertyBinderAttribute attribute = GetBinderAttribute(valueType);
+        Type uiPropertyType = property.GetType();
+        PropertyBinderAttribute attribute = GetBinderAttribute(uiPropertyType);
 
-        if (TryGetInfo(objectType, memberName, attribute, valueType, property.PropertyType,
+        if (TryGetInfo(objectType, memberName, attribute, uiPropertyType, property.PropertyType,
             BindingFlags.Public | BindingFlags.NonPublic, out Info info))
         {
             if (info.Member == null)
@@ -120,7 +120,7 @@ public static class UiBinderCache
                 return selfBinder;
             }
                 
-            return attribute.CreateBinder(valueType, property.PropertyType, info.Getter, info.Setter);
+            return attribute.CreateBinder(uiPropertyType, property.PropertyType, info.Getter, info.Setter);
         }
 
         return null;
