@@ -22,13 +22,13 @@ public static class UiBinderCache
 {
     private struct Key : IEquatable<Key>
     {
-        public Type   DeclaringType;
+        public Type   ObjectType;
         public string MemberName;
         public Type   UiPropertyType;
 
         public bool Equals(Key other)
         {
-            return DeclaringType == other.DeclaringType && MemberName == other.MemberName && UiPropertyType == other.UiPropertyType;
+            return ObjectType == other.ObjectType && MemberName == other.MemberName && UiPropertyType == other.UiPropertyType;
         }
 
         public override bool Equals(object obj)
@@ -38,7 +38,7 @@ public static class UiBinderCache
 
         public override int GetHashCode()
         {
-            return HashHelpers.Combine(HashHelpers.Combine(DeclaringType.GetHashCode(), MemberName.GetHashCode()), UiPropertyType.GetHashCode());
+            return HashHelpers.Combine(HashHelpers.Combine(ObjectType.GetHashCode(), MemberName.GetHashCode()), UiPropertyType.GetHashCode());
         }
     }
     
@@ -81,7 +81,7 @@ public static class UiBinderCache
     public static UiBinder GetBinder(Type objectType, string memberName, UiProperty property)
     {
         Key key;
-        key.DeclaringType = objectType;
+        key.ObjectType = objectType;
         key.MemberName = memberName;
         key.UiPropertyType = property.GetType();
         if (!m_cache.TryGetValue(key, out UiBinder binder))
