@@ -18,10 +18,10 @@ public static class UiSelectionHelper
         var isCurrentSelectionInScreen = lastSelectedGameObject != null
             && lastSelectedGameObject.activeInHierarchy
             && lastSelectedGameObject.transform.IsChildOf(screenRoot);
-        var isLastSelectedGameObjectInScreen = isCurrentSelectionInScreen ? lastSelectedGameObject : null;
+        var selectionInScreen = isCurrentSelectionInScreen ? lastSelectedGameObject : null;
 
-        if (isLastSelectedGameObjectInScreen != null)
-            return isLastSelectedGameObjectInScreen;
+        if (selectionInScreen != null)
+            return selectionInScreen;
         if (activeElement == null || !activeElement.activeInHierarchy)
             activeElement = FindSelection(screenRoot);
 
