@@ -15,9 +15,9 @@ public class PropertyBinderActionAttribute : PropertyBinderAttribute
 
     public override UiBinder CreateBinder(Type propertyRuntimeType, Type propertyType, MethodInfo getter, MethodInfo setter)
     {
-        var action = (UiBinder)Activator.CreateInstance(typeof(Binder<>).MakeGenericType(setter.DeclaringType));
-        action.Init(getter, setter);
-        return action;
+        var binder = (UiBinder)Activator.CreateInstance(typeof(Binder<>).MakeGenericType(setter.DeclaringType));
+        binder.Init(getter, setter);
+        return binder;
     }
 
     private class Binder<TObject> : UiBinder where TObject : UnityEngine.Object
