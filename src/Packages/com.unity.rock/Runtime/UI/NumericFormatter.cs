@@ -25,7 +25,7 @@ public class NumericFormatter : NumericUiProperty
     public override bool Bind(NumericValue value)
     {
         if (Integer)
-            value = (NumericValue) value.AsInt;
+            value = value.AsInt;
         return base.Bind(value);
     }
 

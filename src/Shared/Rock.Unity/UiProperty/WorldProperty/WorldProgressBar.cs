@@ -80,13 +80,13 @@ public class WorldProgressBar : NumericUiProperty, ILocalizable
 
         if (Text != null)
         {
-            if (p == 0f && !string.IsNullOrEmpty((string)EmptyText))
+            if (p == 0f && !string.IsNullOrEmpty(EmptyText))
             {
-                Text.SetTextValue((string)EmptyText);
+                Text.SetTextValue(EmptyText);
             }
-            else if (p == 1f && !string.IsNullOrEmpty((string)FullText))
+            else if (p == 1f && !string.IsNullOrEmpty(FullText))
             {
-                Text.SetTextValue((string)FullText);
+                Text.SetTextValue(FullText);
             }
             else
             {
