@@ -34,8 +34,8 @@ namespace Rock.Scheduler
     
     public struct TaskHandlerObject<T> : ITaskHandler<T, Action<T>, object> where T : class
     {
-        public void Handle(T behaviour, Action<T> action, object arg3, long arg4) => action(behaviour);
+        public void Handle(T obj, Action<T> action, object arg3, long arg4) => action(obj);
         
-        public static Task Create(T behaviour, Action<T> handler) => Task.Create<T, Action<T>, object, TaskHandlerObject<T>>(behaviour, handler);
+        public static Task Create(T obj, Action<T> handler) => Task.Create<T, Action<T>, object, TaskHandlerObject<T>>(obj, handler);
     }
 }
