@@ -27,8 +27,8 @@ namespace Rock.Scheduler
         protected override void Run(in TaskState state)
         {
             var stateCopy = state.State;
-            ref var task = ref UnsafeUtility.As<(object, object, object, long), (T1, T2, T3, long)>(ref stateCopy);
-            default(THandler).Handle(task.Item1, task.Item2, task.Item3, task.Item4);
+            ref var args = ref UnsafeUtility.As<(object, object, object, long), (T1, T2, T3, long)>(ref stateCopy);
+            default(THandler).Handle(args.Item1, args.Item2, args.Item3, args.Item4);
         }
     }
     
