@@ -131,15 +131,15 @@ public readonly struct NumericValue
     }
 
     public static implicit operator NumericValue(bool value) => new NumericValue(value ? 1L : 0L, TypeCode.Boolean);
-    public static implicit operator NumericValue(char value) => new NumericValue((long) value, TypeCode.Char);
-    public static implicit operator NumericValue(sbyte value) => new NumericValue((long) value, TypeCode.SByte);
-    public static implicit operator NumericValue(byte value) => new NumericValue((long) value, TypeCode.Byte);
-    public static implicit operator NumericValue(short value) => new NumericValue((long) value, TypeCode.Int16);
-    public static implicit operator NumericValue(ushort value) => new NumericValue((long) value, TypeCode.UInt16);
-    public static implicit operator NumericValue(int value) => new NumericValue((long) value, TypeCode.Int32);
-    public static implicit operator NumericValue(uint value) => new NumericValue((long) value, TypeCode.UInt32);
+    public static implicit operator NumericValue(char value) => new NumericValue(value, TypeCode.Char);
+    public static implicit operator NumericValue(sbyte value) => new NumericValue(value, TypeCode.SByte);
+    public static implicit operator NumericValue(byte value) => new NumericValue(value, TypeCode.Byte);
+    public static implicit operator NumericValue(short value) => new NumericValue(value, TypeCode.Int16);
+    public static implicit operator NumericValue(ushort value) => new NumericValue(value, TypeCode.UInt16);
+    public static implicit operator NumericValue(int value) => new NumericValue(value, TypeCode.Int32);
+    public static implicit operator NumericValue(uint value) => new NumericValue(value, TypeCode.UInt32);
     public static implicit operator NumericValue(long value) => new NumericValue(value, TypeCode.Int64);
     public static implicit operator NumericValue(ulong value) => new NumericValue(unchecked((long) value), TypeCode.UInt64);
-    public static implicit operator NumericValue(float value) => new NumericValue((double) value, TypeCode.Single);
+    public static implicit operator NumericValue(float value) => new NumericValue(value, TypeCode.Single);
     public static implicit operator NumericValue(double value) => new NumericValue(value, TypeCode.Double);
 }
