@@ -22,13 +22,13 @@ public static class UiBinderCache
 {
     private struct Key : IEquatable<Key>
     {
-        public Type   DeclaringType;
+        public Type   ObjectType;
         public string MemberName;
         public Type   UiPropertyType;
 
         public bool Equals(Key other)
         {
-            return DeclaringType == other.DeclaringType && MemberName == other.MemberName && UiPropertyType == other.UiPropertyType;
+            return ObjectType == other.ObjectType && MemberName == other.MemberName && UiPropertyType == other.UiPropertyType;
         }
 
         public override bool Equals(object obj)
@@ -38,7 +38,7 @@ public static class UiBinderCache
 
         public override int GetHashCode()
         {
-            return HashHelpers.Combine(HashHelpers.Combine(DeclaringType.GetHashCode(), MemberName.GetHashCode()), UiPropertyType.GetHashCode());
+            return HashHelpers.Combine(HashHelpers.Combine(ObjectType.GetHashCode(), MemberName.GetHashCode()), UiPropertyType.GetHashCode());
         }
     }
     
@@ -81,7 +81,7 @@ public static class UiBinderCache
     public static UiBinder GetBinder(Type objectType, string memberName, UiProperty property)
     {
         Key key;
-        key.DeclaringType = objectType;
+        key.ObjectType = objectType;
         key.MemberName = memberName;
         key.UiPropertyType = property.GetType();
         if (!m_cache.TryGetValue(key, out UiBinder binder))
@@ -107,10 +107,10 @@ public static class UiBinderCache
 
     private static UiBinder CreateBinder(Type objectType, string memberName, UiProperty property)
     {
-        Type valueType = property.GetType();
-        PropertyBinderAttribute attribute = GetBinderAttribute(valueType);
+        Type uiPropertyType = property.GetType();
+        PropertyBinderAttribute attribute = GetBinderAttribute(uiPropertyType);
 
-        if (TryGetInfo(objectType, memberName, attribute, valueType, property.PropertyType,
+        if (TryGetInfo(objectType, memberName, attribute, uiPropertyType, property.PropertyType,
             BindingFlags.Public | BindingFlags.NonPublic, out Info info))
         {
             if (info.Member == null)
@@ -120,7 +120,7 @@ public static class UiBinderCache
                 return selfBinder;
             }
                 
-            return attribute.CreateBinder(valueType, property.PropertyType, info.Getter, info.Setter);
+            return attribute.CreateBinder(uiPropertyType, property.PropertyType, info.Getter, info.Setter);
         }
 
         return null;

@@ -27,15 +27,15 @@ namespace Rock.Scheduler
         protected override void Run(in TaskState state)
         {
             var stateCopy = state.State;
-            ref var task = ref UnsafeUtility.As<(object, object, object, long), (T1, T2, T3, long)>(ref stateCopy);
-            default(THandler).Handle(task.Item1, task.Item2, task.Item3, task.Item4);
+            ref var args = ref UnsafeUtility.As<(object, object, object, long), (T1, T2, T3, long)>(ref stateCopy);
+            default(THandler).Handle(args.Item1, args.Item2, args.Item3, args.Item4);
         }
     }
     
     public struct TaskHandlerObject<T> : ITaskHandler<T, Action<T>, object> where T : class
     {
-        public void Handle(T behaviour, Action<T> action, object arg3, long arg4) => action(behaviour);
+        public void Handle(T obj, Action<T> action, object arg3, long arg4) => action(obj);
         
-        public static Task Create(T behaviour, Action<T> handler) => Task.Create<T, Action<T>, object, TaskHandlerObject<T>>(behaviour, handler);
+        public static Task Create(T obj, Action<T> handler) => Task.Create<T, Action<T>, object, TaskHandlerObject<T>>(obj, handler);
     }
 }
