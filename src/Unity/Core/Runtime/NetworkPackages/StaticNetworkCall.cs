@@ -9,7 +9,7 @@ public abstract class StaticNetworkCall
     [RuntimeInitializeOnLoadMethod]
     static void Init()
     {
-        ClientMessageHandlers.Add((short)MsgType.StaticRpcCommand, HandleInternal);
+        ClientMessageHandlers.Add(MsgType.StaticRpcCommand, HandleInternal);
     }
     
     public static void Register(int cmdHash, StaticNetworkCall handler)

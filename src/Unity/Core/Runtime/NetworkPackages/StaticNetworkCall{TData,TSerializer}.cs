@@ -54,7 +54,7 @@ public class StaticNetworkCall<TData, TSerializer> : StaticNetworkCall
         var temp = new UnityEngine.Networking.NetworkWriter.Data();
         var writer = new UnityEngine.Networking.NetworkWriter(stackBuffer, ref temp);
 
-        writer.StartMessage((short)MsgType.StaticRpcCommand);
+        writer.StartMessage(MsgType.StaticRpcCommand);
         writer.WriteInt32(CmdHash);
 
         var serializer = new TSerializer();
