@@ -106,9 +106,9 @@ public static class NetworkReaderWriterExtensions
         {
             return null;
         }
-        else if (RuntimeAssetDatabase.TryGetPrefab(guid, out ExposedPrefab onlineMap))
+        else if (RuntimeAssetDatabase.TryGetPrefab(guid, out ExposedPrefab prefab))
         {
-            return onlineMap;
+            return prefab;
         }
         else
         {
