@@ -46,7 +46,7 @@ namespace Unity.Kit.DesignerDataModule
                 case JsonToken.String:
                 {
                     var v = (string)reader.Value;
-                    return v != null && v.StartsWith("ffffcccc", StringComparison.OrdinalIgnoreCase)
+                    return v != null && v.StartsWith(DynamicAssetDatabase.GuidPrefixString, StringComparison.OrdinalIgnoreCase)
                         ? DynamicAssetDatabase.LoadDynamicDefinition(GUID.Parse(v))
                         : Definition.Deserialize(v);
                 } default:
@@ -58,7 +58,7 @@ namespace Unity.Kit.DesignerDataModule
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) {
             var def = value as Definition;
             if (def != null) {
-                if (def.AssetId.Value0 == 0xCCCCFFFFu) {
+                if (def.AssetId.Value0 == DynamicAssetDatabase.GuidPrefix) {
                     writer.WriteValue(def.AssetId + ", " + def.name);
                 }
                 else {
