@@ -198,18 +198,16 @@ public static class LocalizationImport
             }
         }
 
-        foreach (var tmpEntry in modifiedEntries)
+        foreach (var entry in modifiedEntries)
         {
-            var entry = tmpEntry;
             WriteEntry(writer, entry.Item1.Id, entry.Item2, entry.Item1.Text, "MODIFIED", entry.Item1.Comment, entry.Item3);
         }
         foreach (var entry in newEntries)
         {
             WriteEntry(writer, entry.Id, string.Empty, entry.Text, "NEW", entry.Comment, string.Empty);
         }
-        foreach (var tmpEntry in unchangedEntries)
+        foreach (var entry in unchangedEntries)
         {
-            var entry = tmpEntry;
             // Set the 'Old English text' to empty so that only modified keys have values in that column
             WriteEntry(writer, entry.Item1.Id, entry.Item2, entry.Item1.Text, "UNCHANGED", entry.Item1.Comment, string.Empty);
         }
