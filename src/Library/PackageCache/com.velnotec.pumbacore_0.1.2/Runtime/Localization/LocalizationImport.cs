@@ -293,15 +293,15 @@ public static class LocalizationImport
         }
     }
 
-    private static void WriteEntry(TextWriter writer, string entry1, string entry2, string entry3,
-        string entry4, string entry5, string entry6)
+    private static void WriteEntry(TextWriter writer, string id, string translatedText, string englishText,
+        string status, string comment, string oldEnglishText)
     {
-        WriteField(writer, entry1);
-        WriteField(writer, entry2);
-        WriteField(writer, entry3);
-        WriteField(writer, entry4);
-        WriteField(writer, entry5);
-        WriteField(writer, entry6, false);
+        WriteField(writer, id);
+        WriteField(writer, translatedText);
+        WriteField(writer, englishText);
+        WriteField(writer, status);
+        WriteField(writer, comment);
+        WriteField(writer, oldEnglishText, false);
         writer.WriteLine();
     }
 
