@@ -46,14 +46,14 @@ public class PersistentDynamicObject : MonoBehaviour, IPersistentRoot
 
     public static GameObject Load(DataDynamicGameObject data)
     {
-        ExposedPrefab refab = ExposedPrefab.Deserialize(data.ObjectId);
-        if (refab != null && data.Position.IsValid())
+        ExposedPrefab prefab = ExposedPrefab.Deserialize(data.ObjectId);
+        if (prefab != null && data.Position.IsValid())
         {
             GameObject go;
-            if (refab.TryGetComponent<PersistentDynamicObject>(out var obj) && obj.Factory != null)
+            if (prefab.TryGetComponent<PersistentDynamicObject>(out var obj) && obj.Factory != null)
                 go = obj.Factory.Instantiate(data.Position, data.SafeRotation);
             else
-                go = Instantiate(refab, data.Position, data.SafeRotation).gameObject;
+                go = Instantiate(prefab, data.Position, data.SafeRotation).gameObject;
             go.Load(data);
             return go;
         }
