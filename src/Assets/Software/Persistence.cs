@@ -775,8 +775,8 @@ public class PersistentContext
     {
         if (data != null)
         {
-            var objectPath = ObjectReference.Parse(data.ObjectId).SceneObjectId;
-            if (m_sceneObjects.TryGetValue(objectPath, out var component))
+            var sceneObjectId = ObjectReference.Parse(data.ObjectId).SceneObjectId;
+            if (m_sceneObjects.TryGetValue(sceneObjectId, out var component))
             {
                 component.gameObject.Load(data);
                 return component;
