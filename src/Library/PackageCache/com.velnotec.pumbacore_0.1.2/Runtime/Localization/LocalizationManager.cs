@@ -372,13 +372,13 @@ public static class LocalizationManager
     /// <summary>
     /// Loads a single localization table entry into the register.
     /// </summary>
-    /// <param name="str">The entry to register.</param>
-    private static void LoadEntry(LocalizationTableEntry str)
+    /// <param name="entry">The entry to register.</param>
+    private static void LoadEntry(LocalizationTableEntry entry)
     {
-        if (!string.IsNullOrEmpty(str.Text))
+        if (!string.IsNullOrEmpty(entry.Text))
         {
-            TryAddEntry(str.Id, out var index);
-            m_strings[index] = str.Text;
+            TryAddEntry(entry.Id, out var index);
+            m_strings[index] = entry.Text;
         }
     }
 
