@@ -509,9 +509,9 @@ public class PersistentContext
                         }
                         catch (ArgumentException)
                         {
-                            var obj1 = m_sceneObjects[sceneId.Id].gameObject;
+                            var existing = m_sceneObjects[sceneId.Id].gameObject;
                             Debug.LogError(
-                                $"There are two SceneObjectIdentifiers with same id {sceneId.Id}: {obj1.name}, {sceneId.gameObject.name}",
+                                $"There are two SceneObjectIdentifiers with same id {sceneId.Id}: {existing.name}, {sceneId.gameObject.name}",
                                 sceneId.gameObject);
                         }
                     }
