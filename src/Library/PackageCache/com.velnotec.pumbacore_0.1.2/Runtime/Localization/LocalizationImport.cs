@@ -198,18 +198,16 @@ public static class LocalizationImport
             }
         }
 
-        foreach (var tmpEntry in modifiedEntries)
+        foreach (var entry in modifiedEntries)
         {
-            var entry = tmpEntry;
             WriteEntry(writer, entry.Item1.Id, entry.Item2, entry.Item1.Text, "MODIFIED", entry.Item1.Comment, entry.Item3);
         }
         foreach (var entry in newEntries)
         {
             WriteEntry(writer, entry.Id, string.Empty, entry.Text, "NEW", entry.Comment, string.Empty);
         }
-        foreach (var tmpEntry in unchangedEntries)
+        foreach (var entry in unchangedEntries)
         {
-            var entry = tmpEntry;
             // Set the 'Old English text' to empty so that only modified keys have values in that column
             WriteEntry(writer, entry.Item1.Id, entry.Item2, entry.Item1.Text, "UNCHANGED", entry.Item1.Comment, string.Empty);
         }
@@ -295,15 +293,15 @@ public static class LocalizationImport
         }
     }
 
-    private static void WriteEntry(TextWriter writer, string entry1, string entry2, string entry3,
-        string entry4, string entry5, string entry6)
+    private static void WriteEntry(TextWriter writer, string id, string translatedText, string englishText,
+        string status, string comment, string oldEnglishText)
     {
-        WriteField(writer, entry1);
-        WriteField(writer, entry2);
-        WriteField(writer, entry3);
-        WriteField(writer, entry4);
-        WriteField(writer, entry5);
-        WriteField(writer, entry6, false);
+        WriteField(writer, id);
+        WriteField(writer, translatedText);
+        WriteField(writer, englishText);
+        WriteField(writer, status);
+        WriteField(writer, comment);
+        WriteField(writer, oldEnglishText, false);
         writer.WriteLine();
     }
 
