@@ -73,10 +73,9 @@ public static class Collisions
         var c0 = c;
         var R0 = r;
         var c1 = center1;
-        var R1_ = R1;
 
         var d = Vector3.Distance(c1, c0);
-        var x = 0.5f + ((R0 * R0) - (R1_ * R1_)) / (2 * d * d);
+        var x = 0.5f + ((R0 * R0) - (R1 * R1)) / (2 * d * d);
         var pc = c0 + x * (c1 - c0);
         if (d < 1e-5f || (R0 * R0) - (x * x) * (d * d) < 0)
         {
