@@ -67,14 +67,14 @@ public class Triangulator
 			return a == vertex || b == vertex || c == vertex;
 		}
 
-		static float cross(Vector2 thi, Vector2 vector)
+		static float cross(Vector2 lhs, Vector2 rhs)
 		{
-			return thi.y * vector.x - thi.x * vector.y;
+			return lhs.y * rhs.x - lhs.x * rhs.y;
 		}
 
-		static float dot(Vector2 thi, Vector2 vector)
+		static float dot(Vector2 lhs, Vector2 rhs)
 		{
-			return thi.x * vector.x + thi.y * vector.y;
+			return lhs.x * rhs.x + lhs.y * rhs.y;
 		}
 
 		static Vector2 computeClosestPoint(Edge edge, Vector2 point)
