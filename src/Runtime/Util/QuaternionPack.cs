@@ -16,7 +16,7 @@ public static class QuaternionPack
 	const float MIN_QF_LENGTH = -0.70710653f, MAX_QF_LENGTH = 0.70710653f;
 	const int QF_BITS = 10;
 	const int QF_VALUE = 1023;
-	const float QF_SCALE = (float)QF_VALUE;
+	const float QF_SCALE = QF_VALUE;
 	const float QF_SCALE_INV = 1 / (float)(QF_VALUE);
    #endregion
 
@@ -63,7 +63,7 @@ public static class QuaternionPack
 			{
 				uint uintF = packedQuaternion & QF_VALUE;
 				packedQuaternion >>= QF_BITS;
-				float v = (float)uintF * QF_SCALE_INV * (MAX_QF_LENGTH - MIN_QF_LENGTH) + MIN_QF_LENGTH;
+				float v = uintF * QF_SCALE_INV * (MAX_QF_LENGTH - MIN_QF_LENGTH) + MIN_QF_LENGTH;
 				result[i] = v;
 				sum += v * v;
 			}

@@ -27,7 +27,7 @@ public class ImageAspectRatio : UIBehaviour
     {
         if (m_aspect != null && m_image != null)
         {
-            m_aspect.aspectRatio = ((m_image.preferredWidth + m_extraWidth) / (float) (m_image.preferredHeight + m_extraHeight));
+            m_aspect.aspectRatio = (m_image.preferredWidth + m_extraWidth) / (m_image.preferredHeight + m_extraHeight);
         }
     }
 }
