@@ -67,8 +67,7 @@ public class ContextMenuUi : MonoBehaviour
             m_blocker.sortingLayerID = m_content.sortingLayerID;
             m_blocker.sortingOrder = m_content.sortingOrder - 1;
             m_blocker.transform.SetParent(rootCanvas.transform, false);
-            var blockerTransform = m_blocker.transform;
-            if (blockerTransform is RectTransform rt)
+            if (m_blocker.transform is RectTransform rt)
             {
                 rt.anchorMin = Vector3.zero;
                 rt.anchorMax = Vector3.one;

@@ -56,8 +56,7 @@ public class ItemCollectionStorage<TElement> : ItemCollectionStorage where TElem
         }
         else
         {
-            var templateCmp = m_template;
-            next = UnityEngine.Object.Instantiate(templateCmp, templateCmp.transform.parent);
+            next = UnityEngine.Object.Instantiate(m_template, m_template.transform.parent);
             m_elements.Add(next);
             m_count++;
         }
