@@ -17,7 +17,7 @@ public class Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
     [FormerlySerializedAs("Tooltip")]
     public GameObject TooltipElement;
 
-    public Tooltip.ActivationFlags Activation = ActivationFlags.Everything;
+    public ActivationFlags Activation = ActivationFlags.Everything;
 
     public RectTransform.Edge Alignment = RectTransform.Edge.Top;
     public float AlignmentDistance = 18;
@@ -133,7 +133,7 @@ public class Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
 
     public void OnSelect(BaseEventData eventData)
     {
-        if (MatchesFlags(eventData, Activation) is true)
+        if (MatchesFlags(eventData, Activation))
             ShowTooltip();
     }
 
@@ -142,7 +142,7 @@ public class Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
         if ((Activation & ActivationFlags.SelectByAny) != 0) HideTooltip();
     }
 
-    private static bool MatchesFlags(BaseEventData selectEventData, Tooltip.ActivationFlags selectFlags)
+    private static bool MatchesFlags(BaseEventData selectEventData, ActivationFlags selectFlags)
     {
         if (selectFlags.HasFlags(ActivationFlags.SelectByAny) ||
             selectFlags.HasFlags(ActivationFlags.SelectByMouse) && selectEventData is PointerEventData ||
