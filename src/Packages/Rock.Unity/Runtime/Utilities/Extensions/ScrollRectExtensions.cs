@@ -81,7 +81,7 @@ public static class ScrollRectExtensions
     {
         var startPos = (float2)scrollRect.content.anchoredPosition;
         var clampedPos = math.clamp(startPos, minScroll, maxScroll);
-        var centerPos = (minScroll + maxScroll) * +0.5f;
+        var centerPos = (minScroll + maxScroll) * 0.5f;
 
         var targetPos = new float2(
             minScroll.x < maxScroll.x ? clampedPos.x : centerPos.x,
