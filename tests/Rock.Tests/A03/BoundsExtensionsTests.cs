@@ -13,8 +13,8 @@ namespace Rock.Tests
 
             var result = box.Transform(matrix);
 
-            A03Assert.Near(new Vector3(0, 0, 4), result.center);
-            A03Assert.Near(new Vector3(2, 2, 2), result.size);
+            VectorAssert.Near(new Vector3(0, 0, 4), result.center);
+            VectorAssert.Near(new Vector3(2, 2, 2), result.size);
         }
 
         [Fact]
@@ -22,8 +22,8 @@ namespace Rock.Tests
         {
             var box = new Bounds(Vector3.zero, Vector3.one);
             var result = box.Encapsulate(new Bounds(new Vector3(2, 0, 0), Vector3.one), Matrix4x4.Scale(new Vector3(2, 1, 1)));
-            A03Assert.Near(new Vector3(-0.5f, -0.5f, -0.5f), result.min);
-            A03Assert.Near(new Vector3(5, 0.5f, 0.5f), result.max);
+            VectorAssert.Near(new Vector3(-0.5f, -0.5f, -0.5f), result.min);
+            VectorAssert.Near(new Vector3(5, 0.5f, 0.5f), result.max);
         }
 
         [Theory]

@@ -13,11 +13,11 @@ namespace Rock.Tests
         {
             Assert.True(Collisions.RayIntersectsBox(new Vector3(-5, 0.5f, 0.5f), Vector3.right, BoxMin, BoxMax, out Vector3 normal, out float distance));
             Assert.Equal(5f, distance, 4);
-            A03Assert.Near(Vector3.left, normal);
+            VectorAssert.Near(Vector3.left, normal);
 
             Assert.True(Collisions.RayIntersectsBox(new Vector3(0.5f, 4, 0.5f), Vector3.down, BoxMin, BoxMax, out Vector3 point, out normal));
-            A03Assert.Near(new Vector3(0.5f, 1, 0.5f), point);
-            A03Assert.Near(Vector3.up, normal);
+            VectorAssert.Near(new Vector3(0.5f, 1, 0.5f), point);
+            VectorAssert.Near(Vector3.up, normal);
         }
 
         [Theory]
@@ -56,8 +56,8 @@ namespace Rock.Tests
         public void CircleCutsSphereInTwoPoints()
         {
             Assert.True(Collisions.CircleIntersectsSphere(Vector3.zero, Vector3.up, 1, Vector3.right, 1, out var p0, out var p1));
-            A03Assert.Near(new Vector3(0.5f, 0, 0.8660254f), p0);
-            A03Assert.Near(new Vector3(0.5f, 0, -0.8660254f), p1);
+            VectorAssert.Near(new Vector3(0.5f, 0, 0.8660254f), p0);
+            VectorAssert.Near(new Vector3(0.5f, 0, -0.8660254f), p1);
         }
 
         [Theory]
@@ -77,10 +77,10 @@ namespace Rock.Tests
             Assert.True(Collisions.ClosestPointsOnTwoLines(Vector3.zero, Vector3.right, new Vector3(2, 1, 3), Vector3.forward, out var param0, out var param1));
             Assert.Equal(2f, param0, 4);
             Assert.Equal(-3f, param1, 4);
-            A03Assert.Near(new Vector3(2, 0.5f, 0), Collisions.ClosestPointBetweenLines(Vector3.zero, Vector3.right, new Vector3(2, 1, 3), Vector3.forward));
+            VectorAssert.Near(new Vector3(2, 0.5f, 0), Collisions.ClosestPointBetweenLines(Vector3.zero, Vector3.right, new Vector3(2, 1, 3), Vector3.forward));
 
             Assert.False(Collisions.ClosestPointsOnTwoLines(Vector3.zero, Vector3.right, Vector3.up, Vector3.left, out _, out _));
-            A03Assert.Near(Vector3.zero, Collisions.ClosestPointBetweenLines(Vector3.zero, Vector3.right, Vector3.up, Vector3.left));
+            VectorAssert.Near(Vector3.zero, Collisions.ClosestPointBetweenLines(Vector3.zero, Vector3.right, Vector3.up, Vector3.left));
         }
 
         [Theory]

@@ -23,12 +23,12 @@ namespace Rock.Tests
             var curve = LineAndQuarter();
 
             Assert.Equal(2 + HalfPi, curve.Length, 4);
-            A03Assert.Near(new Vector3(1, 0, 3), curve.EndPosition);
-            A03Assert.Near(Vector3.right, curve.EndDirection);
-            A03Assert.Near(new Vector3(0, 0, 1), curve.GetPoint(1));
-            A03Assert.Near(new Vector3(1 - 0.70710678f, 0, 2.70710678f), curve.GetPoint(2 + HalfPi / 2));
-            A03Assert.Near(new Vector3(0, 0, -1), curve.GetPoint(-1));
-            A03Assert.Near(new Vector3(2, 0, 3), curve.GetPoint(curve.Length + 1));
+            VectorAssert.Near(new Vector3(1, 0, 3), curve.EndPosition);
+            VectorAssert.Near(Vector3.right, curve.EndDirection);
+            VectorAssert.Near(new Vector3(0, 0, 1), curve.GetPoint(1));
+            VectorAssert.Near(new Vector3(1 - 0.70710678f, 0, 2.70710678f), curve.GetPoint(2 + HalfPi / 2));
+            VectorAssert.Near(new Vector3(0, 0, -1), curve.GetPoint(-1));
+            VectorAssert.Near(new Vector3(2, 0, 3), curve.GetPoint(curve.Length + 1));
 
             Assert.Equal(1, curve.GetSegment(2.5f, out var segment, out var onSegment));
             Assert.Equal(0.5f, onSegment, 4);
@@ -36,7 +36,7 @@ namespace Rock.Tests
             Assert.Equal(2, curve.GetSegment(10, out _, out _));
 
             var closest = curve.GetClosestPoint(new Vector3(1 - 3 * 0.70710678f, 0, 2 + 3 * 0.70710678f), out var curvePosition);
-            A03Assert.Near(new Vector3(1 - 0.70710678f, 0, 2.70710678f), closest);
+            VectorAssert.Near(new Vector3(1 - 0.70710678f, 0, 2.70710678f), closest);
             Assert.Equal(2 + HalfPi / 2, curvePosition, 4);
         }
 
@@ -46,18 +46,18 @@ namespace Rock.Tests
             var curve = LineAndQuarter();
             curve.PrependLine(1);
 
-            A03Assert.Near(new Vector3(0, 0, -1), curve.StartPosition);
+            VectorAssert.Near(new Vector3(0, 0, -1), curve.StartPosition);
             Assert.Equal(3 + HalfPi, curve.Length, 4);
-            A03Assert.Near(new Vector3(1, 0, 3), curve.GetPoint(curve.Length));
+            VectorAssert.Near(new Vector3(1, 0, 3), curve.GetPoint(curve.Length));
 
             curve.Clear();
             Assert.Equal(0, curve.SegmentCount);
-            A03Assert.Near(new Vector3(0, 0, 4), curve.GetPoint(5));
+            VectorAssert.Near(new Vector3(0, 0, 4), curve.GetPoint(5));
 
             var placed = new Curve(new Vector3(1, 0, 0), Vector3.right);
             placed.AddLine(2);
             placed.Clear();
-            A03Assert.Near(new Vector3(3, 0, 0), placed.GetPoint(2));
+            VectorAssert.Near(new Vector3(3, 0, 0), placed.GetPoint(2));
         }
 
         [Fact]
@@ -67,15 +67,15 @@ namespace Rock.Tests
 
             var points = new List<Vector3>(curve.Tessellate(1));
             Assert.Equal(5, points.Count);
-            A03Assert.Near(Vector3.zero, points[0]);
-            A03Assert.Near(new Vector3(0, 0, 2), points[2]);
-            A03Assert.Near(new Vector3(1, 0, 3), points[4]);
+            VectorAssert.Near(Vector3.zero, points[0]);
+            VectorAssert.Near(new Vector3(0, 0, 2), points[2]);
+            VectorAssert.Near(new Vector3(1, 0, 3), points[4]);
 
             var lines = new List<CurveLineEnumerator.Line>(curve.Tessellate(1).Segments);
             Assert.Equal(4, lines.Count);
-            A03Assert.Near(Vector3.zero, lines[0].Start);
-            A03Assert.Near(lines[0].End, lines[1].Start);
-            A03Assert.Near(new Vector3(1, 0, 3), lines[3].End);
+            VectorAssert.Near(Vector3.zero, lines[0].Start);
+            VectorAssert.Near(lines[0].End, lines[1].Start);
+            VectorAssert.Near(new Vector3(1, 0, 3), lines[3].End);
         }
 
         [Fact]
@@ -89,8 +89,8 @@ namespace Rock.Tests
             lines.Reset();
             Assert.True(lines.MoveNext());
             var first = (CurveLineEnumerator.Line)lines.Current;
-            A03Assert.Near(Vector3.zero, first.Start);
-            A03Assert.Near(new Vector3(0, 0, 1), first.End);
+            VectorAssert.Near(Vector3.zero, first.Start);
+            VectorAssert.Near(new Vector3(0, 0, 1), first.End);
         }
 
         [Theory]
@@ -105,7 +105,7 @@ namespace Rock.Tests
             var end = curve.PlaceLine(start, length, out var startPos, out var endPos);
 
             Assert.Equal(expectedEnd, end, 3);
-            A03Assert.Near(new Vector3(x, y, z), endPos, 1e-3f);
+            VectorAssert.Near(new Vector3(x, y, z), endPos, 1e-3f);
             Assert.Equal(Mathf.Abs(length), (endPos - startPos).magnitude, 3);
         }
 
@@ -118,7 +118,7 @@ namespace Rock.Tests
 
             Assert.True(curve.SphereIntersectsSegment(arc, Vector3.zero, Mathf.Sqrt(2), out Vector3 intersection, out float distance));
             Assert.Equal(HalfPi, distance, 4);
-            A03Assert.Near(new Vector3(1, 0, 1), intersection);
+            VectorAssert.Near(new Vector3(1, 0, 1), intersection);
 
             // a sphere that swallows the whole circle never crosses it
             Assert.False(curve.SphereIntersectsSegment(arc, Vector3.zero, 5, out float d0, out float d1));
@@ -131,10 +131,10 @@ namespace Rock.Tests
 
             Assert.Equal(2, path.FirstSegment.Length, 4);
             Assert.Equal(2 + HalfPi, path.Length, 4);
-            A03Assert.Near(new Vector3(0, 0, 1), path.Interpolate(1 / (2 + HalfPi), out var tangent));
-            A03Assert.Near(Vector3.forward, tangent);
-            A03Assert.Near(new Vector3(1, 0, 3), path.Interpolate(1, out tangent));
-            A03Assert.Near(Vector3.right, tangent);
+            VectorAssert.Near(new Vector3(0, 0, 1), path.Interpolate(1 / (2 + HalfPi), out var tangent));
+            VectorAssert.Near(Vector3.forward, tangent);
+            VectorAssert.Near(new Vector3(1, 0, 3), path.Interpolate(1, out tangent));
+            VectorAssert.Near(Vector3.right, tangent);
         }
 
         [Theory]
@@ -145,8 +145,8 @@ namespace Rock.Tests
             var path = DualSegment.CreateLineAndArc(Vector3.zero, Vector3.forward, new Vector3(x, y, z), new Vector3(tx, ty, tz));
 
             Assert.Equal(arcFirst, !path.FirstSegment.IsLine);
-            A03Assert.Near(new Vector3(x, y, z), path.Interpolate(1, out var tangent));
-            A03Assert.Near(new Vector3(tx, ty, tz), tangent);
+            VectorAssert.Near(new Vector3(x, y, z), path.Interpolate(1, out var tangent));
+            VectorAssert.Near(new Vector3(tx, ty, tz), tangent);
         }
     }
 }

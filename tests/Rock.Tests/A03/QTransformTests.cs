@@ -19,15 +19,15 @@ namespace Rock.Tests
         {
             var world = Local * Parent;
 
-            A03Assert.Near(new Vector3(0, 0, 4), world.Position);
+            VectorAssert.Near(new Vector3(0, 0, 4), world.Position);
             Near(Parent.Orientation * Local.Orientation, world.Orientation);
 
             var local = QTransform.CalculateLocalTransform(world, Parent);
-            A03Assert.Near(Local.Position, local.Position);
+            VectorAssert.Near(Local.Position, local.Position);
             Near(Local.Orientation, local.Orientation);
 
             var parent = QTransform.CalculateParentTransform(world, Local);
-            A03Assert.Near(Parent.Position, parent.Position);
+            VectorAssert.Near(Parent.Position, parent.Position);
             Near(Parent.Orientation, parent.Orientation);
         }
 
@@ -35,15 +35,15 @@ namespace Rock.Tests
         public void InverseUndoesTheTransform()
         {
             var identity = Parent * Parent.Inverse;
-            A03Assert.Near(Vector3.zero, identity.Position);
+            VectorAssert.Near(Vector3.zero, identity.Position);
             Near(Quaternion.identity, identity.Orientation);
 
             var point = new Vector3(1, 2, 3);
             var moved = QTransform.TransformCoordinate(point, Parent);
-            A03Assert.Near(new Vector3(3, 2, 4), moved);
-            A03Assert.Near(point, QTransform.TransformCoordinateInverse(moved, Parent));
-            A03Assert.Near(new Vector3(3, 2, -1), QTransform.TransformNormal(point, Parent));
-            A03Assert.Near(point, QTransform.TransformNormalInverse(new Vector3(3, 2, -1), Parent));
+            VectorAssert.Near(new Vector3(3, 2, 4), moved);
+            VectorAssert.Near(point, QTransform.TransformCoordinateInverse(moved, Parent));
+            VectorAssert.Near(new Vector3(3, 2, -1), QTransform.TransformNormal(point, Parent));
+            VectorAssert.Near(point, QTransform.TransformNormalInverse(new Vector3(3, 2, -1), Parent));
         }
 
         [Fact]
@@ -51,7 +51,7 @@ namespace Rock.Tests
         {
             var delta = QTransform.Delta(Parent, Local);
             var end = delta * Parent;
-            A03Assert.Near(Local.Position, end.Position);
+            VectorAssert.Near(Local.Position, end.Position);
             Near(Local.Orientation, end.Orientation);
         }
 
@@ -59,17 +59,17 @@ namespace Rock.Tests
         public void LerpMovesLinearlyAndTurnsSpherically()
         {
             var halfway = QTransform.Lerp(QTransform.Identity, Parent, 0.5f);
-            A03Assert.Near(new Vector3(0, 0, 2.5f), halfway.Position);
+            VectorAssert.Near(new Vector3(0, 0, 2.5f), halfway.Position);
             Near(Quaternion.AngleAxis(45, Vector3.up), halfway.Orientation);
         }
 
         [Fact]
         public void AxesFollowTheOrientation()
         {
-            A03Assert.Near(Vector3.right, Parent.Forward);
-            A03Assert.Near(Vector3.back, Parent.Right);
-            A03Assert.Near(Vector3.up, Parent.Up);
-            A03Assert.Near(Vector3.forward, QTransform.FromPoints(Vector3.right, new Vector3(1, 0, 5), Vector3.up).Forward);
+            VectorAssert.Near(Vector3.right, Parent.Forward);
+            VectorAssert.Near(Vector3.back, Parent.Right);
+            VectorAssert.Near(Vector3.up, Parent.Up);
+            VectorAssert.Near(Vector3.forward, QTransform.FromPoints(Vector3.right, new Vector3(1, 0, 5), Vector3.up).Forward);
         }
 
         [Fact]
@@ -82,15 +82,15 @@ namespace Rock.Tests
             Local.AssignToLocal(child);
 
             QTransform world = child;
-            A03Assert.Near(new Vector3(0, 0, 4), world.Position);
-            A03Assert.Near(Vector3.right, QTransform.Local(child).Position);
+            VectorAssert.Near(new Vector3(0, 0, 4), world.Position);
+            VectorAssert.Near(Vector3.right, QTransform.Local(child).Position);
 
             new QTransform(new Vector3(7, 0, 0), Quaternion.identity).AssignTo(child);
-            A03Assert.Near(new Vector3(7, 0, 0), child.position);
-            A03Assert.Near(new Vector3(5, 0, 7), child.localPosition);
+            VectorAssert.Near(new Vector3(7, 0, 0), child.position);
+            VectorAssert.Near(new Vector3(5, 0, 7), child.localPosition);
 
             var relative = new RelativeTransform(parentObject.transform, Local);
-            A03Assert.Near(new Vector3(0, 0, 4), relative.WorldPosition);
+            VectorAssert.Near(new Vector3(0, 0, 4), relative.WorldPosition);
             Near(Parent.Orientation * Local.Orientation, relative.WorldRotation);
         }
 

@@ -39,17 +39,17 @@ namespace Rock.Tests
             Span<Vector3> corners = stackalloc Vector3[4];
 
             rectTransform.GetLocalCorners(corners);
-            A03Assert.Near(new Vector3(0, 0, 0), corners[0]);
-            A03Assert.Near(new Vector3(0, 50, 0), corners[1]);
-            A03Assert.Near(new Vector3(100, 50, 0), corners[2]);
-            A03Assert.Near(new Vector3(100, 0, 0), corners[3]);
+            VectorAssert.Near(new Vector3(0, 0, 0), corners[0]);
+            VectorAssert.Near(new Vector3(0, 50, 0), corners[1]);
+            VectorAssert.Near(new Vector3(100, 50, 0), corners[2]);
+            VectorAssert.Near(new Vector3(100, 0, 0), corners[3]);
 
             // a quarter turn about +Z maps x to y and y to -x
             rectTransform.GetWorldCorners(corners);
-            A03Assert.Near(new Vector3(10, 0, 0), corners[0]);
-            A03Assert.Near(new Vector3(-40, 0, 0), corners[1]);
-            A03Assert.Near(new Vector3(-40, 100, 0), corners[2]);
-            A03Assert.Near(new Vector3(10, 100, 0), corners[3]);
+            VectorAssert.Near(new Vector3(10, 0, 0), corners[0]);
+            VectorAssert.Near(new Vector3(-40, 0, 0), corners[1]);
+            VectorAssert.Near(new Vector3(-40, 100, 0), corners[2]);
+            VectorAssert.Near(new Vector3(10, 100, 0), corners[3]);
         }
 
         [Fact]
@@ -60,16 +60,16 @@ namespace Rock.Tests
             other.position = new Vector3(-40, 0, 0);
 
             var local = rectTransform.GetLocalBounds();
-            A03Assert.Near(new Vector3(50, 25, 0), local.center);
-            A03Assert.Near(new Vector3(100, 50, 0), local.size);
+            VectorAssert.Near(new Vector3(50, 25, 0), local.center);
+            VectorAssert.Near(new Vector3(100, 50, 0), local.size);
 
             var world = rectTransform.GetWorldBounds();
-            A03Assert.Near(new Vector3(-15, 50, 0), world.center);
-            A03Assert.Near(new Vector3(50, 100, 0), world.size);
+            VectorAssert.Near(new Vector3(-15, 50, 0), world.center);
+            VectorAssert.Near(new Vector3(50, 100, 0), world.size);
 
             var relative = rectTransform.GetRelativeRect(other);
-            A03Assert.Near(Vector3.zero, relative.min);
-            A03Assert.Near(new Vector3(50, 100, 0), relative.max);
+            VectorAssert.Near(Vector3.zero, relative.min);
+            VectorAssert.Near(new Vector3(50, 100, 0), relative.max);
         }
 
         [Fact]

@@ -12,8 +12,8 @@ namespace Rock.Tests
         public void ToMatrixWithCenterRotatesAboutTheCenter()
         {
             var matrix = RotationFlags.Rotate90.ToMatrix(new Vector2(1, 1));
-            A03Assert.Near(new Vector2(1, 2), Apply(matrix, new Vector2(2, 1)));
-            A03Assert.Near(new Vector2(1, 1), Apply(matrix, new Vector2(1, 1)));
+            VectorAssert.Near(new Vector2(1, 2), Apply(matrix, new Vector2(2, 1)));
+            VectorAssert.Near(new Vector2(1, 1), Apply(matrix, new Vector2(1, 1)));
         }
 
         [Theory]
@@ -27,7 +27,7 @@ namespace Rock.Tests
         [InlineData(RotationFlags.Rotate90 | RotationFlags.FlipX | RotationFlags.FlipY, 3, -2)]
         public void FlagsComposeInOrderRotate90Rotate180FlipXFlipY(RotationFlags flags, float x, float y)
         {
-            A03Assert.Near(new Vector2(x, y), Apply(flags.ToMatrix(), new Vector2(2, 3)));
+            VectorAssert.Near(new Vector2(x, y), Apply(flags.ToMatrix(), new Vector2(2, 3)));
         }
     }
 }

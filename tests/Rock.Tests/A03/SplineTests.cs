@@ -14,8 +14,8 @@ namespace Rock.Tests
 
             var point = Spline.Bezier(0.5f, ref p0, ref p1, ref p2, ref p3, out var tangent);
 
-            A03Assert.Near(new Vector3(0.5f, 0.75f, 0), point);
-            A03Assert.Near(new Vector3(1.5f, 0, 0), tangent);
+            VectorAssert.Near(new Vector3(0.5f, 0.75f, 0), point);
+            VectorAssert.Near(new Vector3(1.5f, 0, 0), tangent);
         }
 
         [Fact]
@@ -41,8 +41,8 @@ namespace Rock.Tests
 
             var point = Spline.Hermite(0.5f, ref p0, ref p1, ref p2, ref p3, out var tangent);
 
-            A03Assert.Near(new Vector3(1.125f, 0.5f, 0), point);
-            A03Assert.Near(new Vector3(0, 1.25f, 0), tangent);
+            VectorAssert.Near(new Vector3(1.125f, 0.5f, 0), point);
+            VectorAssert.Near(new Vector3(0, 1.25f, 0), tangent);
         }
 
         [Fact]
@@ -53,11 +53,11 @@ namespace Rock.Tests
 
             Spline.CalculateControlPoints(knots, 3, ref p1, ref p2);
 
-            A03Assert.Near(new Vector3(1 / 3f, 0.5f, 0), p1[0]);
-            A03Assert.Near(new Vector3(2 / 3f, 1, 0), p2[0]);
-            A03Assert.Near(new Vector3(4 / 3f, 1, 0), p1[1]);
-            A03Assert.Near(new Vector3(5 / 3f, 0.5f, 0), p2[1]);
-            A03Assert.Near(knots[1] - p2[0], p1[1] - knots[1]);
+            VectorAssert.Near(new Vector3(1 / 3f, 0.5f, 0), p1[0]);
+            VectorAssert.Near(new Vector3(2 / 3f, 1, 0), p2[0]);
+            VectorAssert.Near(new Vector3(4 / 3f, 1, 0), p1[1]);
+            VectorAssert.Near(new Vector3(5 / 3f, 0.5f, 0), p2[1]);
+            VectorAssert.Near(knots[1] - p2[0], p1[1] - knots[1]);
         }
 
         [Fact]
@@ -68,8 +68,8 @@ namespace Rock.Tests
 
             Spline.CalculateControlPoints(knots, 2, ref p1, ref p2);
 
-            A03Assert.Near(new Vector3(1, 0, 0), p1[0]);
-            A03Assert.Near(new Vector3(2, 0, 0), p2[0]);
+            VectorAssert.Near(new Vector3(1, 0, 0), p1[0]);
+            VectorAssert.Near(new Vector3(2, 0, 0), p2[0]);
         }
     }
 }

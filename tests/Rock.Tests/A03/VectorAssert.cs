@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Rock.Tests
 {
-    internal static class A03Assert
+    internal static class VectorAssert
     {
         public static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-4f)
         {
