@@ -162,7 +162,7 @@ namespace Rock
 		{
 			var closest = Collisions.ClosestPointBetweenLines(p0,t0,p1,t1);
 			float d0, d1;
-			var t        = new DualSegment();
+			var result   = new DualSegment();
 			Vector3 normal;
 			
 			// Construct an arc from two (up to four) different points
@@ -181,8 +181,8 @@ namespace Rock
 			{
 				// we have a straight line, just yeet a line in
 				var diff = (p1 - p0).normalized;
-				t.FirstSegment = new Curve.Segment(Vector3.Distance(p0,p1),Vector3.up,p0,diff);
-				t.SecondSegment = new Curve.Segment(0,Vector3.up,p1,diff);
+				result.FirstSegment = new Curve.Segment(Vector3.Distance(p0,p1),Vector3.up,p0,diff);
+				result.SecondSegment = new Curve.Segment(0,Vector3.up,p1,diff);
 			}
 			else if (d0 > d1)
 			{
@@ -190,9 +190,9 @@ namespace Rock
 				// and we must find out when we need to switch
 				// from a line to an arc to do so
 				var d = d0 - d1;
-				t.FirstSegment = new Curve.Segment(d,normalized,p0,t0);
+				result.FirstSegment = new Curve.Segment(d,normalized,p0,t0);
 				var intersection = p0 + t0 * d;
-				Curve.CreateArc(intersection,p1,t0,t1,out t.SecondSegment);
+				Curve.CreateArc(intersection,p1,t0,t1,out result.SecondSegment);
 			} 
 			else
 			{
@@ -200,11 +200,11 @@ namespace Rock
 				// with the endpoint can be obtained with only one line
 				var d = d1 - d0;
 				var position = p1 - t1 * d;
-				t.SecondSegment = new Curve.Segment(d,normalized,position,t1);
-				Curve.CreateArc(p0, position, t0, t1, out t.FirstSegment);
+				result.SecondSegment = new Curve.Segment(d,normalized,position,t1);
+				Curve.CreateArc(p0, position, t0, t1, out result.FirstSegment);
 			}
 
-			return t;
+			return result;
 		}
 	}
 }
