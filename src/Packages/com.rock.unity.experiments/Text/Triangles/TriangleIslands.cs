@@ -117,11 +117,11 @@ public readonly struct TriangleIslands
 		}
 
 		var connected = new Queue<int>(1024);
-		var cVertices = new HashSet<int>(vertexCount);
-		var cTriangles = new HashSet<int>(m_groupTriangles.Length);
+		var visitedVertices = new HashSet<int>(vertexCount);
+		var visitedTriangles = new HashSet<int>(m_groupTriangles.Length);
 		for (var vertex = 0; vertex < vertexCount; vertex++)
 		{
-			if (cVertices.Add(vertex) == false) continue;
+			if (visitedVertices.Add(vertex) == false) continue;
 			var groupTriangleStartIndex = groupTrianglesCount;
 			connected.Enqueue(vertex);
 			while (connected.TryDequeue(out var v))
@@ -130,7 +130,7 @@ public readonly struct TriangleIslands
 				{
 					foreach (var conn in connList)
 					{
-						if (cVertices.Add(conn) == false) continue;
+						if (visitedVertices.Add(conn) == false) continue;
 						connected.Enqueue(conn);
 					}
 				}
@@ -139,15 +139,15 @@ public readonly struct TriangleIslands
 				for (var i = 0; i < vertexInfo.TriangleCount; i++)
 				{
 					var triangle = vertexInfo[i];
-					if (cTriangles.Add(triangle) == false) continue;
+					if (visitedTriangles.Add(triangle) == false) continue;
 					m_groupTriangles[groupTrianglesCount] = triangle;
 					groupTrianglesCount++;
 					var v0 = indices[triangle * 3];
 					var v1 = indices[triangle * 3 + 1];
 					var v2 = indices[triangle * 3 + 2];
-					if (cVertices.Add(v0) == true) connected.Enqueue(v0);
-					if (cVertices.Add(v1) == true) connected.Enqueue(v1);
-					if (cVertices.Add(v2) == true) connected.Enqueue(v2);
+					if (visitedVertices.Add(v0) == true) connected.Enqueue(v0);
+					if (visitedVertices.Add(v1) == true) connected.Enqueue(v1);
+					if (visitedVertices.Add(v2) == true) connected.Enqueue(v2);
 				}
 			}
 			if (groupTrianglesCount > groupTriangleStartIndex)
