@@ -61,10 +61,10 @@ namespace Rock
         //=====================================================================================================================
         public static QTransform Lerp(in QTransform a, in QTransform b, float t)
         {
-            QTransform Result;
-            Result.Position = Vector3.Lerp(a.Position, b.Position, t);
-            Result.Orientation = Quaternion.Slerp(a.Orientation, b.Orientation, t);
-            return Result;
+            QTransform result;
+            result.Position = Vector3.Lerp(a.Position, b.Position, t);
+            result.Orientation = Quaternion.Slerp(a.Orientation, b.Orientation, t);
+            return result;
         }
 
         public static QTransform Delta(QTransform startTransform, QTransform endTransform)
