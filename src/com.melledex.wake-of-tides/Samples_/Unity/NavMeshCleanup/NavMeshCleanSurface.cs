@@ -359,13 +359,13 @@ public class NavMeshCleanSurface : NavMeshTracking
 
 	void RestoreNavMeshData()
 	{
-		foreach (var scene in SceneRootIterator.LoadedScenes)
+		foreach (var root in SceneRootIterator.LoadedScenes)
 		{
-			if (scene.activeSelf)
+			if (root.activeSelf)
 			{
 				// act as the scene has just been loaded, so OnEable are called on trackers
-				scene.SetActive(false);
-				scene.SetActive(true);
+				root.SetActive(false);
+				root.SetActive(true);
 			}
 		}
 	}
