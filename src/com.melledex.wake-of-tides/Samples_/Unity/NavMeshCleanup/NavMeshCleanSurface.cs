@@ -393,8 +393,8 @@ public class NavMeshCleanSurface : NavMeshTracking
 							if (NavMesh.SamplePosition(voxelCenterWorld, out var hit, navMeshSampleDist * 0.5f, 1 << areaIndex) ||
 								NavMesh.SamplePosition(voxelCenterWorld, out hit, navMeshSampleDist, 1 << areaIndex))
 							{
-								Vector3 texPos = localToWorldInv.MultiplyPoint(hit.position);
-								clustering.AddInput(Vector3I.Round(texPos / voxelSize));
+								Vector3 localPosition = localToWorldInv.MultiplyPoint(hit.position);
+								clustering.AddInput(Vector3I.Round(localPosition / voxelSize));
 							}
 						}
 					}
