@@ -3,12 +3,12 @@ using UnityEngine.AI;
 
 public static class NavMeshCleanupUtilities
 {
-	public static void CalculateLocalIslands(Matrix4x4 inverseMatrix, int areaMask, float vertexMergeThreshold,
+	public static void CalculateLocalIslands(Matrix4x4 localToWorld, int areaMask, float vertexMergeThreshold,
 		out NavMeshTriangulation triangulation, out TriangleIslands islands)
 	{
 		triangulation = NavMesh.CalculateTriangulation();
 		triangulation.Filter(areaMask);
-		InverseTransform(triangulation.vertices, inverseMatrix);
+		InverseTransform(triangulation.vertices, localToWorld);
 		// Cleanup triangulated data - raw data may contain duplicate vertices
 		MeshUtilities.Cleanup(ref triangulation.indices, ref triangulation.vertices, vertexMergeThreshold);
 		islands = new TriangleIslands(triangulation.indices, triangulation.vertices.Length, true);
