@@ -73,8 +73,8 @@ namespace Rock.Unity
             Group = spaceKind;
         }
 
-        public FixedSpaceAttribute(bool isVertial, float space = 6f, [CallerLineNumber] int order = 0) : this(space,
-            isVertial ? GroupKind.Vertical : GroupKind.Horizontal, order)
+        public FixedSpaceAttribute(bool isVertical, float space = 6f, [CallerLineNumber] int order = 0) : this(space,
+            isVertical ? GroupKind.Vertical : GroupKind.Horizontal, order)
         {
         }
     }

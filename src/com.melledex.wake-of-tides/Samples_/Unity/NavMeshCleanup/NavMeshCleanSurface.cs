@@ -436,19 +436,19 @@ public static class NavMeshCleanSurfaceUpgradeUtility
 		newSurface.IgnoreFlags |= surface.ignoreNavMeshAgent ? NavMeshBuildIgnoreFlags.Agents : 0;
 		newSurface.IgnoreFlags |= surface.ignoreNavMeshObstacle ? NavMeshBuildIgnoreFlags.Obstacles : 0;
 
-		if (surface.TryGetComponent<NavMeshExclusionBake>(out var existingExlusion))
+		if (surface.TryGetComponent<NavMeshExclusionBake>(out var existingExclusion))
 		{
-			newSurface.CleanupData = existingExlusion.Output;
+			newSurface.CleanupData = existingExclusion.Output;
 			newSurface.CleanupSettings = new NavMeshCleanupSettings()
 			{
-				AreaMask = existingExlusion.AreaMask,
-				MaxIslandCount = existingExlusion.MaxIslandCount,
-				OptimizationMergeIteration = existingExlusion.OptimizationMergeIteration,
-				OptimizationMethod = existingExlusion.OptimizationMethod,
-				TriangleExpand = existingExlusion.TriangleExpand,
-				VertexMergeThreshold = existingExlusion.VertexMergeThreshold,
-				VoxelShave = existingExlusion.VoxelShave,
-				VoxelSize = existingExlusion.VoxelSize,
+				AreaMask = existingExclusion.AreaMask,
+				MaxIslandCount = existingExclusion.MaxIslandCount,
+				OptimizationMergeIteration = existingExclusion.OptimizationMergeIteration,
+				OptimizationMethod = existingExclusion.OptimizationMethod,
+				TriangleExpand = existingExclusion.TriangleExpand,
+				VertexMergeThreshold = existingExclusion.VertexMergeThreshold,
+				VoxelShave = existingExclusion.VoxelShave,
+				VoxelSize = existingExclusion.VoxelSize,
 				PreciseTriangleCoverage = false,
 				PreciseSampleDistance = NavMeshCleanupSettings.Default.PreciseSampleDistance,
 			};
