@@ -363,7 +363,7 @@ public class NavMeshCleanSurface : NavMeshTracking
 		{
 			if (root.activeSelf)
 			{
-				// act as the scene has just been loaded, so OnEable are called on trackers
+				// act as the scene has just been loaded, so OnEnable are called on trackers
 				root.SetActive(false);
 				root.SetActive(true);
 			}
