@@ -359,13 +359,13 @@ public class NavMeshCleanSurface : NavMeshTracking
 
 	void RestoreNavMeshData()
 	{
-		foreach (var scene in SceneRootIterator.LoadedScenes)
+		foreach (var root in SceneRootIterator.LoadedScenes)
 		{
-			if (scene.activeSelf)
+			if (root.activeSelf)
 			{
-				// act as the scene has just been loaded, so OnEable are called on trackers
-				scene.SetActive(false);
-				scene.SetActive(true);
+				// act as the scene has just been loaded, so OnEnable are called on trackers
+				root.SetActive(false);
+				root.SetActive(true);
 			}
 		}
 	}
@@ -393,8 +393,8 @@ public class NavMeshCleanSurface : NavMeshTracking
 							if (NavMesh.SamplePosition(voxelCenterWorld, out var hit, navMeshSampleDist * 0.5f, 1 << areaIndex) ||
 								NavMesh.SamplePosition(voxelCenterWorld, out hit, navMeshSampleDist, 1 << areaIndex))
 							{
-								Vector3 texPos = localToWorldInv.MultiplyPoint(hit.position);
-								clustering.AddInput(Vector3I.Round(texPos / voxelSize));
+								Vector3 localPosition = localToWorldInv.MultiplyPoint(hit.position);
+								clustering.AddInput(Vector3I.Round(localPosition / voxelSize));
 							}
 						}
 					}
@@ -436,19 +436,19 @@ public static class NavMeshCleanSurfaceUpgradeUtility
 		newSurface.IgnoreFlags |= surface.ignoreNavMeshAgent ? NavMeshBuildIgnoreFlags.Agents : 0;
 		newSurface.IgnoreFlags |= surface.ignoreNavMeshObstacle ? NavMeshBuildIgnoreFlags.Obstacles : 0;
 
-		if (surface.TryGetComponent<NavMeshExclusionBake>(out var existingExlusion))
+		if (surface.TryGetComponent<NavMeshExclusionBake>(out var existingExclusion))
 		{
-			newSurface.CleanupData = existingExlusion.Output;
+			newSurface.CleanupData = existingExclusion.Output;
 			newSurface.CleanupSettings = new NavMeshCleanupSettings()
 			{
-				AreaMask = existingExlusion.AreaMask,
-				MaxIslandCount = existingExlusion.MaxIslandCount,
-				OptimizationMergeIteration = existingExlusion.OptimizationMergeIteration,
-				OptimizationMethod = existingExlusion.OptimizationMethod,
-				TriangleExpand = existingExlusion.TriangleExpand,
-				VertexMergeThreshold = existingExlusion.VertexMergeThreshold,
-				VoxelShave = existingExlusion.VoxelShave,
-				VoxelSize = existingExlusion.VoxelSize,
+				AreaMask = existingExclusion.AreaMask,
+				MaxIslandCount = existingExclusion.MaxIslandCount,
+				OptimizationMergeIteration = existingExclusion.OptimizationMergeIteration,
+				OptimizationMethod = existingExclusion.OptimizationMethod,
+				TriangleExpand = existingExclusion.TriangleExpand,
+				VertexMergeThreshold = existingExclusion.VertexMergeThreshold,
+				VoxelShave = existingExclusion.VoxelShave,
+				VoxelSize = existingExclusion.VoxelSize,
 				PreciseTriangleCoverage = false,
 				PreciseSampleDistance = NavMeshCleanupSettings.Default.PreciseSampleDistance,
 			};
