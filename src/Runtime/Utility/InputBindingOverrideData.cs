@@ -33,7 +33,7 @@ namespace Rock
         }
 
         public InputBindingOverrideData(InputAction action, InputBinding binding, string bindingPath)
-            : this((GUID)binding.id, bindingPath, GetActionName(action, binding))
+            : this(binding.id, bindingPath, GetActionName(action, binding))
         {
         }
 

@@ -25,7 +25,7 @@ public struct InputParameters
 {
     readonly List<NameAndParameters> m_parameters;
 
-    public ListReader<NameAndParameters> Parameters => (ListReader<NameAndParameters>)m_parameters;
+    public ListReader<NameAndParameters> Parameters => m_parameters;
 
     InputParameters(List<NameAndParameters> parameters)
     {

@@ -78,7 +78,7 @@ public static class InputSystemExportExtensions
 
             foreach (var bindingOverride in bindings)
             {
-                if (!bindingOverride.TryGetGuid(out var guid) || !actionAsset.TryFindBinding((Guid)guid, out var index, out InputActionMap actionMap))
+                if (!bindingOverride.TryGetGuid(out var guid) || !actionAsset.TryFindBinding(guid, out var index, out InputActionMap actionMap))
                 {
                     Debug.LogError($"Binding '{bindingOverride.Id ?? string.Empty}' not found in action asset {actionAsset}", actionAsset);
                     continue;
@@ -106,7 +106,7 @@ public static class InputSystemExportExtensions
 
             foreach (var bindingOverride in bindings)
             {
-                if (!bindingOverride.TryGetGuid(out var guid) || !action.TryFindBinding((Guid)guid, out var index))
+                if (!bindingOverride.TryGetGuid(out var guid) || !action.TryFindBinding(guid, out var index))
                 {
                     Debug.LogError($"Binding '{bindingOverride.Id ?? string.Empty}' not found in action {action.name}, action guid: {action.id}", action.actionMap != null ? action.actionMap.asset : null);
                     continue;
