@@ -236,12 +236,12 @@ public class GameObjectEvents : MonoBehaviour {
 
                 var eventName = ((IFormattable)list).ToString("E", null);
                 var integers = new List<KeyValuePair<UnityEngine.Object, string>>(list.Count);
-                foreach (var func in (System.Collections.IEnumerable)list) {
+                foreach (var func in list) {
                     var target = ((Delegate)func).Target as UnityEngine.Object;
                     if (target != null) {
-                        integers.Add(new KeyValuePair<UnityEngine.Object, string>(target, ((MemberInfo)((Delegate)func).Method).Name));
+                        integers.Add(new KeyValuePair<UnityEngine.Object, string>(target, ((Delegate)func).Method.Name));
                     } else {
-                        integers.Add(new KeyValuePair<UnityEngine.Object, string>(null, ((MemberInfo)((MemberInfo)((Delegate)func).Method).DeclaringType).Name + "." + ((MemberInfo)((Delegate)func).Method).Name));
+                        integers.Add(new KeyValuePair<UnityEngine.Object, string>(null, ((Delegate)func).Method.DeclaringType.Name + "." + ((Delegate)func).Method.Name));
                     }
                 }
                 dictionary[eventName] = new DictionaryEnumerable<UnityEngine.Object, string>(integers);
@@ -257,8 +257,7 @@ public class GameObjectEvents : MonoBehaviour {
         var id = EventId<T>.Id;
 
         if (m_eventInstances.TryGetValue(id, out var eventInstance)) {
-            var result = (InvocationList<T>)eventInstance;
-            return result;
+            return (InvocationList<T>)eventInstance;
         }
 
         var result2 = new InvocationList<T>();
