@@ -19,8 +19,7 @@ public class PhysicsShockwave : MonoBehaviour
     private void ApplyForce()
     {
         var list = new List<Rigidbody>();
-        float radius = Radius * 1.0f;
-        using (var colliders = gameObject.scene.GetPhysicsScene().OverlapSphere(transform.position, radius, MaxHits, Layers, QueryTriggerInteraction.UseGlobal))
+        using (var colliders = gameObject.scene.GetPhysicsScene().OverlapSphere(transform.position, Radius, MaxHits, Layers, QueryTriggerInteraction.UseGlobal))
         {
             foreach(var collider in colliders)
             {
@@ -32,7 +31,7 @@ public class PhysicsShockwave : MonoBehaviour
         }
         foreach(var body in list)
         {
-            body.AddExplosionForce(Force * 1.0f, transform.position, radius, 1.0f, ForceMode.Impulse);
+            body.AddExplosionForce(Force, transform.position, Radius, 1.0f, ForceMode.Impulse);
         }
     }
 }
