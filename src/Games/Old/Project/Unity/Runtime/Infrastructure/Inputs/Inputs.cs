@@ -20,12 +20,6 @@ public static class Inputs
     public static void RaiseChanged()
     {
         m_version++;
-        try
-        {
-            Changed?.Invoke();
-        }
-        finally
-        {
-        }
+        Changed?.Invoke();
     }
 }
