@@ -44,7 +44,7 @@ namespace UnityEngine
             SetEnabled(false);
         }
 
-        private void OnCameraPreRender(ScriptableRenderContext arg1, Camera camera)
+        private void OnCameraPreRender(ScriptableRenderContext context, Camera camera)
         {
             if (this == null ||
                 !Application.isPlaying ||
@@ -58,7 +58,7 @@ namespace UnityEngine
                 instance.OnCameraPreRender(camera);
         }
 
-        private void OnCameraPostRender(ScriptableRenderContext arg1, Camera camera)
+        private void OnCameraPostRender(ScriptableRenderContext context, Camera camera)
         {
             if (TryGetInstance(camera, out var instance))
                 instance.OnCameraPostRender(camera);

@@ -62,9 +62,9 @@ public class UserColor : MonoBehaviour, IPersistentBehaviour<DataUserColor>
 
         m_block ??= new MaterialPropertyBlock();
 
-        for (int a = 0; a < rendererCount; a++)
+        for (int i = 0; i < rendererCount; i++)
         {
-            UpdateMaterial(m_renderers[a]);
+            UpdateMaterial(m_renderers[i]);
         }
     }
 

@@ -235,16 +235,16 @@ public class GameObjectEvents : MonoBehaviour {
                 var list = (System.Collections.IList)kv.Value;
 
                 var eventName = ((IFormattable)list).ToString("E", null);
-                var integers = new List<KeyValuePair<UnityEngine.Object, string>>(list.Count);
+                var handlers = new List<KeyValuePair<UnityEngine.Object, string>>(list.Count);
                 foreach (var func in list) {
                     var target = ((Delegate)func).Target as UnityEngine.Object;
                     if (target != null) {
-                        integers.Add(new KeyValuePair<UnityEngine.Object, string>(target, ((Delegate)func).Method.Name));
+                        handlers.Add(new KeyValuePair<UnityEngine.Object, string>(target, ((Delegate)func).Method.Name));
                     } else {
-                        integers.Add(new KeyValuePair<UnityEngine.Object, string>(null, ((Delegate)func).Method.DeclaringType.Name + "." + ((Delegate)func).Method.Name));
+                        handlers.Add(new KeyValuePair<UnityEngine.Object, string>(null, ((Delegate)func).Method.DeclaringType.Name + "." + ((Delegate)func).Method.Name));
                     }
                 }
-                dictionary[eventName] = new DictionaryEnumerable<UnityEngine.Object, string>(integers);
+                dictionary[eventName] = new DictionaryEnumerable<UnityEngine.Object, string>(handlers);
             }
             return dictionary;
         }
@@ -260,9 +260,9 @@ public class GameObjectEvents : MonoBehaviour {
             return (InvocationList<T>)eventInstance;
         }
 
-        var result2 = new InvocationList<T>();
-        m_eventInstances.Add(id, result2);
-        return result2;
+        var invocationList = new InvocationList<T>();
+        m_eventInstances.Add(id, invocationList);
+        return invocationList;
     }
 
     /// <summary>
