@@ -40,12 +40,12 @@ namespace Rock
         {
             get
             {
-                if (!TryGetActionMap(out InputActionMap action))
+                if (!TryGetActionMap(out InputActionMap actionMap))
                 {
                     return null;
                 }
 
-                return action;
+                return actionMap;
             }
         }
 
@@ -54,7 +54,7 @@ namespace Rock
         {
             get
             {
-                if (!IsNull && !TryGetActionMap(out InputActionMap action))
+                if (!IsNull && !TryGetActionMap(out InputActionMap actionMap))
                 {
                     return $"ActionMap '{m_actionMapId.ToString()}' not found in {m_asset.name} asset";
                 }

@@ -32,19 +32,19 @@ public static class InputParametersExtensions
 
     public static void SetParameter(this InputParameters parameters, string name, string fieldX, string fieldY, Vector2 value)
     {
-        var scale0 = new NamedValue
+        var namedValueX = new NamedValue
         {
             name = fieldX,
             value = value.x
         };
 
-        var scale1 = new NamedValue
+        var namedValueY = new NamedValue
         {
             name = fieldY,
             value = value.y
         };
 
-        parameters.SetParameter(name, scale0, scale1);
+        parameters.SetParameter(name, namedValueX, namedValueY);
     }
 
     public static string Serialize(this InputParameters parameters)

@@ -140,7 +140,7 @@ public class InputSetup : MonoBehaviour
 
                         if (hasConflictingBindings && m_tmpBindings.Count > 0) 
                         {
-                            var b = new BindingInfo
+                            var bindingInfo = new BindingInfo
                             {
                                 Action = action,
                                 Mask = new InputBinding
@@ -149,8 +149,8 @@ public class InputSetup : MonoBehaviour
                                 }
                             };
 
-                            m_uiOverrides.Add(b);
-                            action.bindingMask = m_uiActive ? b.Mask : null;
+                            m_uiOverrides.Add(bindingInfo);
+                            action.bindingMask = m_uiActive ? bindingInfo.Mask : null;
                         }
                         else
                         {
@@ -168,10 +168,10 @@ public class InputSetup : MonoBehaviour
         {
             if (applyDeviceMask)
             {
-                var uiActionMap = (Guid)m_uiActionMap.ActionMapId;
+                var uiActionMapId = (Guid)m_uiActionMap.ActionMapId;
                 foreach (var actionMap in m_asset.actionMaps)
                 {
-                    if (actionMap.id == uiActionMap)
+                    if (actionMap.id == uiActionMapId)
                     {
                         continue;
                     }

@@ -43,18 +43,18 @@ public static class InputStickDeadZoneExtensions
     {
         var changed = false;
         var parameters = InputParameters.Parse(binding.effectiveProcessors);
-        if (!parameters.TryGetStickDeadZone(out var mn, out var mx))
+        if (!parameters.TryGetStickDeadZone(out var currentMin, out var currentMax))
         {
-            mn = InputSystem.settings.defaultDeadzoneMin;
-            mx = InputSystem.settings.defaultDeadzoneMax;
+            currentMin = InputSystem.settings.defaultDeadzoneMin;
+            currentMax = InputSystem.settings.defaultDeadzoneMax;
         }
 
-        var tmpMin = min ?? mn;
-        var tmpMax = max ?? mx;
-        if (tmpMin != mn || tmpMax != mx)
+        var newMin = min ?? currentMin;
+        var newMax = max ?? currentMax;
+        if (newMin != currentMin || newMax != currentMax)
         {
             changed = true;
-            parameters.SetStickDeadZone(tmpMin, tmpMax);
+            parameters.SetStickDeadZone(newMin, newMax);
             // we can override because we know effective processors are always present
             binding.overrideProcessors = parameters.Serialize();
         }
