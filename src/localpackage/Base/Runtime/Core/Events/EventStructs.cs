@@ -276,7 +276,7 @@ public class GameObjectEvents : MonoBehaviour {
             return true;
         }
 
-        instance = default(InvocationList<T>);
+        instance = default;
         return false;
     }
 }
