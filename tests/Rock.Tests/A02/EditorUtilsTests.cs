@@ -74,7 +74,7 @@ namespace Rock.Tests
         [Fact]
         public void ProjectPath_IsDataPathWithoutAssets()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "A02Project");
+            var folder = Path.Combine(Path.GetTempPath(), "EditorUtilsProject");
             Host.Reset(folder);
             Assert.Equal(Path.GetFullPath(folder).Replace('\\', '/') + "/", EditorUtils.ProjectPath);
         }

@@ -14,7 +14,7 @@ namespace Rock.Tests
             box.position = new Vector3(0.2f, 0, 0.2f);
             box.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 
-            var test = A15Scene.Make<TriangleBoxIntersectionTest>("m_triangle", triangle, "m_box", box);
+            var test = ComponentScene.Make<TriangleBoxIntersectionTest>("m_triangle", triangle, "m_box", box);
 
             var mesh = triangle.sharedMesh;
             Assert.Equal(new[] { Vector3.zero, Vector3.right, Vector3.forward }, mesh.vertices);
@@ -39,7 +39,7 @@ namespace Rock.Tests
             box.position = new Vector3(1.5f, 0, 0.2f);
             box.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 
-            var test = A15Scene.Make<TriangleBoxIntersectionTest>("m_triangle", triangle, "m_box", box);
+            var test = ComponentScene.Make<TriangleBoxIntersectionTest>("m_triangle", triangle, "m_box", box);
 
             Assert.Same(existing, triangle.sharedMesh);
             Assert.False(test.Intersects);

@@ -5,19 +5,19 @@ using Xunit;
 
 namespace Rock.Tests
 {
-    public enum A13Color { Red, Green, Blue = -5 }
+    public enum SourceColor { Red, Green, Blue = -5 }
 
-    public class A13Source : MonoBehaviour
+    public class BindingSource : MonoBehaviour
     {
         public int Fired;
         public float Speed => 1f;
-        public A13Color Color { get; set; }
+        public SourceColor Color { get; set; }
         public string Name { get; set; }
         public void Fire() => Fired++;
         public void Describe(StringBuilder output) => output.Append("named ").Append(Name);
     }
 
-    public class A13Derived : A13Source
+    public class DerivedBindingSource : BindingSource
     {
         public new float Speed => 2f;
     }
@@ -71,17 +71,17 @@ namespace Rock.Tests
         {
             Host.Reset();
             var go = Scene();
-            var source = go.AddComponent<A13Derived>();
+            var source = go.AddComponent<DerivedBindingSource>();
             var number = go.AddComponent<NumericFormatter>();
             var self = go.AddComponent<GameObjectUiProperty>();
             go.SetActive(true);
 
-            UiBinder binder = UiBinderCache.GetBinder(typeof(A13Derived), "Speed", number);
-            Assert.Same(binder, UiBinderCache.GetBinder(typeof(A13Derived), "Speed", number));
+            UiBinder binder = UiBinderCache.GetBinder(typeof(DerivedBindingSource), "Speed", number);
+            Assert.Same(binder, UiBinderCache.GetBinder(typeof(DerivedBindingSource), "Speed", number));
             int version = 0;
             binder.Bind(source, number, ref version);
             Assert.Equal(2f, number.Value.AsFloat);
-            Assert.Null(UiBinderCache.GetBinder(typeof(A13Derived), "Missing", number));
+            Assert.Null(UiBinderCache.GetBinder(typeof(DerivedBindingSource), "Missing", number));
 
             UiBinderCache.GetBinder(typeof(GameObject), "", self).Bind(go, self, ref version);
             Assert.Same(go, self.Value);
@@ -92,8 +92,8 @@ namespace Rock.Tests
         {
             Host.Reset();
             var go = Scene();
-            var first = go.AddComponent<A13Source>();
-            var second = go.AddComponent<A13Derived>();
+            var first = go.AddComponent<BindingSource>();
+            var second = go.AddComponent<DerivedBindingSource>();
             var speed = go.AddComponent<NumericFormatter>();
             var missing = go.AddComponent<NumericFormatter>();
             var controller = Controller(go, first, Bind("Speed", speed));
@@ -120,7 +120,7 @@ namespace Rock.Tests
         {
             Host.Reset();
             var go = Scene();
-            var source = go.AddComponent<A13Source>();
+            var source = go.AddComponent<BindingSource>();
             var action = go.AddComponent<UiAction>();
             Controller(go, source, Bind("Fire", action));
             go.SetActive(true);
@@ -140,7 +140,7 @@ namespace Rock.Tests
         {
             Host.Reset();
             var go = Scene();
-            var source = go.AddComponent<A13Source>();
+            var source = go.AddComponent<BindingSource>();
             var red = new GameObject("red");
             var blue = new GameObject("blue");
             var other = new GameObject("other");
@@ -152,20 +152,20 @@ namespace Rock.Tests
             Controller(go, source, Bind("Color", enumSwitch));
             go.SetActive(true);
 
-            source.Color = A13Color.Blue;
+            source.Color = SourceColor.Blue;
             Host.Frame();
             Assert.Equal(-5L, enumSwitch.Value.Value);
-            Assert.Equal(typeof(A13Color), enumSwitch.Value.EnumType);
+            Assert.Equal(typeof(SourceColor), enumSwitch.Value.EnumType);
             Assert.Equal((false, true, false), (red.activeSelf, blue.activeSelf, other.activeSelf));
 
-            source.Color = A13Color.Green;
+            source.Color = SourceColor.Green;
             Host.Frame();
             Assert.Equal((false, false, true), (red.activeSelf, blue.activeSelf, other.activeSelf));
 
-            var accessor = EnumAccessor<A13Source>.Get(null, typeof(A13Source).GetProperty("Color").GetSetMethod());
+            var accessor = EnumAccessor<BindingSource>.Get(null, typeof(BindingSource).GetProperty("Color").GetSetMethod());
             Assert.False(accessor.CanRead);
             accessor.SetValue(source, -5);
-            Assert.Equal(A13Color.Blue, source.Color);
+            Assert.Equal(SourceColor.Blue, source.Color);
         }
 
         [Fact]

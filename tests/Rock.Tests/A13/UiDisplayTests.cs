@@ -42,7 +42,7 @@ namespace Rock.Tests
         {
             Start();
             var go = Scene();
-            var source = go.AddComponent<A13Source>();
+            var source = go.AddComponent<BindingSource>();
             var nameText = go.AddComponent<TextMeshProUGUI>();
             var described = new GameObject("d").AddComponent<TextMeshProUGUI>();
             var name = go.AddComponent<UiStringDisplay>().Set("m_text", nameText).Set("m_textFormat", Text("name", "[{0}]"));

@@ -9,13 +9,13 @@ using static Rock.Tests.UiBindingTests;
 
 namespace Rock.Tests
 {
-    public class A13Screens : UiScreenManager<A13Screens>
+    public class TestScreens : UiScreenManager<TestScreens>
     {
     }
 
     /// <summary>Presses and releases a key early in the frame, as the player would.</summary>
     [DefaultExecutionOrder(-5000)]
-    public class A13KeyPress : MonoBehaviour
+    public class KeyPress : MonoBehaviour
     {
         public InputControl Key;
 
@@ -30,7 +30,7 @@ namespace Rock.Tests
         }
     }
 
-    public class A13CancelHandler : MonoBehaviour, ICancelHandler
+    public class EmptyCancelHandler : MonoBehaviour, ICancelHandler
     {
         public void OnCancel(BaseEventData eventData)
         {
@@ -105,12 +105,12 @@ namespace Rock.Tests
             var go = Scene("screens");
             var input = go.AddComponent<InputComponent>();
             var group = go.AddComponent<CanvasGroup>();
-            var manager = go.AddComponent<A13Screens>().Set("m_inputComponent", input).Set("m_group", group).Set("m_closeScreen", Key(keyboard, "escape"));
-            var press = go.AddComponent<A13KeyPress>();
+            var manager = go.AddComponent<TestScreens>().Set("m_inputComponent", input).Set("m_group", group).Set("m_closeScreen", Key(keyboard, "escape"));
+            var press = go.AddComponent<KeyPress>();
             var main = Screen("main", go.transform, true);
             var prefab = Screen("shop", null, false);
             go.SetActive(true);
-            Assert.Same(manager, A13Screens.Instance);
+            Assert.Same(manager, TestScreens.Instance);
             Assert.Same(main, manager.TopScreen);
             Assert.Same(main.DefaultActiveElement, events.currentSelectedGameObject);
 
@@ -156,11 +156,11 @@ namespace Rock.Tests
             var input = go.AddComponent<InputComponent>();
             var manager = go.AddComponent<UiScreenManager>().Set("m_inputComponent", input).Set("m_closeScreen", Key(keyboard, "escape"));
             go.AddComponent<UiScreenManagerCloseScreenOnCancel>().Set("m_manager", manager).Set("m_cancel", Key(keyboard, "backspace"));
-            var press = go.AddComponent<A13KeyPress>();
+            var press = go.AddComponent<KeyPress>();
             var main = Screen("main", go.transform, true);
             var dialog = Screen("dialog", go.transform, true);
             var dropdown = dialog.DefaultActiveElement.AddComponent<TMP_Dropdown>();
-            dialog.DefaultActiveElement.AddComponent<A13CancelHandler>();
+            dialog.DefaultActiveElement.AddComponent<EmptyCancelHandler>();
             go.SetActive(true);
             manager.Set("UseNavigationEvents", false);
             Host.Frame();

@@ -13,7 +13,7 @@ namespace Rock.Tests
         {
             Host.Reset();
             var go = Scene();
-            var source = go.AddComponent<A13Source>();
+            var source = go.AddComponent<BindingSource>();
             var renderer = new GameObject("r").AddComponent<SpriteRenderer>();
             var baseMaterial = renderer.sharedMaterial = new Material((Shader) null) { name = "base" };
             var red = new Material((Shader) null) { name = "red" };
@@ -22,12 +22,12 @@ namespace Rock.Tests
             Controller(go, source, Bind("Color", go.GetComponent<WorldEnumMaterials>()));
             go.SetActive(true);
 
-            source.Color = A13Color.Green;
+            source.Color = SourceColor.Green;
             Host.Frame();
-            source.Color = A13Color.Red;
+            source.Color = SourceColor.Red;
             Host.Frame();
             Assert.Same(red, renderer.material);
-            source.Color = A13Color.Blue;
+            source.Color = SourceColor.Blue;
             Host.Frame();
             Assert.Same(baseMaterial, renderer.material);
         }

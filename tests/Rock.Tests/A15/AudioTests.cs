@@ -12,7 +12,7 @@ namespace Rock.Tests
         public void AudioSourceExtensionsUsePitchSamplesAndClips()
         {
             Host.Reset();
-            var source = A15Scene.Add<AudioSource>("Source");
+            var source = ComponentScene.Add<AudioSource>("Source");
             source.clip = AudioClip.Create("Clip", 44100, 1, 22050, false);
             source.pitch = 2;
             Assert.Equal(1.0, source.GetClipLength());

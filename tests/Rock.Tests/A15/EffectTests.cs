@@ -58,10 +58,10 @@ namespace Rock.Tests
         public void UserColorWritesBlocksWhileEnabledAndSavesItsColor()
         {
             Host.Reset();
-            var first = A15Scene.Add<MeshRenderer>("First");
-            var second = A15Scene.Add<MeshRenderer>("Second");
+            var first = ComponentScene.Add<MeshRenderer>("First");
+            var second = ComponentScene.Add<MeshRenderer>("Second");
             var block = new MaterialPropertyBlock();
-            var user = A15Scene.Make<UserColor>("m_renderers", new Renderer[] { first }, "m_color", Color.red);
+            var user = ComponentScene.Make<UserColor>("m_renderers", new Renderer[] { first }, "m_color", Color.red);
             first.GetPropertyBlock(block);
             Assert.Equal(Color.red, block.GetColor("_Color"));
 
@@ -77,7 +77,7 @@ namespace Rock.Tests
             Assert.Equal(Color.blue, block.GetColor("_Color"));
 
             var data = GameObjectSaver.Save(user.gameObject, null);
-            var other = A15Scene.Make<UserColor>();
+            var other = ComponentScene.Make<UserColor>();
             GameObjectSaver.Load(other.gameObject, data);
             Assert.Equal(Color.blue, other.Color);
         }
@@ -94,9 +94,9 @@ namespace Rock.Tests
             var instancePrefab = prefab.AddComponent<PerCameraEffectInstance>()
                 .Set("m_enabled", prefab.AddComponent<AudioSource>()).Set("m_renderers", new Renderer[] { renderer }).Set("m_invisibleLayer", 31);
             prefab.SetActive(true);
-            var effect = A15Scene.Make<PerCameraEffect>("m_prefab", instancePrefab, "m_rotateWithCamera", true);
-            var camera = A15Scene.Add<Camera>("Camera");
-            var scene = A15Scene.Add<Camera>("SceneView");
+            var effect = ComponentScene.Make<PerCameraEffect>("m_prefab", instancePrefab, "m_rotateWithCamera", true);
+            var camera = ComponentScene.Add<Camera>("Camera");
+            var scene = ComponentScene.Add<Camera>("SceneView");
             scene.cameraType = CameraType.SceneView;
             int layerDuringRender = -1;
             Action<ScriptableRenderContext, Camera> probe = (c, cam) => layerDuringRender = cam == camera ? effect.transform.GetChild(0).GetChild(0).gameObject.layer : layerDuringRender;
@@ -122,7 +122,7 @@ namespace Rock.Tests
             effect.enabled = true;
             Assert.True(instance.enabled && instance.GetComponent<AudioSource>().enabled);
 
-            var second = A15Scene.Add<Camera>("Second");
+            var second = ComponentScene.Add<Camera>("Second");
             Host.Frame();
             Assert.Equal(2, effect.transform.childCount);
             UnityEngine.Object.Destroy(camera.gameObject);
@@ -142,7 +142,7 @@ namespace Rock.Tests
             Console.SetOut(log);
             try
             {
-                A15Scene.Make<ShaderWarmup>("m_collections", new[] { cold, warm });
+                ComponentScene.Make<ShaderWarmup>("m_collections", new[] { cold, warm });
             }
             finally
             {
@@ -159,7 +159,7 @@ namespace Rock.Tests
         {
             var manager = NetworkTests.StartHost();
             NetworkServer.AddExternalConnection(new NetworkConnection());
-            var pause = A15Scene.Make<PauseGame>();
+            var pause = ComponentScene.Make<PauseGame>();
             Host.Frame();
             Assert.Equal(1f, Time.timeScale);
 

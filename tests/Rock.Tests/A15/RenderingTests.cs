@@ -44,7 +44,7 @@ namespace Rock.Tests
         public void CanDrawGuiWithinDistanceInFrontOfTheCamera()
         {
             Host.Reset();
-            var camera = A15Scene.Add<Camera>("Camera");
+            var camera = ComponentScene.Add<Camera>("Camera");
             camera.fieldOfView = 90;
             camera.pixelWidth = camera.pixelHeight = 100;
 
@@ -68,7 +68,7 @@ namespace Rock.Tests
             data.SetHeights(0, 0, new float[,] { { 0, 0.5f }, { 0.5f, 1 } });
             Assert.Equal(10f, data.GetLocalHeight(new Vector3(5, 0, 5)), 3);
 
-            var collider = A15Scene.Add<TerrainCollider>("Terrain", new Vector3(100, 3, 0));
+            var collider = ComponentScene.Add<TerrainCollider>("Terrain", new Vector3(100, 3, 0));
             collider.terrainData = data;
             Assert.Equal(6f, collider.GetWorldPosition(new Vector3(101, 0, 2)), 3);
         }

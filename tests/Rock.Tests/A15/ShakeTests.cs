@@ -26,7 +26,7 @@ namespace Rock.Tests
         public void ShakeSourceFadesInRunsAndFadesOut()
         {
             var data = NewData(fadeIn: 1, length: 2, fadeOut: 1);
-            var source = A15Scene.Make<ShakeSource>("Shake", data);
+            var source = ComponentScene.Make<ShakeSource>("Shake", data);
 
             Host.Frame(0.5f);
             Assert.Equal(-0.5f, source.NormalizedTime, 3);
@@ -44,7 +44,7 @@ namespace Rock.Tests
         public void LoopingSourceStaysInMainPartUntilDisabled()
         {
             var data = NewData(length: 1, fadeOut: 1);
-            var source = A15Scene.Make<ShakeSource>("Shake", data, "Loop", true, "m_strength", 2f);
+            var source = ComponentScene.Make<ShakeSource>("Shake", data, "Loop", true, "m_strength", 2f);
 
             Host.Frames(21, 0.5f);
             Assert.InRange(source.NormalizedTime, 0f, 1f);
@@ -94,8 +94,8 @@ namespace Rock.Tests
         public void WindZoneFollowsShakeMagnitudeClampedAndGated()
         {
             var data = NewData(magnitude: 100);
-            var wind = A15Scene.Add<WindZone>("Wind");
-            A15Scene.Make<ShakeWindZone>("Target", wind, "MinMagnitude", 0.2f, "MaxMagnitude", 0.5f);
+            var wind = ComponentScene.Add<WindZone>("Wind");
+            ComponentScene.Make<ShakeWindZone>("Target", wind, "MinMagnitude", 0.2f, "MaxMagnitude", 0.5f);
 
             Host.Frame();
             Assert.Equal(0f, wind.windMain);
@@ -109,7 +109,7 @@ namespace Rock.Tests
         public void PreviewButtonPlaysOnceAtMainCamera()
         {
             var data = NewData();
-            var camera = A15Scene.Add<Camera>("Camera", new Vector3(1, 2, 3));
+            var camera = ComponentScene.Add<Camera>("Camera", new Vector3(1, 2, 3));
             camera.gameObject.tag = "MainCamera";
 
             typeof(ShakeData).GetMethod("PlayAtMainCamera", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(data, null);

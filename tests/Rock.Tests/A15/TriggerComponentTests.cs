@@ -20,7 +20,7 @@ namespace Rock.Tests
             var disable = new UnityEvent();
             disable.AddListener(() => log += "off;");
 
-            var trigger = A15Scene.Make<Trigger>("Event", events, "EnableEvent", enable, "DisableEvent", disable);
+            var trigger = ComponentScene.Make<Trigger>("Event", events, "EnableEvent", enable, "DisableEvent", disable);
             trigger.enabled = false;
 
             Assert.Equal("True;on;False;off;", log);
@@ -31,15 +31,15 @@ namespace Rock.Tests
         {
             Host.Reset();
             var child = new GameObject("Child");
-            var collider = A15Scene.Add<Collider>("Collider");
-            var renderer = A15Scene.Add<MeshRenderer>("Renderer");
-            var particles = A15Scene.Add<ParticleSystem>("Particles");
+            var collider = ComponentScene.Add<Collider>("Collider");
+            var renderer = ComponentScene.Add<MeshRenderer>("Renderer");
+            var particles = ComponentScene.Add<ParticleSystem>("Particles");
             var on = new Object[] { child, collider };
             var off = new Object[] { renderer, particles };
             child.SetActive(false);
             collider.enabled = false;
 
-            var trigger = A15Scene.Make<ObjectTrigger>("m_enabledObjects", on, "m_disabledObjects", off);
+            var trigger = ComponentScene.Make<ObjectTrigger>("m_enabledObjects", on, "m_disabledObjects", off);
             Assert.True(child.activeSelf && collider.enabled);
             Assert.False(renderer.enabled || particles.emission.enabled);
 
@@ -57,9 +57,9 @@ namespace Rock.Tests
         public void CastShadowsTriggerSetsEachRenderersMode()
         {
             Host.Reset();
-            var renderer = A15Scene.Add<MeshRenderer>("Renderer");
+            var renderer = ComponentScene.Add<MeshRenderer>("Renderer");
 
-            var trigger = A15Scene.Make<CastShadowsTrigger>("m_renderers", new Renderer[] { renderer },
+            var trigger = ComponentScene.Make<CastShadowsTrigger>("m_renderers", new Renderer[] { renderer },
                 "m_enabledMode", ShadowCastingMode.TwoSided, "m_disabledMode", ShadowCastingMode.ShadowsOnly);
             Assert.Equal(ShadowCastingMode.TwoSided, renderer.shadowCastingMode);
 
@@ -79,7 +79,7 @@ namespace Rock.Tests
             var target = new GameObject("Target").transform;
             target.SetPositionAndRotation(new Vector3(5, 5, 5), Quaternion.Euler(0, 90, 0));
 
-            var activation = A15Scene.Make<ActivationTransform>("m_object", moved, "m_target", target);
+            var activation = ComponentScene.Make<ActivationTransform>("m_object", moved, "m_target", target);
             Assert.Equal(target.position, moved.position);
             Assert.True(Quaternion.Angle(target.rotation, moved.rotation) < 0.01f);
 
@@ -92,9 +92,9 @@ namespace Rock.Tests
         public void ParticleSystemPlayerPlaysOnEnableAndStopsOnDisable()
         {
             Host.Reset();
-            var systems = new[] { A15Scene.Add<ParticleSystem>("A"), A15Scene.Add<ParticleSystem>("B") };
+            var systems = new[] { ComponentScene.Add<ParticleSystem>("A"), ComponentScene.Add<ParticleSystem>("B") };
 
-            var player = A15Scene.Make<ParticleSystemPlayer>("m_particleSystems", systems);
+            var player = ComponentScene.Make<ParticleSystemPlayer>("m_particleSystems", systems);
             Assert.True(systems[0].isPlaying && systems[1].isPlaying);
 
             player.enabled = false;
@@ -106,7 +106,7 @@ namespace Rock.Tests
         {
             Host.Reset();
             var target = new GameObject("Target");
-            var stopper = A15Scene.Make<ParticleSystemDisableOnStop>("m_target", target);
+            var stopper = ComponentScene.Make<ParticleSystemDisableOnStop>("m_target", target);
             var system = stopper.gameObject.AddComponent<ParticleSystem>();
 
             system.Play();
@@ -124,12 +124,12 @@ namespace Rock.Tests
         public void ParticleTriggerWritesFilteredCollidersIntoSlotsAndClearsThem()
         {
             Host.Reset();
-            var system = A15Scene.Add<ParticleSystem>("Particles");
-            var trigger = A15Scene.Make<ParticleSystemTrigger>("ParticleSystems", new[] { system }, "TriggerStartIndex", 2);
-            var a = A15Scene.Add<Collider>("A");
-            var b = A15Scene.Add<Collider>("B");
-            var solid = A15Scene.Add<Collider>("Solid");
-            var masked = A15Scene.Add<Collider>("Masked");
+            var system = ComponentScene.Add<ParticleSystem>("Particles");
+            var trigger = ComponentScene.Make<ParticleSystemTrigger>("ParticleSystems", new[] { system }, "TriggerStartIndex", 2);
+            var a = ComponentScene.Add<Collider>("A");
+            var b = ComponentScene.Add<Collider>("B");
+            var solid = ComponentScene.Add<Collider>("Solid");
+            var masked = ComponentScene.Add<Collider>("Masked");
             a.isTrigger = b.isTrigger = masked.isTrigger = true;
             masked.gameObject.layer = 3;
             trigger.ColliderMask = ~(1 << 3);
@@ -154,17 +154,17 @@ namespace Rock.Tests
         public void ShockwavePushesEachBodyInRangeOnceAFrameAfterEnable()
         {
             Host.Reset();
-            var near = A15Scene.Add<Rigidbody>("Near", new Vector3(3, 0, 0));
+            var near = ComponentScene.Add<Rigidbody>("Near", new Vector3(3, 0, 0));
             foreach (var offset in new[] { 0f, 0.5f })
             {
-                var part = A15Scene.Add<Collider>("Part", new Vector3(3 + offset, 0, 0));
+                var part = ComponentScene.Add<Collider>("Part", new Vector3(3 + offset, 0, 0));
                 part.transform.SetParent(near.transform, true);
                 part.bounds = new Bounds(part.transform.position, Vector3.one);
             }
-            var far = A15Scene.Add<Rigidbody>("Far", new Vector3(50, 0, 0));
+            var far = ComponentScene.Add<Rigidbody>("Far", new Vector3(50, 0, 0));
             far.gameObject.AddComponent<Collider>().bounds = new Bounds(far.transform.position, Vector3.one);
 
-            A15Scene.Make<PhysicsShockwave>();
+            ComponentScene.Make<PhysicsShockwave>();
             Assert.Equal(Vector3.zero, near.velocity);
             Host.Frames(2);
 
@@ -178,7 +178,7 @@ namespace Rock.Tests
         public void LocalRotationSpinsAboutItsAxis()
         {
             Host.Reset();
-            var spin = A15Scene.Make<LocalRotation>("m_angularSpeed", 90f, "m_axis", 1);
+            var spin = ComponentScene.Make<LocalRotation>("m_angularSpeed", 90f, "m_axis", 1);
 
             Host.Frames(2, 0.25f);
 
@@ -191,7 +191,7 @@ namespace Rock.Tests
             Host.Reset();
             var target = new GameObject("Target").transform;
             target.position = new Vector3(10, 0, 0);
-            var rotate = A15Scene.Make<RotateTowardsSingleAxis>("m_target", target);
+            var rotate = ComponentScene.Make<RotateTowardsSingleAxis>("m_target", target);
 
             Host.Frame(0.1f);
             Assert.Equal(12f, Vector3.Angle(Vector3.up, rotate.transform.rotation * Vector3.up), 1);

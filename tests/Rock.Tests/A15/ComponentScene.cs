@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Rock.Tests
 {
     /// <summary>Adds a component to a new object with its serialized fields set before Awake, as a scene file would.</summary>
-    public static class A15Scene
+    public static class ComponentScene
     {
         public static T Make<T>(params object[] fields) where T : Component
         {
