@@ -123,6 +123,17 @@ public static class TextPreProcessing
             data = default;
             return false;
         }
+        int keyClose = text.IndexOf(CloseTag, openTag, separator - openTag, StringComparison.Ordinal);
+        if (keyClose >= 0)
+        {
+            int next = keyClose + CloseTag.Length;
+            if (!TryParse(text, ref next, out key, out data))
+            {
+                return false;
+            }
+            offset = next;
+            return true;
+        }
         key = new StringSpan(text, openTag, separator - openTag);
         int dataOffset = separator + SeparatorTag.Length;
         int closeTag = text.IndexOf(CloseTag, dataOffset, StringComparison.Ordinal);

@@ -72,5 +72,30 @@ namespace Rock.Tests
             Assert.Equal(new[] { "first", "first" }, log);
             Assert.Single(list);
         }
+
+        [Theory]
+        [InlineData(0, "a b c | x a b c")]
+        [InlineData(2, "a b x c | a b x c")]
+        public void InvocationActionListRunsEachHandlerOnceWhenOneIsInsertedDuringInvoke(int index, string expected)
+        {
+            var list = new InvocationActionList();
+            var log = new List<string>();
+            list.Subscribe(() => log.Add("a"));
+            list.Subscribe(() =>
+            {
+                log.Add("b");
+                if (list.Count == 3)
+                {
+                    list.Subscribe(() => log.Add("x"), index);
+                }
+            });
+            list.Subscribe(() => log.Add("c"));
+
+            list.Invoke();
+            log.Add("|");
+            list.Invoke();
+
+            Assert.Equal(expected, string.Join(" ", log));
+        }
     }
 }

@@ -58,5 +58,15 @@ namespace Rock.Tests
             Assert.InRange(mean, 9.85, 10.15);
             Assert.InRange(deviation, 1.9, 2.1);
         }
+
+        [Fact]
+        public void GaussianStaysFiniteWhenTheUniformValueIsZero()
+        {
+            UnityEngine.Random.InitState(3351175);
+            Assert.Equal(0f, UnityEngine.Random.value);
+
+            UnityEngine.Random.InitState(3351175);
+            Assert.True(float.IsFinite(RandomUtil.GaussianValue));
+        }
     }
 }

@@ -51,6 +51,7 @@ namespace Rock.Tests
         [InlineData("ObjectNameComparer", typeof(ObjectNameComparer))]
         [InlineData("System.String", typeof(string))]
         [InlineData("No.Such.Type", null)]
+        [InlineData(null, null)]
         public void ComponentTypeFindsTypesByName(string name, Type expected)
         {
             var componentType = new ComponentType { FullName = name };

@@ -85,5 +85,18 @@ namespace Rock.Tests
 
             Assert.Equal(new[] { "One" }, loaded);
         }
+
+        [Fact]
+        public void NextSceneLoadedLeavesNoHandlerBehind()
+        {
+            Host.Reset();
+            var field = typeof(SceneManager).GetField("sceneLoaded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            int before = ((System.Delegate)field.GetValue(null))?.GetInvocationList().Length ?? 0;
+
+            SceneHelper.NextSceneLoaded += (scene, mode) => {};
+            SceneManager.LoadScene("One", LoadSceneMode.Additive);
+
+            Assert.Equal(before, ((System.Delegate)field.GetValue(null))?.GetInvocationList().Length ?? 0);
+        }
     }
 }

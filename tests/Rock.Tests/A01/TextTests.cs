@@ -65,6 +65,26 @@ namespace Rock.Tests
         }
 
         [Theory]
+        [InlineData("a {{bad}} b: {{up:c}}", "a {{bad}} b: C")]
+        [InlineData("{{up:a}} {{bad}} b: {{up:c}}", "A {{bad}} b: C")]
+        public void ProcessSkipsATagWithoutSeparator(string text, string expected)
+        {
+            Host.Reset();
+            TextPreProcessing.RegisterHandler("up", new Upper());
+            try
+            {
+                var result = new StringBuilder();
+
+                Assert.True(TextPreProcessing.Process(text, result));
+                Assert.Equal(expected, result.ToString());
+            }
+            finally
+            {
+                TextPreProcessing.UnregisterHandler("up");
+            }
+        }
+
+        [Theory]
         [InlineData("plain text")]
         [InlineData("{{no:x}} only unknown keys")]
         [InlineData("{{up:unclosed")]

@@ -82,6 +82,37 @@ namespace Rock.Tests
             Assert.Equal(new[] { "+x", "+y", "+z", "-y" }, recorder.Log);
         }
 
+        class Entry {}
+
+        class SelfRemover : ITrackingHandlerCallback<Entry>
+        {
+            public int Added;
+
+            public void OnAdded(Entry instance)
+            {
+                Added++;
+                TrackingHandler<Entry>.Unsubscribe(this, false);
+            }
+
+            public void OnRemoved(Entry instance) {}
+        }
+
+        [Fact]
+        public void InsertInstanceLetsACallbackUnsubscribeItself()
+        {
+            Entry first = new Entry();
+            var a = new SelfRemover();
+            var b = new SelfRemover();
+            TrackingHandler<Entry>.AddInstance(first);
+            TrackingHandler<Entry>.Subscribe(a, false);
+            TrackingHandler<Entry>.Subscribe(b, false);
+
+            Assert.True(TrackingHandler<Entry>.InsertInstance(new Entry(), first));
+
+            Assert.Equal(1, a.Added);
+            Assert.Equal(1, b.Added);
+        }
+
         [Fact]
         public void GlobalConfigKeepsOneConfigPerRuntimeType()
         {

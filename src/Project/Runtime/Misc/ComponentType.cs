@@ -6,7 +6,7 @@ public struct ComponentType
     /// <summary>
     /// Returns the type this <see cref="ComponentType"/> represents.
     /// </summary>
-    public Type Type => Type.GetType(FullName);
+    public Type Type => FullName != null ? Type.GetType(FullName) : null;
     /// <summary>
     /// The name of the type.
     /// </summary>

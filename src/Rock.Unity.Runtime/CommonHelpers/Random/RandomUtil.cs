@@ -23,7 +23,12 @@ namespace Rock
         {
             get
             {
-                float x1 = UnityEngine.Random.value;
+                float x1;
+                do
+                {
+                    x1 = UnityEngine.Random.value;
+                }
+                while (x1 <= 0f);
                 float x2 = UnityEngine.Random.value;
                 // extracted from current position on the sine wave
                 // random() * 2 * π gives us uniformly random rotation between 0 and 360 degrees

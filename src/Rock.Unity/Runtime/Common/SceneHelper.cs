@@ -8,7 +8,9 @@ public static class SceneHelper
 		add
 		{
 			SceneManager.sceneLoaded += value;
-			SceneManager.sceneLoaded += (scene, mode) => { SceneManager.sceneLoaded -= value; };
+			UnityAction<Scene, LoadSceneMode> once = null;
+			once = (scene, mode) => { SceneManager.sceneLoaded -= value; SceneManager.sceneLoaded -= once; };
+			SceneManager.sceneLoaded += once;
 		}
 		remove
 		{

@@ -41,9 +41,9 @@ public class TrackingHandler<TBehaviour> : TrackingHandler
 
         m_instances.MoveBefore(behaviour, insertBefore);
 
-        foreach (ITrackingHandlerCallback<TBehaviour> callback in m_callbacks)
+        for (int a = m_callbacks.Count - 1; a >= 0; a--)
         {
-            callback.OnAdded(behaviour);
+            m_callbacks[a].OnAdded(behaviour);
         }
 
         return true;

@@ -4,6 +4,8 @@ using UnityEngine;
 
 public class InvocationActionList : List<Action> {
     private State m_state;
+    private int m_index;
+    private int m_count;
     private static readonly Action m_emptyAction = () => { return; };
 
     public InvocationActionList() : base() {
@@ -20,7 +22,14 @@ public class InvocationActionList : List<Action> {
         if (index < 0) {
             this.Add(handler);
         } else {
-            this.Insert((Math.Min(index, Count)), handler);
+            index = Math.Min(index, Count);
+            this.Insert(index, handler);
+            if (index < m_count) {
+                m_count++;
+                if (index <= m_index) {
+                    m_index++;
+                }
+            }
         }
     }
 
@@ -63,10 +72,12 @@ public class InvocationActionList : List<Action> {
     }
 
     private void ProcessHandlers() { 
-        int localCount = this.Count;
-        for (int i = 0; i < localCount; i++) {
-            this[i]();
+        int index = m_index, count = m_count;
+        for (m_index = 0, m_count = this.Count; m_index < m_count; m_index++) {
+            this[m_index]();
         }
+        m_index = index;
+        m_count = count;
     }
 
     private enum State : int {
