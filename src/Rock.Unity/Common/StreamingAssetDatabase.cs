@@ -29,6 +29,7 @@ public class StreamingAssetDatabase : ScriptableObject, ISerializationCallbackRe
 
 	void ISerializationCallbackReceiver.OnAfterDeserialize()
 	{
+		m_lookup.Clear();
 		foreach (var entry in m_assets)
 			m_lookup[entry.Guid] = entry.Path;
 	}

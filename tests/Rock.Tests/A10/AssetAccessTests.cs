@@ -57,6 +57,13 @@ namespace Rock.Tests
             Assert.Equal(Path.Combine(Application.streamingAssetsPath, "Backgrounds/sky.png"), new StreamingAssetReference { Guid = guid }.FullPath);
             Assert.Null(new StreamingAssetReference { Guid = GUID.Create() }.FullPath);
             Assert.Null(new StreamingAssetReference().FullPath);
+
+            var moved = GUID.Create();
+            db.Set("m_assets", new[] { new StreamingAssetDatabase.Element { Guid = moved, Path = "Backgrounds/sea.png" } });
+            ((ISerializationCallbackReceiver)db).OnAfterDeserialize();
+
+            Assert.Null(new StreamingAssetReference { Guid = guid }.FullPath);
+            Assert.Equal(Path.Combine(Application.streamingAssetsPath, "Backgrounds/sea.png"), new StreamingAssetReference { Guid = moved }.FullPath);
         }
 
         [Fact]

@@ -178,5 +178,38 @@ namespace Rock.Tests
             Assert.True(item.TryGetStatValue(out var stat) && (float)stat == 3f);
             Assert.False(new PropertyItem(TestProperty.Create(5, "Icon", PropertyType.Resource), PropertyValue.Null).TryGetStatValue(out _));
         }
+
+        [Fact]
+        public void DefaultItemsAndReadersWithoutASetGiveNullInsteadOfThrowing()
+        {
+            var empty = default(PropertyItem);
+            var output = new StringBuilder();
+            empty.Write(default, output);
+
+            Assert.Null(empty.GetStatValue());
+            Assert.False(empty.TryGetStatValue(out var stat));
+            Assert.Null(stat);
+            Assert.Equal("null", empty.ToString());
+            Assert.Equal("", output.ToString());
+
+            Assert.False(default(PropertySetReader).TryGet(Damage, out var missing));
+            Assert.True(missing.IsNull);
+            Assert.Equal(0, missing.Int);
+            Assert.True(missing == PropertyValue.Null);
+        }
+
+        [Fact]
+        public void ValuesHashAlikeWhenTheirHandlerCallsThemEqual()
+        {
+            var item = ScriptableObject.CreateInstance<TestItem>();
+            var keys = new System.Collections.Generic.HashSet<PropertyValue> { PropertyValue.Null, 1f, "a" };
+
+            Assert.Contains(new PropertyValue(new PropertyStorage(5), PropertyType.Null), keys);
+            Assert.Contains((PropertyValue)1f, keys);
+            Assert.Contains((PropertyValue)"a", keys);
+            Assert.NotEqual(((PropertyValue)1f).GetHashCode(), ((PropertyValue)2f).GetHashCode());
+            Assert.NotEqual(((PropertyValue)"a").GetHashCode(), ((PropertyValue)"b").GetHashCode());
+            Assert.NotEqual(PropertyValue.Create<UnityEngine.Object>(item, PropertyType.Resource).GetHashCode(), PropertyValue.Create<UnityEngine.Object>(null, PropertyType.Resource).GetHashCode());
+        }
     }
 }

@@ -35,7 +35,7 @@ public struct PropertyItem : IEquatable<PropertyItem>, IFormattableValue
 
     /// <summary>Gets property value in readable format.</summary>
     /// <returns>Object value of the property item.</returns>
-    public object GetStatValue() => Property.Type.Handler.GetObject(Value);
+    public object GetStatValue() => PropertyValue.Type.Handler.GetObject(Value);
     
     /// <summary>Tries getting property value in readable format.</summary>
     /// <returns>A value indicating whether the object had been filled.</returns>
@@ -47,13 +47,14 @@ public struct PropertyItem : IEquatable<PropertyItem>, IFormattableValue
 
     public void Write(FormatArgs args, System.Text.StringBuilder result)
     {
-        Property.FormatValue(Value, result);
+        if (Property != null)
+            Property.FormatValue(Value, result);
     }
 
     public override string ToString()
     {
         object value = GetStatValue();
-        return value != null ? $"{Property.name}: {value.ToString()}" : $"{Property.name}";
+        return value != null ? $"{Property.name}: {value.ToString()}" : Property != null ? Property.name : "null";
     }
 
     public static bool operator ==(PropertyItem a, PropertyItem b)

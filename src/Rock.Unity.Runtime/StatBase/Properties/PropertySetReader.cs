@@ -57,7 +57,7 @@ public struct PropertySetReader
         if (m_set != null)
             return m_set.TryGet(property, out value);
 
-        value = default(PropertyValue);
+        value = PropertyValue.Null;
         return false;
     }
 

@@ -95,7 +95,7 @@ public struct PropertyValue : IEquatable<PropertyValue>
     }
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return Type.Handler.GetObject(Storage)?.GetHashCode() ?? 0;
     }
 
     public static bool operator ==(PropertyValue a, PropertyValue b)
