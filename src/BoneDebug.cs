@@ -34,7 +34,7 @@ public class BoneDebug : MonoBehaviour
     void LoadBonesFrom(SkinnedMeshRenderer value)
     {
         var names = value.bones.Select(s => s.name).ToArray();
-        var newBones = Skin.rootBone.GetComponentsInChildren<Transform>().ToDictionary(s => s.name);
+        var newBones = Skin.rootBone.GetComponentsInChildren<Transform>().GroupBy(s => s.name).ToDictionary(g => g.Key, g => g.First());
         var bones = new Transform[names.Length];
         for (int i = 0; i < bones.Length; i++)
         {

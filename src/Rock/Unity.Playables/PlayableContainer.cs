@@ -22,7 +22,8 @@ public class PlayableContainer : MonoBehaviour
     }
 
     [DisplayPlay(29)]
-    public IDictionary<string, string> DebugState => m_components.ToDictionary(s => s.Object.name, s => $"{(s.IsEnabled ? EnabledText : DisabledText)}, {s.Time:0.00}s");
+    public IDictionary<string, string> DebugState => m_components.GroupBy(s => s.Object.name)
+        .ToDictionary(g => g.Key, g => string.Join("; ", g.Select(s => $"{(s.IsEnabled ? EnabledText : DisabledText)}, {s.Time:0.00}s")));
 
     public bool IsPlaying => GetIsPlaying();
 

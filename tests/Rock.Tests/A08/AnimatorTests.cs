@@ -170,6 +170,23 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void BoneDebugTakesTheFirstOfBonesSharingAName()
+        {
+            Host.Reset();
+            Rig(out var hips);
+            var twin = Child(hips.Find("LeftLeg"), "Spine");
+            var skin = new GameObject("skin").AddComponent<SkinnedMeshRenderer>();
+            skin.rootBone = hips;
+            var other = new GameObject("other").AddComponent<SkinnedMeshRenderer>();
+            other.bones = new[] { new GameObject("Spine").transform, new GameObject("Hips").transform };
+            var debug = skin.gameObject.AddComponent<BoneDebug>();
+            debug.Skin = skin;
+
+            debug.CopyBonesFrom = other;
+            Assert.Equal(new[] { twin, hips }, debug.Bones);
+        }
+
+        [Fact]
         public void AnimationJobIkReadsHandlesAndZeroesWeightsForInvalidOnes()
         {
             Host.Reset();

@@ -129,5 +129,25 @@ namespace Rock.Tests
             nestedEffector.Enable(container, true);
             Assert.True(nestedEffector.IsEnabled(container) && audio.isPlaying);
         }
+
+        [Fact]
+        public void ContainerDebugStateListsComponentsOfOneObjectUnderItsName()
+        {
+            Host.Reset();
+            var go = new GameObject("container");
+            go.SetActive(false);
+            var fx = new GameObject("fx");
+            var ps = fx.AddComponent<ParticleSystem>();
+            var director = fx.AddComponent<PlayableDirector>();
+            var container = go.AddComponent<PlayableContainer>().Set("m_components", new[]
+            {
+                new PlayableComponent { Object = ps, Effector = Effector<ParticleSystemEffector>(), Reverse = true },
+                new PlayableComponent { Object = director, Effector = Effector<PlayableDirectorEffector>() },
+            });
+
+            go.SetActive(true);
+            container.Time = 1.0;
+            Assert.Equal(new Dictionary<string, string> { ["fx"] = "Stopped, 1.00s; Playing, 1.00s" }, container.DebugState);
+        }
     }
 }

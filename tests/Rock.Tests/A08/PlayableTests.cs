@@ -173,5 +173,22 @@ namespace Rock.Tests
             controller.ResetState();
             Assert.Equal(0.0, anim.Time);
         }
+
+        [Fact]
+        public void SpeedControllerStopsWhenAFrameStepsPastTheLoopEnd()
+        {
+            Host.Reset();
+            var go = new GameObject("anim");
+            var anim = MakeAnimation(1f, true, go);
+            go.SetActive(false);
+            var controller = go.AddComponent<AnimationSpeedController>().Set("m_animation", anim).Set("m_stoppingTime", 0.1f)
+                .Set("m_slowDown", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.5f)));
+            go.SetActive(true);
+
+            controller.SetState(false, 0);
+            Host.Frames(25, 0.1f);
+            Assert.False(controller.enabled);
+            Assert.False(anim.enabled);
+        }
     }
 }

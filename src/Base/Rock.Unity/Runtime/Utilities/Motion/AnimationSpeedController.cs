@@ -108,7 +108,7 @@ public class AnimationSpeedController : MonoBehaviour
         }
         else
         {
-            speed = key.value * timeToAnimationStop / breakTime;
+            speed = timeToAnimationStop > 0 ? key.value * timeToAnimationStop / breakTime : 0;
         }
 
         return true;
