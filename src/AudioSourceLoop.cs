@@ -305,7 +305,7 @@ public class AudioSourceLoop : MonoBehaviour
     /// <returns>Calculated legth in samples</returns>
     private int GetPitchSamples(int samples)
     {
-        return (int) Math.Ceiling(samples / m_pitch);
+        return (int) Math.Min(Math.Ceiling(samples / Math.Abs((double) m_pitch)), int.MaxValue);
     }
     /// <summary>
     /// Calculates source length in seconds

@@ -19,8 +19,10 @@ namespace Unity.Kit
         public long MeshTriangleCount {
             get {
                 long triangles = 0;
-                for (int i = 0; i < Mesh.subMeshCount; ++i)
-                    triangles += Mesh.GetIndexCount(i);
+                if (Mesh != null) {
+                    for (int i = 0; i < Mesh.subMeshCount; ++i)
+                        triangles += Mesh.GetIndexCount(i);
+                }
                 return triangles / 3;
             }
         }

@@ -96,6 +96,18 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void NegativePitchStartsTheLoopAfterTheStartClip()
+        {
+            var player = NewLoop(loop: false);
+            player.Stop();
+            player.Pitch = -1;
+            player.Play();
+            Host.Frames(5, 0.1f);
+            Assert.Equal(0, player.LoopSource.timeSamples);
+            Assert.Equal(0, player.EndSource.timeSamples);
+        }
+
+        [Fact]
         public void SettersReachAllSourcesAndPitchReschedules()
         {
             var player = NewLoop();

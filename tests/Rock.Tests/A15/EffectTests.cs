@@ -75,6 +75,9 @@ namespace Rock.Tests
             Assert.True(block.isEmpty);
             second.GetPropertyBlock(block);
             Assert.Equal(Color.blue, block.GetColor("_Color"));
+            user.Renderers = new Renderer[] { null, second };
+            user.Renderers = new Renderer[] { first };
+            Assert.Same(first, Assert.Single(user.Renderers));
 
             var data = GameObjectSaver.Save(user.gameObject, null);
             var other = ComponentScene.Make<UserColor>();

@@ -37,6 +37,27 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void DevModeNotifiesEveryHandlerWhenOneSubscribesAnother()
+        {
+            int calls = 0;
+            Action counted = () => calls++;
+            Action subscriber = () => DevMode.Changed += counted;
+            DevMode.Changed += subscriber;
+            try
+            {
+                DevMode.Enabled = true;
+                DevMode.Enabled = false;
+                Assert.Equal(1, calls);
+            }
+            finally
+            {
+                DevMode.Changed -= subscriber;
+                DevMode.Changed -= counted;
+                DevMode.Enabled = false;
+            }
+        }
+
+        [Fact]
         public void DebugShapesOfEnabledCategoriesDrawForGameCamerasWhileDevModeIsOn()
         {
             Host.Reset();
@@ -190,6 +211,16 @@ namespace Rock.Tests
             go.SetActive(false);
             Host.Frame();
             Assert.Equal(0, go.transform.childCount);
+        }
+
+        [Fact]
+        public void TriangleTestWithoutAMeshDrawsItsLabel()
+        {
+            Host.Reset();
+            var test = new GameObject("Triangles").AddComponent<TriangleTest>();
+            Host.Frames(90, 1 / 60f);
+            Assert.Equal(0, test.MeshTriangleCount);
+            Assert.Contains("Triangles per frame @60 fps: 0.00M", Drawn.Labels);
         }
 
         [Fact]

@@ -25,7 +25,10 @@ public class UserColor : MonoBehaviour, IPersistentBehaviour<DataUserColor>
         {
             foreach (Renderer existingRenderer in m_renderers ?? EmptyArray<Renderer>.Value)
             {
-                existingRenderer.SetPropertyBlock(null);
+                if (existingRenderer != null)
+                {
+                    existingRenderer.SetPropertyBlock(null);
+                }
             }
 
             m_renderers = value;

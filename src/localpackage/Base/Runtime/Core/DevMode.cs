@@ -36,7 +36,7 @@ public static class DevMode {
 
             if (changed) {
                 UnityEngine.Debug.Log(m_enabled ? "DevMode enabled" : "DevMode disabled");
-                foreach(var callback in m_callbacks) {
+                foreach(var callback in new List<Action>(m_callbacks)) {
                     callback();
                 }
             }
