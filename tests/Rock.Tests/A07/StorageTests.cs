@@ -44,6 +44,21 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void HandlesFromBeforeAClearAreRejectedOnceTheirIndexIsReused()
+        {
+            var table = new RemapTable(2);
+            var old = table.Add(out _);
+
+            table.Clear();
+            var added = table.Add(out _);
+
+            Assert.Equal(old.Index, added.Index);
+            Assert.False(table.Contains(old));
+            Assert.False(table.Remove(old, out _, out _));
+            Assert.Equal(1, table.Count);
+        }
+
+        [Fact]
         public void AllocatedHandleGetsItsSlotOnAddAndFailsOnceItsIndexIsReused()
         {
             var table = new RemapTable(4);

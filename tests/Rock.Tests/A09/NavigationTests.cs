@@ -115,6 +115,18 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void MeshCleanupWeldsCloseVerticesAndDropsUnusedOnes()
+        {
+            var indices = new[] { 0, 1, 3, 0, 4, 3 };
+            var vertices = new[] { Vector3.zero, Vector3.right, new Vector3(5, 5, 5), Vector3.up, new Vector3(1.001f, 0, 0) };
+
+            MeshUtilities.Cleanup(ref indices, ref vertices, 0.01f);
+
+            Assert.Equal(new[] { Vector3.zero, Vector3.right, Vector3.up }, vertices);
+            Assert.Equal(new[] { 0, 1, 2, 0, 1, 2 }, indices);
+        }
+
+        [Fact]
         public void UpgradeCopiesTheSurfaceAndTheOldCleanupSettingsOnce()
         {
             Host.Reset();

@@ -136,5 +136,14 @@ namespace Rock.Tests
             Assert.Equal(noise.Length, reader.ReadCompressed(result));
             Assert.Equal(noise, result);
         }
+
+        [Fact]
+        public void LzfDecompressReturnsZeroForDataCutAfterABackReference()
+        {
+            var output = new byte[16];
+
+            Assert.Equal(0, Lzf.LZF.Decompress(new byte[] { 0, (byte)'a', 0x20 }, output));
+            Assert.Equal(0, Lzf.LZF.Decompress(new byte[] { 0, (byte)'a', 0xE0, 0 }, output));
+        }
     }
 }

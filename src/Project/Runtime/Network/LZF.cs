@@ -107,6 +107,8 @@ namespace Lzf
                 else
                 {
                     int length = control >> 5;
+                    if (ip + (length == 7 ? 2 : 1) > input.Length)
+                        return 0;
                     if (length == 7)
                         length += input[ip++];
 

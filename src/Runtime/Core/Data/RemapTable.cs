@@ -252,7 +252,11 @@ namespace Rock
         {
             m_count = 0;
             m_idPool.Clear();
-            Array.Clear(m_indexToSlot, 0, m_indexToSlot.Length);
+            for (var i = 0; i < m_indexToSlot.Length; i++)
+            {
+                // keep the versions, so that handles from before the clear stay stale
+                m_indexToSlot[i].Slot = default;
+            }
             Array.Clear(m_slotToIndex, 0, m_slotToIndex.Length);
         }
 

@@ -13,8 +13,17 @@ public static class MeshUtilities
 		var cells = new Dictionary<Vector3I, List<int>>();
 		var kept = new List<Vector3>();
 		var remap = new int[vertices.Length];
+		var used = new bool[vertices.Length];
+		foreach (var index in indices)
+		{
+			used[index] = true;
+		}
 		for (var i = 0; i < vertices.Length; i++)
 		{
+			if (!used[i])
+			{
+				continue;
+			}
 			var cell = Vector3I.Floor(vertices[i] / cellSize);
 			remap[i] = -1;
 			for (var n = 0; n < 27 && remap[i] < 0; n++)
