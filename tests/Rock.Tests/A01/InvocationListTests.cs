@@ -54,6 +54,27 @@ namespace Rock.Tests
         }
 
         [Fact]
+        public void InvocationListRunsEachHandlerOnceWhenOneIsInsertedBeforeItDuringInvoke()
+        {
+            var list = new InvocationList<int>();
+            var log = new List<string>();
+            list.Subscribe(v => log.Add("a"));
+            list.Subscribe(v =>
+            {
+                log.Add("b");
+                if (list.Count == 3)
+                {
+                    list.Subscribe(w => log.Add("x"), 0);
+                }
+            });
+            list.Subscribe(v => log.Add("c"));
+
+            list.Invoke(0);
+
+            Assert.Equal("a b c", string.Join(" ", log));
+        }
+
+        [Fact]
         public void InvocationActionListSkipsAHandlerRemovedDuringInvoke()
         {
             var list = new InvocationActionList();

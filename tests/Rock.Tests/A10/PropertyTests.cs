@@ -180,7 +180,7 @@ namespace Rock.Tests
         }
 
         [Fact]
-        public void DefaultItemsAndReadersWithoutASetGiveNullInsteadOfThrowing()
+        public void DefaultItemsAndMissingReaderValuesGiveNullInsteadOfThrowing()
         {
             var empty = default(PropertyItem);
             var output = new StringBuilder();
@@ -196,6 +196,8 @@ namespace Rock.Tests
             Assert.True(missing.IsNull);
             Assert.Equal(0, missing.Int);
             Assert.True(missing == PropertyValue.Null);
+            Assert.False(new PropertySetReader(new PropertySet()).TryGet(Damage, out missing));
+            Assert.True(missing.IsNull);
         }
 
         [Fact]

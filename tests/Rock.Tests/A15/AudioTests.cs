@@ -14,6 +14,8 @@ namespace Rock.Tests
             Host.Reset();
             var source = ComponentScene.Add<AudioSource>("Source");
             source.clip = AudioClip.Create("Clip", 44100, 1, 22050, false);
+            source.pitch = -2;
+            Assert.Equal(1.0, source.GetClipLength());
             source.pitch = 2;
             Assert.Equal(1.0, source.GetClipLength());
 

@@ -127,7 +127,7 @@ public class PropertySet : ISerializationCallbackReceiver
             }
         }
         property = null;
-        value = default(PropertyValue);
+        value = PropertyValue.Null;
         return false;
     }
 
@@ -142,7 +142,7 @@ public class PropertySet : ISerializationCallbackReceiver
                 return true;
             }
         }
-        value = default(PropertyValue);
+        value = PropertyValue.Null;
         return false;
     }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class AudioSourceExtensions
 {
-	public static int GetPitchSamples(int samples, float pitch) => (int)Math.Ceiling((double)samples / pitch);
+	public static int GetPitchSamples(int samples, float pitch) => (int)Math.Min(Math.Ceiling(samples / Math.Abs((double)pitch)), int.MaxValue);
 
 	public static double GetClipLength(this AudioSource source)
 	{

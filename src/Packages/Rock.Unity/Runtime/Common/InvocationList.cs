@@ -8,6 +8,8 @@ public class InvocationList<T> : List<EventHandler<T>>, IFormattable
 	private static readonly EventHandler<T> m_emptyAction = _ignored => { };
 
 	private State m_state;
+	private int m_index;
+	private int m_count;
 
 	public InvocationList() { }
 	public InvocationList(int capacity) : base(capacity) { }
@@ -22,7 +24,16 @@ public class InvocationList<T> : List<EventHandler<T>>, IFormattable
 		if (index < 0)
 			Add(handler);
 		else
-			Insert(Math.Min(index, Count), handler);
+		{
+			index = Math.Min(index, Count);
+			Insert(index, handler);
+			if (index < m_count)
+			{
+				m_count++;
+				if (index <= m_index)
+					m_index++;
+			}
+		}
 	}
 
 	public bool Unsubscribe(EventHandler<T> handler)
@@ -65,8 +76,11 @@ public class InvocationList<T> : List<EventHandler<T>>, IFormattable
 
 	private void ProcessHandlers(in T value)
 	{
-		for (int count = Count, i = 0; i < count; i++)
-			this[i](value);
+		int index = m_index, count = m_count;
+		for (m_index = 0, m_count = Count; m_index < m_count; m_index++)
+			this[m_index](value);
+		m_index = index;
+		m_count = count;
 	}
 
 	public string ToString(string format, IFormatProvider formatProvider)
