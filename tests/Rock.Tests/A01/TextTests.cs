@@ -64,19 +64,16 @@ namespace Rock.Tests
             }
         }
 
-        [Theory]
-        [InlineData("a {{bad}} b: {{up:c}}", "a {{bad}} b: C")]
-        [InlineData("{{up:a}} {{bad}} b: {{up:c}}", "A {{bad}} b: C")]
-        public void ProcessSkipsATagWithoutSeparator(string text, string expected)
+        static bool ProcessWithUpper(string text, out string result)
         {
             Host.Reset();
             TextPreProcessing.RegisterHandler("up", new Upper());
             try
             {
-                var result = new StringBuilder();
-
-                Assert.True(TextPreProcessing.Process(text, result));
-                Assert.Equal(expected, result.ToString());
+                var output = new StringBuilder();
+                bool handled = TextPreProcessing.Process(text, output);
+                result = output.ToString();
+                return handled;
             }
             finally
             {
@@ -85,24 +82,22 @@ namespace Rock.Tests
         }
 
         [Theory]
+        [InlineData("a {{bad}} b: {{up:c}}", "a {{bad}} b: C")]
+        [InlineData("{{up:a}} {{bad}} b: {{up:c}}", "A {{bad}} b: C")]
+        public void ProcessSkipsATagWithoutSeparator(string text, string expected)
+        {
+            Assert.True(ProcessWithUpper(text, out var result));
+            Assert.Equal(expected, result);
+        }
+
+        [Theory]
         [InlineData("plain text")]
         [InlineData("{{no:x}} only unknown keys")]
         [InlineData("{{up:unclosed")]
         public void ProcessWithoutAHandledTagCopiesTheText(string text)
         {
-            Host.Reset();
-            TextPreProcessing.RegisterHandler("up", new Upper());
-            try
-            {
-                var result = new StringBuilder();
-
-                Assert.False(TextPreProcessing.Process(text, result));
-                Assert.Equal(text, result.ToString());
-            }
-            finally
-            {
-                TextPreProcessing.UnregisterHandler("up");
-            }
+            Assert.False(ProcessWithUpper(text, out var result));
+            Assert.Equal(text, result);
         }
 
         [Fact]

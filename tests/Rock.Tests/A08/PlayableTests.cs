@@ -154,18 +154,24 @@ namespace Rock.Tests
             Assert.False(anim.enabled);
         }
 
-        [Fact]
-        public void SpeedControllerWithStoppingTimeBrakesToTheEndOfTheClipLoop()
+        static AnimationSpeedController SlowingDown(float stoppingTime, out SimpleAnimation anim)
         {
             Host.Reset();
             var go = new GameObject("anim");
-            var anim = MakeAnimation(1f, true, go);
+            anim = MakeAnimation(1f, true, go);
             go.SetActive(false);
-            var controller = go.AddComponent<AnimationSpeedController>().Set("m_animation", anim).Set("m_stoppingTime", 1f)
+            var controller = go.AddComponent<AnimationSpeedController>().Set("m_animation", anim).Set("m_stoppingTime", stoppingTime)
                 .Set("m_slowDown", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.5f)));
             go.SetActive(true);
 
             controller.SetState(false, 0);
+            return controller;
+        }
+
+        [Fact]
+        public void SpeedControllerWithStoppingTimeBrakesToTheEndOfTheClipLoop()
+        {
+            var controller = SlowingDown(1f, out var anim);
             Host.Frames(25, 0.1f);
             Assert.InRange(anim.Time, 0.97, 0.99999);
             Assert.True(anim.IsPlaying);
@@ -177,15 +183,7 @@ namespace Rock.Tests
         [Fact]
         public void SpeedControllerStopsWhenAFrameStepsPastTheLoopEnd()
         {
-            Host.Reset();
-            var go = new GameObject("anim");
-            var anim = MakeAnimation(1f, true, go);
-            go.SetActive(false);
-            var controller = go.AddComponent<AnimationSpeedController>().Set("m_animation", anim).Set("m_stoppingTime", 0.1f)
-                .Set("m_slowDown", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.5f)));
-            go.SetActive(true);
-
-            controller.SetState(false, 0);
+            var controller = SlowingDown(0.1f, out var anim);
             Host.Frames(25, 0.1f);
             Assert.False(controller.enabled);
             Assert.False(anim.enabled);
